@@ -1,0 +1,27 @@
+using System.Collections.Generic;
+using Poly2Tri.Triangulation.Delaunay;
+
+namespace Poly2Tri.Triangulation
+{
+	public enum TriangulationMode
+    {
+        Unconstrained,
+        Constrained,
+        Polygon
+    }
+
+    /// <summary>
+    /// A shape Poly2Tri can triangulate. Results arrive through AddTriangle(s), and ClearTriangles
+    /// resets them.
+    /// </summary>
+    public interface Triangulatable
+    {
+        IList<TriangulationPoint> Points { get; }
+        IList<DelaunayTriangle> Triangles { get; }
+        TriangulationMode TriangulationMode { get; }
+        void PrepareTriangulation( TriangulationContext tcx );
+        void AddTriangle( DelaunayTriangle t );
+        void AddTriangles( IEnumerable<DelaunayTriangle> list );
+        void ClearTriangles();
+    }
+}
