@@ -102,7 +102,7 @@ public class BlinkDribbleAbility : BaseAbility  {
 				float modDist = 0;
 				// The jump goes along x only: +4 for the home side and -4 otherwise, so a player
 				// at x=10 reappears at x=14 or x=6.
-				if ( ps.mSide == GameTeam.TEAM_HOME ) {
+				if ( ps.mSide == GameSide.A ) {
 					modDist = 4f;
 				}
 				else {

@@ -1,9 +1,7 @@
 using UnityEngine;
-using PathologicalGames;
 
 using UnityEngine.UI;
 using ProtoBuf;
-using PmNetwork;
 
 /// <summary>
 /// Scene whose only action goes back to HomeScene.

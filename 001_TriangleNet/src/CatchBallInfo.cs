@@ -20,6 +20,7 @@ public class CatchBallInfo
 	public const int ACTION_LOW_STOP = 4;
 	public const int ACTION_SLIDE_BALL = 5;
 	public const int ACTION_BICYCLE_KICK = 6;	
+	public const int ACTION_TYPE_GOALKEEPER_RECEIVE_AIR_BALL = 7;
 	
 	public int mActionType = ACTION_HEADER;
 	public GameDirection mDirection = GameDirection.Left;

@@ -33,7 +33,7 @@ public class CellItemLvlUp : ADownload {
 	public void playerClick(){
 		// Sets the static selection index before the scene loads, so the profile screen opens on
 		// this player.
-		ProfileScene.currentId = idItem;
+		ProfileScene1.currentId = idItem;
         loadScene("ProfileScene");
 	}
 }

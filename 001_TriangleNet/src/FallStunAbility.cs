@@ -90,7 +90,7 @@ public class FallStunAbility : BaseAbility  {
 				float fixWidth = 2f;
 
 				// adjust direction
-				if ( mFallDirection == GameDirection.GAME_DIRECTION_RIGHT) {
+				if ( mFallDirection == GameDirection.Right) {
 					fixWidth *= -1;
 				}
 

@@ -228,7 +228,7 @@ public class FieldPlayerAI : MonoBehaviour
         {
             // Default State
             MatchSceneScript ms = MatchSceneScript.Instance;
-            if (ms != null && ms.mGameMode == GameMode.TRAINING)
+            if (ms != null && ms.mGameMode == GameMode.MODE_TUTORIAL)
             {
                 StayStill(transform.localPosition);
             }
@@ -957,13 +957,13 @@ public class FieldPlayerAI : MonoBehaviour
         if (playerTouchLastBall != null && playerTouchLastBall.mSide == mPs.mSide)
         {
             // Never contests our own long ball landing in our defensive zone.
-            if (toFieldType == FieldRange.FIELD_RANGE_DEF_CB)
+            if (toFieldType == FieldRange.FIELD_DEFENDER)
             {
                 return;
             }
         }
-        bool isFwToFw = fromFieldType == FieldRange.FIELD_RANGE_ATTACK_FW && toFieldType == FieldRange.FIELD_RANGE_ATTACK_FW;
-        bool isBackToBack = fromFieldType == FieldRange.FIELD_RANGE_DEF_CB && toFieldType == FieldRange.FIELD_RANGE_DEF_CB;
+        bool isFwToFw = fromFieldType == FieldRange.FIELD_FORWARD && toFieldType == FieldRange.FIELD_FORWARD;
+        bool isBackToBack = fromFieldType == FieldRange.FIELD_DEFENDER && toFieldType == FieldRange.FIELD_DEFENDER;
 
         if (isFwToFw || isBackToBack)
         {
@@ -989,7 +989,7 @@ public class FieldPlayerAI : MonoBehaviour
                 }
             }
             // Bicycle kicks are not offered for balls landing in the defensive zone.
-            if (toFieldType != FieldRange.FIELD_RANGE_DEF_CB)
+            if (toFieldType != FieldRange.FIELD_DEFENDER)
             {
                 GameDirection dirBicycle;
                 if (mPs.mSide == GameSide.A)
@@ -1123,7 +1123,7 @@ public class FieldPlayerAI : MonoBehaviour
         bool wantToFall = false;
         if (fpAiOpp.mState == FieldPlayerAI.STATE_CONTROLLING)
         {
-            if (fpAiOpp.mControllerAction.mAction == ControllerAction.CONTROLLER_ACTION_DASH)
+            if (fpAiOpp.mControllerAction.mAction == ControllerAction.ACTION_DASH)
             {
                 wantToFall = true;
             }
@@ -1280,7 +1280,7 @@ public class FieldPlayerAI : MonoBehaviour
                     sp.mScore = 0;
                     float optDis;
                     FieldRange frSP = mTeamFieldRange.GetFieldRangeFromXPos(sp.mPoint.x);
-                    if (frSP.mFieldType == FieldRange.FIELD_RANGE_ATTACK_FW)
+                    if (frSP.mFieldType == FieldRange.FIELD_FORWARD)
                     {
                         optDis = DISTANCE_OPTIMAL_SUPPORT_IN_OPPONENT_BOX;
                     }
@@ -1365,7 +1365,7 @@ public class FieldPlayerAI : MonoBehaviour
         float optDis = 0f;
         // Check distance
         FieldRange frSP = mTeamFieldRange.GetFieldRangeFromXPos(supportPoint.x);
-        if (frSP.mFieldType == FieldRange.FIELD_RANGE_ATTACK_FW)
+        if (frSP.mFieldType == FieldRange.FIELD_FORWARD)
         {
             optDis = DISTANCE_OPTIMAL_SUPPORT_IN_OPPONENT_BOX;
         }
@@ -1396,16 +1396,16 @@ public class FieldPlayerAI : MonoBehaviour
         FieldRange mfr = mTeamFieldRange.GetFieldRangeFromFieldPostion(mPs.mFieldPosition);
         switch (mfr.mFieldType)
         {
-            case FieldRange.FIELD_RANGE_DEF_CB:
+            case FieldRange.FIELD_DEFENDER:
                 FindPositionAttackForDefender();
                 break;
-            case FieldRange.FIELD_RANGE_ATTACK_DMF:
+            case FieldRange.FIELD_DEFENSE_MF:
                 FindPositionAttackForDMF();
                 break;
-            case FieldRange.FIELD_RANGE_ATTACK_AMF:
+            case FieldRange.FIELD_ATTACK_MF:
                 FindPositionAttackForAMF();
                 break;
-            case FieldRange.FIELD_RANGE_ATTACK_FW:
+            case FieldRange.FIELD_FORWARD:
                 FindPositionAttackForFW();
                 break;
         }
@@ -1735,10 +1735,10 @@ public class FieldPlayerAI : MonoBehaviour
         FieldRange mfr = mTeamFieldRange.GetFieldRangeFromFieldPostion(mPs.mFieldPosition);
         switch (mfr.mFieldType)
         {
-            case FieldRange.FIELD_RANGE_DEF_CB:
+            case FieldRange.FIELD_DEFENDER:
                 FindPositionDefenseForDefender();
                 break;
-            case FieldRange.FIELD_RANGE_ATTACK_DMF:
+            case FieldRange.FIELD_DEFENSE_MF:
                 FindPositionDefenseForDMF();
                 break;
             default:
@@ -1845,7 +1845,7 @@ public class FieldPlayerAI : MonoBehaviour
                 toMove *= -1;
             }
             float xPointLn = frPs.GetXLineRangeUpward() + toMove;
-            if (mPs.mFieldPosition == FieldPosition.DF)
+            if (mPs.mFieldPosition == FieldPosition.CB)
             {
                 yPoint = mPointInit.y + yNear;
             }
@@ -1999,7 +1999,7 @@ public class FieldPlayerAI : MonoBehaviour
             // While the reaction delay runs, the player keeps its current heading, but it can
             // still collect a low ball.
             mPs.RunByAngle(mPs.mMovingAngle, deltaTime);
-            if (bs.mTypePass == BallTool.PASS_LOW)
+            if (bs.mTypePass == BallScript.TYPE_PASS_LOW)
             {
                 CheckCatchLowStopBall();
             }
@@ -2046,7 +2046,7 @@ public class FieldPlayerAI : MonoBehaviour
         
         bool isOkForServer = mPs.RunToPoint(posCalculateRun, deltaTime, true);       
         
-        if (bs.mTypePass == BallTool.PASS_LOW)
+        if (bs.mTypePass == BallScript.TYPE_PASS_LOW)
         {
             CheckCatchLowStopBall();
         }
@@ -2066,7 +2066,7 @@ public class FieldPlayerAI : MonoBehaviour
             List<CatchBallInfo> lst = new List<CatchBallInfo>();
             // In the defensive zone only a low stop is offered; elsewhere a high or chest stop may
             // be chosen at random.
-            if (frBall.mFieldType == FieldRange.FIELD_RANGE_DEF_CB)
+            if (frBall.mFieldType == FieldRange.FIELD_DEFENDER)
             {
                 lst.Add(ciLow);
             }
@@ -2149,7 +2149,7 @@ public class FieldPlayerAI : MonoBehaviour
             }
             mLastTimeSendChaseBall = Time.time;
         }
-        if (bs.mTypePass == BallTool.PASS_LOW)
+        if (bs.mTypePass == BallScript.TYPE_PASS_LOW)
         {
             CheckCatchLowStopBall();
         }
@@ -2167,7 +2167,7 @@ public class FieldPlayerAI : MonoBehaviour
             FieldRange frBall = mTeamFieldRange.GetFieldRangeFromXPos(posBall.x);
 
             List<CatchBallInfo> lstInto = new List<CatchBallInfo>();
-            if (frBall.mFieldType == FieldRange.FIELD_RANGE_DEF_CB)
+            if (frBall.mFieldType == FieldRange.FIELD_DEFENDER)
             {
                 lstInto.Add(ciLow);
             }
@@ -2226,7 +2226,7 @@ public class FieldPlayerAI : MonoBehaviour
         int subState = mCatchBallInfo.playerSubState;
         switch (subState)
         {
-            case CatchBallInfo.SUB_STATUS_RUN:
+            case CatchBallInfo.PLAYER_RUN_TO_ACTION_POINT:
                 bool reached = mPs.RunToPoint(mCatchBallInfo.mPointRunTo, deltaTime);
                 // The run target is sent once per contact plan, on its first update.
                 if (!mSendMakeBallContactRunTo)
@@ -2240,7 +2240,7 @@ public class FieldPlayerAI : MonoBehaviour
                 if (reached)
                 {
                     mCatchBallInfo.mCountTimeWait = 0;
-                    mCatchBallInfo.playerSubState = CatchBallInfo.SUB_STATUS_WAIT;
+                    mCatchBallInfo.playerSubState = CatchBallInfo.PLAYER_WAIT_FOR_ACTION;
                     // A bicycle kick faces away from the action direction; other air actions face
                     // toward it. Low stops keep their facing.
                     if (action == CatchBallInfo.ACTION_BICYCLE_KICK)
@@ -2280,7 +2280,7 @@ public class FieldPlayerAI : MonoBehaviour
                     CheckCatchLowStopBall();
                 }
                 break;
-            case CatchBallInfo.SUB_STATUS_WAIT:
+            case CatchBallInfo.PLAYER_WAIT_FOR_ACTION:
                 if (action == CatchBallInfo.ACTION_LOW_STOP)
                 {
                     CheckCatchLowStopBall();
@@ -2289,7 +2289,7 @@ public class FieldPlayerAI : MonoBehaviour
                 mCatchBallInfo.mCountTimeWait += deltaTime;
                 if (mCatchBallInfo.mCountTimeWait >= mCatchBallInfo.mTimeWait)
                 {
-                    mCatchBallInfo.playerSubState = CatchBallInfo.SUB_STATUS_CHALLENGE;
+                    mCatchBallInfo.playerSubState = CatchBallInfo.PLAYER_ON_ACTION_ANIMATION;
 
                     Vector2 posPlayer = mPs.GetCurrentPosition();
 
@@ -2328,14 +2328,14 @@ public class FieldPlayerAI : MonoBehaviour
                                 mnp.PlayerMakeAnimation(mPs.mPlayerId, 11, posPlayer);
                             }
                             break;
-                        case CatchBallInfo.ACTION_CHEST_STOP_TOP:
+                        case CatchBallInfo.ACTION_CHEST_STOP:
                             mPs.AniChestStopBall();
                             if (mnp != null)
                             {
                                 mnp.PlayerMakeAnimation(mPs.mPlayerId, 9, posPlayer);
                             }
                             break;
-                        case CatchBallInfo.ACTION_SLIDE_SHOT:
+                        case CatchBallInfo.ACTION_SLIDE_BALL:
                             if (mTeamAi.mMakeActionForAirBall)
                             {
                                 mPs.AniSlideShot();
@@ -2352,7 +2352,7 @@ public class FieldPlayerAI : MonoBehaviour
                     }
                 }
                 break;
-            case CatchBallInfo.SUB_STATUS_CHALLENGE:
+            case CatchBallInfo.PLAYER_ON_ACTION_ANIMATION:
                 bool winAirCompetition = true;
                 // Only contested plans consult the ball's catch arbitration; plans registered
                 // through CheckAirBall clear this flag.
@@ -2373,10 +2373,10 @@ public class FieldPlayerAI : MonoBehaviour
                     case CatchBallInfo.ACTION_HIGH_STOP:
                         isAvailAbility = mPs.mHighStopAvailable;
                         break;
-                    case CatchBallInfo.ACTION_CHEST_STOP_TOP:
+                    case CatchBallInfo.ACTION_CHEST_STOP:
                         isAvailAbility = mPs.mChestStopAvailable;
                         break;
-                    case CatchBallInfo.ACTION_SLIDE_SHOT:
+                    case CatchBallInfo.ACTION_SLIDE_BALL:
                         isAvailAbility = mPs.mSlideShotAvailable;
                         break;
                 }
@@ -2387,11 +2387,11 @@ public class FieldPlayerAI : MonoBehaviour
                     bool isContactSuccess = ProcessContactBall(action, mCatchBallInfo.mDirection);
                     if (isContactSuccess)
                     {
-                        mCatchBallInfo.playerSubState = CatchBallInfo.SUB_STATUS_AFTER_CONTACT;
+                        mCatchBallInfo.playerSubState = CatchBallInfo.PLAYER_ACTION_DONE;
                     }
                 }
                 break;
-            case CatchBallInfo.SUB_STATUS_AFTER_CONTACT:
+            case CatchBallInfo.PLAYER_ACTION_DONE:
                 switch (action)
                 {
                     case CatchBallInfo.ACTION_BICYCLE_KICK:
@@ -2412,13 +2412,13 @@ public class FieldPlayerAI : MonoBehaviour
                             Wait();
                         }
                         break;
-                    case CatchBallInfo.ACTION_CHEST_STOP_TOP:
+                    case CatchBallInfo.ACTION_CHEST_STOP:
                         if (!mPs.mChestStopAvailable)
                         {
                             Wait();
                         }
                         break;
-                    case CatchBallInfo.ACTION_SLIDE_SHOT:
+                    case CatchBallInfo.ACTION_SLIDE_BALL:
                         if (!mPs.mSlideShotAvailable)
                         {
                             Wait();
@@ -2534,7 +2534,7 @@ public class FieldPlayerAI : MonoBehaviour
             case CatchBallInfo.ACTION_BICYCLE_KICK:
                 relativePointAction = mPs.GetLocalPointBicycle(actionDirection);
                 break;
-            case CatchBallInfo.ACTION_CHEST_STOP_TOP:
+            case CatchBallInfo.ACTION_CHEST_STOP:
                 relativePointAction = mPs.GetLocalPointChestStop(actionDirection);
                 break;
             case CatchBallInfo.ACTION_HEADER:
@@ -2543,7 +2543,7 @@ public class FieldPlayerAI : MonoBehaviour
             case CatchBallInfo.ACTION_HIGH_STOP:
                 relativePointAction = mPs.GetLocalPointHighStop(actionDirection);
                 break;
-            case CatchBallInfo.ACTION_SLIDE_SHOT:
+            case CatchBallInfo.ACTION_SLIDE_BALL:
                 relativePointAction = mPs.GetLocalPointSlide(actionDirection);
                 break;
         }
@@ -2561,7 +2561,7 @@ public class FieldPlayerAI : MonoBehaviour
         {
             PushFallAllFailRegisterOpponent();
             if (actionType == CatchBallInfo.ACTION_HEADER 
-                || actionType == CatchBallInfo.ACTION_SLIDE_SHOT
+                || actionType == CatchBallInfo.ACTION_SLIDE_BALL
                 || actionType == CatchBallInfo.ACTION_BICYCLE_KICK)
             {
                 Waypoints wp = MatchSceneScript.Instance.mGameStats.mWayPoint;
@@ -2591,8 +2591,8 @@ public class FieldPlayerAI : MonoBehaviour
                 {
                     FieldRange frb = mTeamFieldRange.GetFieldRangeFromXPos(posBall.x);
 
-                    bool canMakeSuperPass = frb.mFieldType == FieldRange.FIELD_RANGE_ATTACK_FW
-                                            || (frb.HasPassedHalfFieldRange(posBall.x) && frb.mFieldType == FieldRange.FIELD_RANGE_ATTACK_AMF);
+                    bool canMakeSuperPass = frb.mFieldType == FieldRange.FIELD_FORWARD
+                                            || (frb.HasPassedHalfFieldRange(posBall.x) && frb.mFieldType == FieldRange.FIELD_ATTACK_MF);
 
                     PlayerMatchInfo pmic = mTeamAi.GetPlayerMatchInfo(mPs.mPlayerId);
                     FindPassResult findPlayerRes = FindPlayerToPass();
@@ -2656,7 +2656,7 @@ public class FieldPlayerAI : MonoBehaviour
                     }
                 }
             }
-            else if (actionType == CatchBallInfo.ACTION_CHEST_STOP_TOP || actionType == CatchBallInfo.ACTION_HIGH_STOP)
+            else if (actionType == CatchBallInfo.ACTION_CHEST_STOP || actionType == CatchBallInfo.ACTION_HIGH_STOP)
             {
                 float distMove = Random.Range(0.5f, 1.2f);
                 float yBall = mPs.GetWorldSpacePointKeepBall().y;
@@ -2736,7 +2736,7 @@ public class FieldPlayerAI : MonoBehaviour
         
 		switch (mControllerAction.mAction)
 		{
-			case ControllerAction.CONTROLLER_ACTION_RUN_FORWARD:
+			case ControllerAction.ACTION_RUN_FORWARD:
                 if (mPs.mOnFocus)
                 {
                     mPs.RunByController(deltaTime);
@@ -2747,7 +2747,7 @@ public class FieldPlayerAI : MonoBehaviour
                     ProcessRunForward(deltaTime);
                 }                
 				break;
-			case ControllerAction.CONTROLLER_ACTION_DRIBBLE:
+			case ControllerAction.ACTION_DRIBBLE:
 				bool reachDribble = mPs.RunToPoint(mControllerAction.mPointDribbleTo, deltaTime);
 				if (reachDribble)
 				{
@@ -2759,7 +2759,7 @@ public class FieldPlayerAI : MonoBehaviour
 					mControllerAction.DecideRunForward();
 				}
 				break;
-			case ControllerAction.CONTROLLER_ACTION_DASH:
+			case ControllerAction.ACTION_DASH:
 				bool reachDash = mPs.DashToPoint(mControllerAction.mPointDashTo, deltaTime);
 				if (reachDash)
 				{
@@ -2812,16 +2812,16 @@ public class FieldPlayerAI : MonoBehaviour
 		Vector2 posCurrent = mPs.GetCurrentPosition();
 		switch (mControllerAction.mAction)
 		{
-			case ControllerAction.CONTROLLER_ACTION_RUN_FORWARD:
+			case ControllerAction.ACTION_RUN_FORWARD:
 				// Run-forward targets a point 10 units ahead in x; the name says y but only x
 				// changes.
 				float yTarget = mPs.mSide == GameSide.A ? 10f : -10f;
 				posTarget = posCurrent + new Vector2(yTarget, 0);
 				break;
-			case ControllerAction.CONTROLLER_ACTION_DASH:
+			case ControllerAction.ACTION_DASH:
 				posTarget = mControllerAction.mPointDashTo;
 				break;
-			case ControllerAction.CONTROLLER_ACTION_DRIBBLE:
+			case ControllerAction.ACTION_DRIBBLE:
 				posTarget = mControllerAction.mPointDribbleTo;
 				break;
 		}
@@ -2900,15 +2900,15 @@ public class FieldPlayerAI : MonoBehaviour
 	private void ProcessRunForward(float deltaTime)
 	{
 		FieldRange frCurrent = mTeamFieldRange.GetFieldRangeFromXPos(mPs.GetCurrentPosition().x);
-		if (frCurrent.mFieldType == FieldRange.FIELD_RANGE_ATTACK_AMF)
+		if (frCurrent.mFieldType == FieldRange.FIELD_ATTACK_MF)
 		{
 			FindAttackTacticInRangeAMF(deltaTime);
 		}
-		else if (frCurrent.mFieldType == FieldRange.FIELD_RANGE_ATTACK_FW)
+		else if (frCurrent.mFieldType == FieldRange.FIELD_FORWARD)
 		{
             FindAttackTacticInRangeFW(deltaTime);
 		}
-		else if (frCurrent.mFieldType == FieldRange.FIELD_RANGE_ATTACK_DMF)
+		else if (frCurrent.mFieldType == FieldRange.FIELD_DEFENSE_MF)
 		{
 			FindAttackTacticInRangeDM(deltaTime);
 		}
@@ -3155,7 +3155,7 @@ public class FieldPlayerAI : MonoBehaviour
 			}
 			
 			PassTimeAndType pt = Utils.GetTimeToPass(distMatePass);
-			if (isPassThroughOpp && pt.type == BallTool.PASS_LOW)
+			if (isPassThroughOpp && pt.type == BallScript.TYPE_PASS_LOW)
 			{
 				po.mScore += markAgressiveScore;
                 po.mStrScore += "\n - 12 Pass: Can be block";
@@ -3215,10 +3215,10 @@ public class FieldPlayerAI : MonoBehaviour
 
         if (poBest != null)
         {
-            int qual = FindPassResult.LV_CHOICE_QUALITY;
+            int qual = FindPassResult.POSITION_QUALITY_GOOD;
             if (poBest.mScore < FindPassResult.FLT_CHOICE_QUALITY)
             {
-                qual = FindPassResult.LV_CHOICE_WORSE;
+                qual = FindPassResult.POSITION_QUALITY_BAD;
             }
             return new FindPassResult(poBest.mGoPlayer, qual, poBest);
         }
@@ -3283,7 +3283,7 @@ public class FieldPlayerAI : MonoBehaviour
 			}
 			
 			PassTimeAndType pt = Utils.GetTimeToPass(distMatePass);
-			if (isPassThroughOpp && pt.type == BallTool.PASS_LOW)
+			if (isPassThroughOpp && pt.type == BallScript.TYPE_PASS_LOW)
 			{
 				po.mScore += markAgressiveScore;
                 po.mStrScore += "\n - : Can be block";
@@ -3366,10 +3366,10 @@ public class FieldPlayerAI : MonoBehaviour
 
         if (poBest != null)
         {
-            int qual = FindPassResult.LV_CHOICE_QUALITY;
+            int qual = FindPassResult.POSITION_QUALITY_GOOD;
             if (poBest.mScore < FindPassResult.FLT_CHOICE_QUALITY)
             {
-                qual = FindPassResult.LV_CHOICE_WORSE;
+                qual = FindPassResult.POSITION_QUALITY_BAD;
             }
             return new FindPassResult(poBest.mGoPlayer, qual, poBest);
         }
@@ -3676,7 +3676,7 @@ public class FieldPlayerAI : MonoBehaviour
         }
         switch (mInBoxAction.mAction)
         {
-            case InBoxAction.ACTION_DIRECT_SHOT:
+            case InBoxAction.MAKE_DIRECT_SHOT:
                 if (hasReachToPoint || outOfStamina)
                 {
                     ShootToOpponentGoal();
@@ -3686,10 +3686,10 @@ public class FieldPlayerAI : MonoBehaviour
                     mPs.RunToPoint(mInBoxAction.mPointRunTo, deltaTime);
                 }
                 break;
-            case InBoxAction.ACTION_PASS_ACROSS:
+            case InBoxAction.PASS_ACROSS_GOAL:
                 if (hasReachToPoint || outOfStamina)
                 {
-                    GameObject goGoal = mTeamAi.GetPlayerNearestOpponentGoalInFieldRange(FieldRange.FIELD_RANGE_ATTACK_FW, mPs.mPlayerId);
+                    GameObject goGoal = mTeamAi.GetPlayerNearestOpponentGoalInFieldRange(FieldRange.FIELD_FORWARD, mPs.mPlayerId);
                     if (goGoal != null)
                     {
                         Vector2 posMe = mPs.GetCurrentPosition();
@@ -3736,7 +3736,7 @@ public class FieldPlayerAI : MonoBehaviour
                     mPs.RunToPoint(mInBoxAction.mPointRunTo, deltaTime);
                 }
                 break;
-            case InBoxAction.ACTION_PASS_HEADER:
+            case InBoxAction.PASS_FOR_HEADER:
                 if (hasReachToPoint || outOfStamina)
                 {
                     Vector2 posPassHeader = GetPointToPassHeader();
@@ -3759,7 +3759,7 @@ public class FieldPlayerAI : MonoBehaviour
         Vector2 posCurent = mPs.GetCurrentPosition();
         Vector2 posGoal = mPs.mSide == GameSide.A ? wp.pointMidGoalB : wp.pointMidGoalA;
         float goalWidth = wp.mGoalWidth;
-        GameObject goGoal = mTeamAi.GetPlayerNearestOpponentGoalInFieldRange(FieldRange.FIELD_RANGE_ATTACK_FW, mPs.mPlayerId);
+        GameObject goGoal = mTeamAi.GetPlayerNearestOpponentGoalInFieldRange(FieldRange.FIELD_FORWARD, mPs.mPlayerId);
 
         float diffPassX = Random.Range(0.1f, 0.4f) * goalWidth * (mPs.mSide == GameSide.A ? 1 : -1);
         // The cross lands 0.8 to 1.4 goal widths beyond the goal centre on this player's side in
@@ -3816,7 +3816,7 @@ public class FieldPlayerAI : MonoBehaviour
         float xForward = xLineBack;
         // Crosses and header passes carry the ball 60 to 80% into the current zone; direct shots
         // only 10 to 40%.
-        if (inBoxWay == InBoxAttack.PASS_ACROSS || inBoxWay == InBoxAttack.PASS_HEADER)
+        if (inBoxWay == InBoxAttack.PASS_ACROSS_GOAL || inBoxWay == InBoxAttack.PASS_HEADER)
         {
 
             float disMoveFw = rangeLen * Random.Range(0.6f, 0.8f);
@@ -3846,7 +3846,7 @@ public class FieldPlayerAI : MonoBehaviour
         
 		UnityEngine.Vector2 point = new UnityEngine.Vector2(xForward, yMiddle);
 		
-        if (inBoxWay == InBoxAttack.PASS_ACROSS)
+        if (inBoxWay == InBoxAttack.PASS_ACROSS_GOAL)
         {
             bool doDirectShot = false;
             // A pass across the goal is a team-wide resource; when it is used up, the player
@@ -3907,7 +3907,7 @@ public class FieldPlayerAI : MonoBehaviour
             if (findPlayerRes != null)
             {
                 bool isPassIn1_2HalfFwRange = false;
-                if (findPlayerRes.mPositionQuality == FindPassResult.LV_CHOICE_QUALITY)
+                if (findPlayerRes.mPositionQuality == FindPassResult.POSITION_QUALITY_GOOD)
                 {
                     isPassIn1_2HalfFwRange = Utils.GetAChance(70);
                 }
@@ -3965,11 +3965,11 @@ public class FieldPlayerAI : MonoBehaviour
             {
                 bool isPassIn2Range = false;
                 // Defenders always pass when a target exists.
-                if (mPs.mFieldPosition == FieldPosition.DF)
+                if (mPs.mFieldPosition == FieldPosition.CB)
                 {
                     isPassIn2Range = true;
                 }
-                else if (findPlayerRes.mPositionQuality == FindPassResult.LV_CHOICE_QUALITY)
+                else if (findPlayerRes.mPositionQuality == FindPassResult.POSITION_QUALITY_GOOD)
                 {
 
                     isPassIn2Range = Utils.GetAChance(80);
@@ -4349,12 +4349,12 @@ public class FieldPlayerAI : MonoBehaviour
                 break;
             case CHEERING_HAPPY:
                 mPs.AniCheer();
-                if (mPs.mCurrentAnimation == PlayerScript.ANIM_CHEERING)
+                if (mPs.mCurrentAnimation == PlayerScript.ANIMATION_CHEERING)
                 {
                     MatchNetworkProcessor mnpc = MatchSceneScript.Instance.mMatchNetworkProcessor;
                     if (mnpc != null)
                     {
-                        mnpc.PlayerMakeAnimation(mPs.mPlayerId, PlayerScript.ANIM_CHEERING, mPs.GetCurrentPosition());
+                        mnpc.PlayerMakeAnimation(mPs.mPlayerId, PlayerScript.ANIMATION_CHEERING, mPs.GetCurrentPosition());
                     }                    
                     // 99 is an unused sub-state that ends the cheer; the animation message is sent
                     // once.
@@ -4847,7 +4847,7 @@ public class FieldPlayerAI : MonoBehaviour
 				
                 if (fpAiTarget.mState == FieldPlayerAI.STATE_CONTROLLING)
                 {
-                    if (fpAiTarget.mControllerAction.mAction == ControllerAction.CONTROLLER_ACTION_DASH)
+                    if (fpAiTarget.mControllerAction.mAction == ControllerAction.ACTION_DASH)
                     {
                         wantToFall = true;
                     }
@@ -4920,7 +4920,7 @@ public class FieldPlayerAI : MonoBehaviour
             bool wantToFall = false;
             if (fAi.mState == FieldPlayerAI.STATE_CONTROLLING)
             {
-                if (fAi.mControllerAction.mAction == ControllerAction.CONTROLLER_ACTION_DASH)
+                if (fAi.mControllerAction.mAction == ControllerAction.ACTION_DASH)
                 {
                     wantToFall = true;
                 }
@@ -4997,7 +4997,7 @@ public class FieldPlayerAI : MonoBehaviour
             {
                 posXMoveTo = frAmf.GetXHalfFieldRange();
             }
-            else if (fPosition == FieldPosition.DF || fPosition == FieldPosition.WB)
+            else if (fPosition == FieldPosition.CB || fPosition == FieldPosition.WB)
             {
                 posXMoveTo = frDmf.GetXLineRangeBackward();
             }
@@ -5016,7 +5016,7 @@ public class FieldPlayerAI : MonoBehaviour
             {
                 posXMoveTo = frDef.GetXHalfFieldRange();
             }
-            else if (fPosition == FieldPosition.DF || fPosition == FieldPosition.WB)
+            else if (fPosition == FieldPosition.CB || fPosition == FieldPosition.WB)
             {
                 posXMoveTo = frDef.GetXHalfFieldRange();
             }

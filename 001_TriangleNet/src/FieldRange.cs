@@ -20,7 +20,7 @@ public class TeamFieldRange
 
         // A left team defends from x0 upward, so its defender zone is x0..x1. A right team mirrors
         // this, with defenders at x3..x4 and forwards at x0..x1.
-        if (side == GameSide.LEFT)
+        if (side == GameSide.A)
         {
             mFieldDefender = new FieldRange(FieldRange.FIELD_DEFENDER, side, x0, x1);
             mFieldDefenseMf = new FieldRange(FieldRange.FIELD_DEFENSE_MF, side, x1, x2);
@@ -63,7 +63,7 @@ public class TeamFieldRange
         // Outside every zone, or on a boundary, a point behind the team's own end maps to
         // defenders and anything else maps to forwards. Example for LEFT with x0 = 0: posX = -1
         // gives defenders, posX = 2 on a boundary gives forwards.
-        if (mSide == GameSide.LEFT)
+        if (mSide == GameSide.A)
         {
             if (posX < mFieldDefender.mX1)
             {
@@ -81,7 +81,7 @@ public class TeamFieldRange
 
     public FieldRange GetFieldRangeFromFieldPostion(FieldPosition fieldPos)
     {
-        if (fieldPos == FieldPosition.GK || fieldPos == FieldPosition.WB)
+        if (fieldPos == FieldPosition.CB || fieldPos == FieldPosition.WB)
         {
             return mFieldDefender;
         }
@@ -150,7 +150,7 @@ public class FieldRange
     {
         float xHalf = 0;
 
-        if (mSide == GameSide.LEFT)
+        if (mSide == GameSide.A)
         {
             xHalf = mX1 + (GetRangeLength() / 2);
             return (xCheck > xHalf); //x position must lager than Middle position
@@ -166,7 +166,7 @@ public class FieldRange
     {
         float xOneThird = 0;
 
-        if (mSide == GameSide.LEFT)
+        if (mSide == GameSide.A)
         {
             xOneThird = mX1 + (GetRangeLength() / 3f);
             return (xCheck > xOneThird);
@@ -182,7 +182,7 @@ public class FieldRange
     {
         float xTwoThird = 0;
 
-        if (mSide == GameSide.LEFT)
+        if (mSide == GameSide.A)
         {
             // The fraction is measured from the team's own end. Example: range 0..30 for LEFT
             // gives 20; for RIGHT it gives 30 - 20 = 10.
@@ -200,7 +200,7 @@ public class FieldRange
     {
         float xThreeFourth = 0;
 
-        if (mSide == GameSide.LEFT)
+        if (mSide == GameSide.A)
         {
             xThreeFourth = mX1 + (GetRangeLength() / 4f) * 3;
             return (xCheck > xThreeFourth);
@@ -216,7 +216,7 @@ public class FieldRange
     {
         float xTwoThird = 0;
 
-        if (mSide == GameSide.LEFT)
+        if (mSide == GameSide.A)
         {
             xTwoThird = mX1 + (GetRangeLength() / 3f) * 2;
         }
@@ -231,7 +231,7 @@ public class FieldRange
     {
         float xOneThird = 0;
 
-        if (mSide == GameSide.LEFT)
+        if (mSide == GameSide.A)
         {
             xOneThird = mX1 + (GetRangeLength() / 3f);
         }
@@ -246,7 +246,7 @@ public class FieldRange
     {
         float xHalf = 0;
 
-        if (mSide == GameSide.LEFT)
+        if (mSide == GameSide.A)
         {
             xHalf = mX1 + (GetRangeLength() / 2);
         }
@@ -262,7 +262,7 @@ public class FieldRange
     /// </summary>
     public float GetXLineRangeUpward()
     {
-        if (mSide == GameSide.LEFT)
+        if (mSide == GameSide.A)
         {
             return mX2;
         }
@@ -274,7 +274,7 @@ public class FieldRange
     /// </summary>
     public float GetXLineRangeBackward()
     {
-        if (mSide == GameSide.LEFT)
+        if (mSide == GameSide.A)
         {
             return mX1;
         }

@@ -1410,7 +1410,7 @@ public class GameController : MonoBehaviour, IDragHandler, IEndDragHandler, IBeg
         if (fieldRange.mFieldType == 4)
         {
             InBoxAttack action = Utils.CalculateInBoxAttackMethod(playerScript);
-            if (action == InBoxAttack.PASS)
+            if (action == InBoxAttack.PASS_ACROSS_GOAL)
             {
                 Vector2 pointForPass = fieldAi.GetPointToPassHeader();
                 Vector2 pointReal = Utils.GetPassPointHeaderWithGauge(pointFrom, pointForPass, gauge);
@@ -1584,7 +1584,7 @@ public class GameController : MonoBehaviour, IDragHandler, IEndDragHandler, IBeg
             float time = Utils.GetTimeToPass(dist).duration;
             // The pass is moved 3 units along x. The sign flips when the receiver faces right.
             float extDist = 3;
-            if (playerPassToScript.mFacing == BasePlayerScript.FACING_RIGHT)
+            if (playerPassToScript.mFacing == GameDirection.Right)
             {
                 extDist *= -1;
             }

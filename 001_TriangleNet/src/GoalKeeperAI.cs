@@ -106,7 +106,7 @@ public class GoalKeeperAI : MonoBehaviour {
 
 	void Start() {
 		this.mGs = this.GetComponent<GoalKeeperScript>();
-		if (this.mGs.mSide == GoalKeeperScript.Side.LEFT) {
+		if (this.mGs.mSide == GameSide.A) {
 			this.mGs.FaceRight();
 		} else {
 			this.mGs.FaceLeft();
@@ -114,9 +114,9 @@ public class GoalKeeperAI : MonoBehaviour {
 		this.Idle(1.0f);
 	}
 
-	public void LoadWayPoints(MatchData.Waypoints wps) {
+	public void LoadWayPoints(Waypoints wps) {
 		GoalKeeperScript gs = this.GetComponent<GoalKeeperScript>();
-		if (gs.mSide == GoalKeeperScript.Side.LEFT) {
+		if (gs.mSide == GameSide.A) {
 			this.mPointGoalTop = wps.pointGoalA1;
 			this.mPointGoalBottom = wps.pointGoalA2;
 			this.mPointGoalKeeperTop = wps.pointGoalKeeperTopA;
@@ -380,7 +380,7 @@ public class GoalKeeperAI : MonoBehaviour {
 		float xG = fw / 2f;
 		float yG = fh / 8f;
 
-		float towardX = (this.mGs.mSide == GoalKeeperScript.Side.LEFT ? 1 : -1) * xG * UnityEngine.Random.Range(0.7f, 0.9f);
+		float towardX = (this.mGs.mSide == GameSide.A ? 1 : -1) * xG * UnityEngine.Random.Range(0.7f, 0.9f);
 		float towardY = (Utils.GetAChance(50) ? 1 : -1) * yG * UnityEngine.Random.Range(0.8f, 1f);
 		Vector2 pointGoalKick = this.mGs.GetCurrentPosition() + new Vector2(towardX, towardY);
 		return pointGoalKick;
@@ -599,7 +599,7 @@ public class GoalKeeperAI : MonoBehaviour {
 			// 90 to 100 percent of it.
 			float yG = fh / 9;
 
-			float towardX = (this.mGs.mSide == GoalKeeperScript.Side.LEFT ? 1 : -1) * xG * UnityEngine.Random.Range(0.7f, 0.9f);
+			float towardX = (this.mGs.mSide == GameSide.A ? 1 : -1) * xG * UnityEngine.Random.Range(0.7f, 0.9f);
 			float towardY = (Utils.GetAChance(50) ? 1 : -1) * yG * UnityEngine.Random.Range(0.9f, 1f);
 			Vector2 pointClear = this.mGs.GetCurrentPosition() + new Vector2(towardX, towardY);
 
@@ -615,7 +615,7 @@ public class GoalKeeperAI : MonoBehaviour {
 	private void UpdateCoverGoal(float deltaTime) {
 		BallScript bs = MatchSceneScript.Instance.mGameStats.GetBallScript();
 
-		if (this.mGs.mSide == GoalKeeperScript.Side.LEFT) {
+		if (this.mGs.mSide == GameSide.A) {
 			this.mGs.FaceRight();
 		} else {
 			this.mGs.FaceLeft();
@@ -692,7 +692,7 @@ public class GoalKeeperAI : MonoBehaviour {
 		// sent position stays steady.
 		if (distanceToNewPoint > 0.5f) {
 			this.mPointRunToCover = co;
-			MatchData.Waypoints wps = MatchSceneScript.Instance.mGameStats.mWayPoint;
+			Waypoints wps = MatchSceneScript.Instance.mGameStats.mWayPoint;
 			if (this.mPointRunToCover.y + GoalKeeperAI.MIN_DISTANCE_TO_POLE_TOP > this.mPointGoalTop.y) {
 				//clamp to top
 				this.mPointRunToCover = new Vector2(this.mPointGoalKeeperTop.x, this.mPointGoalTop.y - GoalKeeperAI.MIN_DISTANCE_TO_POLE_TOP);
@@ -759,9 +759,9 @@ public class GoalKeeperAI : MonoBehaviour {
 		}
 
 		// A ball heading away from this keeper's goal is ignored.
-		if (this.mGs.mSide == GoalKeeperScript.Side.LEFT && bs.bezierEquation.GetDirection() == GameDirection.Right) {   //bi bat
+		if (this.mGs.mSide == GameSide.A && bs.bezierEquation.GetDirection() == GameDirection.Right) {   //bi bat
 			return;
-		} else if (this.mGs.mSide == GoalKeeperScript.Side.RIGHT && bs.bezierEquation.GetDirection() == GameDirection.Left) {
+		} else if (this.mGs.mSide == GameSide.B && bs.bezierEquation.GetDirection() == GameDirection.Left) {
 			return;
 		}
 

@@ -150,7 +150,7 @@ public class GoalKeeperScript : BasePlayerScript
 		string nameSpriteFlyUp;
 		string nameSpriteFlyDown;
 
-		if(mUniform == GoalKeeperUniform.KIT_1)
+		if(mUniform == GoalKeeperUniform.BackWhite)
 		{
 			//sleeve (mass role -sleeve)
 			nameLeftShoulder = "goal_keeper_1";

@@ -1,10 +1,4 @@
 using UnityEngine;
-using MatchEnums;
-
-using com.ootii.Helpers;
-
-using PbMethodLib.Proto;
-using grepgame;
 
 /// <summary>
 /// Trigger on one part of a goal frame; when the ball shadow enters it while a goal is being
@@ -84,7 +78,7 @@ public class GoalTriggerScript : MonoBehaviour {
 
 						Waypoints wayPoints = MatchSceneScript.Instance.mGameStats.mWayPoint;
 						Vector2 p1, p2;
-						if (mSide == GameSide.LeftSide) {
+						if (mSide == GameSide.A) {
 							p1 = wayPoints.pointGoalA1;
 							p2 = wayPoints.pointGoalA2;  
 						}
@@ -97,7 +91,7 @@ public class GoalTriggerScript : MonoBehaviour {
 						// between the two goal waypoints for this side.
 						float dist = Utils.GetDistanceFromPointToLine( go.transform.localPosition, p1, p2 );
 						if (dist < 0.7f) {
-						GGSoundManager.getInstance().playSFX("post_hit");
+						weldarel.GGSoundManager.getInstance().playSFX("post_hit");
 						}
 					}
 
@@ -119,8 +113,8 @@ public class GoalTriggerScript : MonoBehaviour {
 				float angleNew = 0;
 				// Angles are in radians: r90 is a quarter turn and r30 is half of that. Mid part
 				// sends the ball back toward the field, and bottom part sends it upward.
-				if( mGoalPart == GoalColliderPart.TipPart) {
-					if (mSide == GameSide.LeftSide) {
+				if( mGoalPart == GoalColliderPart.TopPart) {
+					if (mSide == GameSide.A) {
 						angleNew = UnityEngine.Random.Range( -r90, -r90-r30 );
 					}
 					else {
@@ -130,7 +124,7 @@ public class GoalTriggerScript : MonoBehaviour {
 				else 
 				if( mGoalPart == GoalColliderPart.MidPart ) {
 					impluse = impluse * 2f;
-					if (mSide == GameSide.LeftSide) {
+					if (mSide == GameSide.A) {
 						angleNew = UnityEngine.Random.Range( -r90/2f, r90/2f );
 					}
 					else {
@@ -140,7 +134,7 @@ public class GoalTriggerScript : MonoBehaviour {
 				else 
 				if (mGoalPart == GoalColliderPart.BottomPart) {
 					impluse = impluse * 3f;
-					if (mSide == GameSide.LeftSide) {
+					if (mSide == GameSide.A) {
 						angleNew = UnityEngine.Random.Range( r90, r90+r30 );
 					}
 					else {

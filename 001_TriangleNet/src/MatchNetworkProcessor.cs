@@ -4,6 +4,10 @@ using UnityEngine;
 
 public class MatchNetworkProcessor
 {
+	public const int BALLFLY_TYPE_PASS_LOW = BallScript.TYPE_PASS_LOW;
+	public const int BALLFLY_TYPE_PASS_HIGH = BallScript.TYPE_PASS_HIGH;
+	public const int BALLFLY_TYPE_HIGH_SHOOT = BallScript.TYPE_HIGH_SHOOT;
+	public const int BALLFLY_TYPE_LOW_SHOOT = BallScript.TYPE_LOW_SHOOT;
 	List<PlayerScriptWrapper> mLstPlayerScriptWrapper = new List<PlayerScriptWrapper>();
 	List<GkScriptWrapper> mLstGkScriptWrapper = new List<GkScriptWrapper>();
 	/// <summary>
@@ -149,7 +153,7 @@ public class MatchNetworkProcessor
 				int fallStyleInt = (int)lstFallParam[1];
 				// Only 0 maps to NONE. Every other value, including any other FallStyle sent by
 				// PlayerFall, arrives as BACK.
-				FallStyle fallStyle = fallStyleInt == 0 ? FallStyle.NONE : FallStyle.BACK;
+				FallStyle fallStyle = fallStyleInt == 0 ? FallStyle.NONE : FallStyle.FALL_BACK;
 
 				PlayerScriptWrapper psWrapper = GetPsWrapper (playerId);
 				if (psWrapper != null) {
@@ -169,7 +173,7 @@ public class MatchNetworkProcessor
 				int jumpDirection = (int)lstJumpParam[1];
 				// Direction is reduced to two values: 0 is LEFT and anything else is RIGHT. The
 				// sender transmits the raw enum int, so this relies on LEFT being 0.
-				GameDirection direction = jumpDirection == 0 ? GameDirection.DIR_LEFT : GameDirection.DIR_RIGHT;
+				GameDirection direction = jumpDirection == 0 ? GameDirection.Left : GameDirection.Right;
 
 				PlayerScriptWrapper psWrapper = GetPsWrapper (playerId);
 				if (psWrapper != null) {
@@ -1081,6 +1085,11 @@ public class MatchNetworkProcessor
 
 		byte[] packet = CommonProto.getAction<CommonVector> ((int)NetworkMessageService.player_run_by_controller ,c);
 		NetworkStatic.instance.SendMsg (packet);
+	}
+
+	// Sent when a slide ends: the player stops (NaN angle) where it stands, its stamina unchanged.
+	public void PlayerRunByController(int playerId, Vector2 posCurrent){
+		PlayerRunByController (playerId, posCurrent, float.NaN, GetPsWrapper (playerId).mPs.mRateStamina);
 	}
 
 	public void PlayerTryCatchBall(int playerId){

@@ -98,7 +98,7 @@ public class Waypoints
         float distanceRateX = distanceRate * UnityEngine.Random.Range(0.8f, 1f);
         float distanceRateY = (mFieldWidth / 20f) * UnityEngine.Random.Range(-0.8f,0.8f);
 
-        if (side == GameSide.LEFT)
+        if (side == GameSide.A)
         {
             // The LEFT side aims at goal A and offsets toward negative x; every other side aims at
             // goal B with positive x.
@@ -111,7 +111,7 @@ public class Waypoints
 
     public Vector2 GetPointMidGoal(GameSide side)
     {
-        if (side == GameSide.LEFT)
+        if (side == GameSide.A)
         {
             return pointMidGoalA;
         }

@@ -1,6 +1,4 @@
 using UnityEngine;
-using MatchMessages;
-using MatchEnums;
 
 
 // PlayerController 處理球員的行動端, 例如....
@@ -198,7 +196,7 @@ public class PlayerControllerScript : MonoBehaviour {
 		mControllerState = 1;
 		mPs.SetPlayerPosition(pos);
 		mPs.AniIdle();
-		if (mPs.mSide == GameSide.LeftSide) {
+		if (mPs.mSide == GameSide.A) {
 			mPs.FaceRight();
 		} else {
 			mPs.FaceLeft();

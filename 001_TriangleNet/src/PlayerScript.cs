@@ -75,7 +75,7 @@ public class PlayerScript : BasePlayerScript {
 	
 	private GameObject mGoPlayerSlideTo = null;
 	public FieldPlayerAI			mAi = null;
-	public FieldPosition			mFieldPosition = null;
+	public FieldPosition			mFieldPosition;
 	
 	[HideInInspector]
 	public GameObject 					mWaterTrail;
@@ -463,7 +463,7 @@ public class PlayerScript : BasePlayerScript {
 	
 	public void LoadUniformTest ()
 	{
-		if (mSide == TeamSide.HOST)
+		if (mSide == GameSide.A)
 		{
 			LoadUniform2 (1, ClothesColor.GetRandomClothesColor ());
 		}
@@ -1010,7 +1010,7 @@ public class PlayerScript : BasePlayerScript {
 		float durationAbs = Mathf.Abs (mTransform.localScale.x);
 		playerPoint *= durationAbs;
 
-		Vector2 pointTo = new Vector2 ((mSide == TeamSide.HOST ? 1 : -1) * playerPoint.x, playerPoint.y);
+		Vector2 pointTo = new Vector2 ((mSide == GameSide.A ? 1 : -1) * playerPoint.x, playerPoint.y);
 		return GetCurrentPosition () + pointTo;
 	}
 	
@@ -1313,7 +1313,7 @@ public class PlayerScript : BasePlayerScript {
 	public Vector2 RunForward (float deltaTime)
 	{
 		Vector2 posCurrentPlayer = GetCurrentPosition ();
-		if (mSide == TeamSide.HOST)
+		if (mSide == GameSide.A)
 		{
 			posCurrentPlayer += new Vector2 (1f, 0f);
 		}
@@ -1328,7 +1328,7 @@ public class PlayerScript : BasePlayerScript {
 	public void RunBackward (float deltaTime)
 	{
 		Vector2 posCurrentPlayer = GetCurrentPosition ();
-		if (mSide == TeamSide.HOST)
+		if (mSide == GameSide.A)
 		{
 			posCurrentPlayer += new Vector2 (-1f, 0f);
 		}

@@ -30,7 +30,7 @@ public class ProfileScene1 : ADownload
 
     private List<PlayerProfileItem> listProfile;
     public Button btnUp;
-    public int currentId;
+    public static int currentId;
     // Use this for initialization
     void Start()
     {
@@ -79,12 +79,10 @@ public class ProfileScene1 : ADownload
             profile.mPlayer = ply;
             profile.idItem = i;
             profile.labelName.text = ply.playerName;
-            // The first cell is selected during build, so currentId starts at 0 and matches the
-            // player shown by Start.
-            if (i == 0)
+            // The cell at currentId (0, or the one a popup cell chose) is selected during build.
+            if (i == currentId)
             {
                 profile.playerClick();
-                currentId = 0;
             }
             m_obj.GetComponentInChildren<AvatarPlayer>().initSkinPlayer(ply.id, 1, 1);
             listProfile.Add(profile);

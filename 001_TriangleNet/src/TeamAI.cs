@@ -93,11 +93,11 @@ public class TeamAI
 
 		int actionType = cbi.mActionType;
 		switch (actionType) {
-		case CatchBallInfo.ACTION_TYPE_JUMP_HIGH_HEADER:
+		case CatchBallInfo.ACTION_HEADER:
 			
 			int s1 = 0;
 			foreach (CatchBallInfo c in mLstCatchBallInfo) {
-				if (c.mActionType == CatchBallInfo.ACTION_TYPE_JUMP_HIGH_HEADER) {
+				if (c.mActionType == CatchBallInfo.ACTION_HEADER) {
 					s1++;
 				}
 			}
@@ -107,11 +107,11 @@ public class TeamAI
 			mLstCatchBallInfo.Add(cbi);
 			return true;
 			
-		case CatchBallInfo.ACTION_TYPE_AIR_RECEIVE:
+		case CatchBallInfo.ACTION_HIGH_STOP:
 
 			bool s = false;
 			foreach (CatchBallInfo c in mLstCatchBallInfo) {
-				if (c.mActionType == CatchBallInfo.ACTION_TYPE_AIR_RECEIVE) {
+				if (c.mActionType == CatchBallInfo.ACTION_HIGH_STOP) {
 					float dist = Vector2.Distance(cbi.mBallPointTo, c.mBallPointTo);
 					if (dist < 1.0f) {
 						s = true;
@@ -269,7 +269,7 @@ public class TeamAI
 		}
 		Vector2 pointTo = bs.mPointTo;
 		FieldRange fr = mTeamFieldRange.GetFieldRangeFromXPos(pointTo.x);
-		if (fr.mFieldType == TeamFieldRange.FIELD_TYPE_DEF ||
+		if (fr.mFieldType == FieldRange.FIELD_DEFENDER ||
 		    fr.mFieldType == 4) {
 			mAvailableToSwitchOnActionAirBall = true;
 		}
@@ -335,7 +335,7 @@ public class TeamAI
 			FocusControlToPlayer(playerId);
 		}
 		else if (isOpponentControl == false) {
-			GameObject goPlayerAiFilterTackle = GetPlayerByAIState(FieldPlayerAI.STATE_FILTER_TACKLE);
+			GameObject goPlayerAiFilterTackle = GetPlayerByAIState(FieldPlayerAI.STATE_CHASE_BALL);
 			if (goPlayerAiFilterTackle != null) {
 				PlayerScript ps = goPlayerAiFilterTackle.GetComponent<PlayerScript>();
 				if (ps.mOnFocus == false) {
@@ -720,8 +720,8 @@ public class TeamAI
 			return;
 		}
 
-		GameObject goFilterTackle = GetPlayerByAIState(FieldPlayerAI.STATE_FILTER_TACKLE);
-		GameObject goPrepareForReceiveBall = GetPlayerByAIState(FieldPlayerAI.STATE_PREPARE_FOR_RECEIVE_BALL);
+		GameObject goFilterTackle = GetPlayerByAIState(FieldPlayerAI.STATE_CHASE_BALL);
+		GameObject goPrepareForReceiveBall = GetPlayerByAIState(FieldPlayerAI.STATE_MAKE_BALL_CONTACT);
 		if (goFilterTackle == null && goPrepareForReceiveBall == null) {
 			if (bs.mLocked) {
 				List<PlayerWrapper> lstMate = GetListWrapperPlayerMate();
@@ -767,9 +767,9 @@ public class TeamAI
 		foreach (PlayerWrapper pw in lst) {
 			FieldPlayerAI fpai = pw.mAi;
 			int state = fpai.mState;
-			if (state == FieldPlayerAI.STATE_BOF_WAIT_KICK_OFF || state == FieldPlayerAI.STATE_BOF_PASS_KICK_OFF ||
-			    state == FieldPlayerAI.STATE_BOF_RECEIVE_KICK_OFF ||
-			    state == FieldPlayerAI.STATE_BOF_MAKE_GOAL_CHEER || state == FieldPlayerAI.STATE_BOF_MAKE_CORNER_KICK) {
+			if (state == FieldPlayerAI.STATE_STAY_STILL || state == FieldPlayerAI.STATE_KICK_OFF_PASS ||
+			    state == FieldPlayerAI.STATE_KICK_OFF_RECEIVE ||
+			    state == FieldPlayerAI.STATE_CHEERING || state == FieldPlayerAI.STATE_CORNER_KICK_PASS) {
 				fpai.Idle(0.1f);
 			}
 		}
@@ -777,7 +777,7 @@ public class TeamAI
 		if (gkDef != null) {
 			GoalKeeperAI gkAi = gkDef.mAi;
 			int state = gkAi.mState;
-			if (state == FieldPlayerAI.STATE_BOF_WAIT_KICK_OFF) {
+			if (state == FieldPlayerAI.STATE_STAY_STILL) {
 				gkAi.Idle(0.1f);
 			}
 		}
@@ -798,7 +798,7 @@ public class TeamAI
 			foreach (PlayerWrapper pw in lst) {
 				PlayerScript ps = pw.mPs;
 				FieldPlayerAI fpai = pw.mAi;
-				if (fpai.mState != FieldPlayerAI.STATE_WAIT && fpai.mState != FieldPlayerAI.STATE_START) {
+				if (fpai.mState != FieldPlayerAI.STATE_WAIT && fpai.mState != FieldPlayerAI.STATE_IDLE) {
 					Vector2 vCurrPosition = ps.GetCurrentPosition();
 					if (ps.IsHasBall()) {
 						ps.LostBall();
@@ -876,7 +876,7 @@ public class TeamAI
 					mSubStateProcessBof = STATE_BOF_DONE;
 					if (bofs.mSide == mSide) {
 						GameSide gsOpponent = Utils.ReverseGameSide(bofs.mSide);
-						if (MatchSceneScript.Instance.mGameMode == GameMode.MODE_STORY || MatchSceneScript.Instance.mGameMode == GameMode.MODE_TEST) {
+						if (MatchSceneScript.Instance.mGameMode == GameMode.MODE_REAL_PLAY || MatchSceneScript.Instance.mGameMode == GameMode.MODE_TEST) {
 							MatchSceneScript.Instance.SetOutFieldKickOff(gsOpponent, true);
 							MatchNetworkProcessor mnp = MatchSceneScript.Instance.mMatchNetworkProcessor;
 							if (mnp != null) {
@@ -1357,7 +1357,7 @@ public class TeamAI
 	{
 		bool isOpponentControl = IsOpponentControlBall();
 		if (isOpponentControl == false) {
-			GameObject goPlayerAiFilter = GetPlayerByAIState(FieldPlayerAI.STATE_FILTER_TACKLE);
+			GameObject goPlayerAiFilter = GetPlayerByAIState(FieldPlayerAI.STATE_CHASE_BALL);
 			if (goPlayerAiFilter == null) {
 				CheckForChasingBall(deltaTime);
 			}
@@ -1508,7 +1508,7 @@ public class TeamAI
 		List<GameObject> lstTackling = new List<GameObject>();
 		foreach (PlayerWrapper pw in lstMate) {
 			FieldPlayerAI fpai = pw.mAi;
-			if (fpai.mState == FieldPlayerAI.STATE_CHASE_FOR_TACKLE) {
+			if (fpai.mState == FieldPlayerAI.STATE_TACKLE_OPPONENT) {
 				countTackling++;
 				lstTackling.Add(pw.mGoPlayer);
 			}
@@ -1518,7 +1518,7 @@ public class TeamAI
 		if (countTackling > 2) {
 			foreach (PlayerWrapper pw in lstMate) {
 				FieldPlayerAI fpai = pw.mAi;
-				if (fpai.mState == FieldPlayerAI.STATE_CHASE_FOR_TACKLE) {
+				if (fpai.mState == FieldPlayerAI.STATE_TACKLE_OPPONENT) {
 					if (fpai.mPs.mPlayerId == idTackler || fpai.mPs.mPlayerId == idMarker) {
 						continue;
 					}
@@ -1559,11 +1559,11 @@ public class TeamAI
 			return;
 		}
 
-		List<GameObject> lstOther = GetListMateByRangePosition(TeamFieldRange.FIELD_TYPE_DEF);
+		List<GameObject> lstOther = GetListMateByRangePosition(FieldRange.FIELD_DEFENDER);
 		foreach (GameObject go in lstOther) {
 			FieldPlayerAI fpai = go.GetComponent<FieldPlayerAI>();
-			if (fpai.mState == FieldPlayerAI.STATE_MARKING) {
-				fpai.mState = FieldPlayerAI.STATE_START;
+			if (fpai.mState == FieldPlayerAI.STATE_MAN_MARKING) {
+				fpai.mState = FieldPlayerAI.STATE_IDLE;
 			}
 		}
 
@@ -1579,13 +1579,12 @@ public class TeamAI
 			Vector2 vPos = ps.GetCurrentPosition();
 			FieldRange fr = mTeamFieldRange.GetFieldRangeFromXPos(vPos.x);
 			bool inRangeDM = TeamFieldRange.IsInRange(vPos.x, maxX, minX);
-			if (fr.mFieldType != TeamFieldRange.FIELD_TYPE_DEF && inRangeDM == false) {
+			if (fr.mFieldType != FieldRange.FIELD_DEFENDER && inRangeDM == false) {
 				continue;
 			}
 			InBoxAttack ibAttackMethod = Utils.CalculateInBoxAttackMethod(ps);
 
-			if (ibAttackMethod == InBoxAttack.DIRECT_SHOT ||
-			    ibAttackMethod == InBoxAttack.TRY_SHOT) {
+			if (ibAttackMethod == InBoxAttack.DIRECT_SHOT) {
 
 			   FieldPlayerAI minPlayerAI = null;
 			   PlayerScript minPlayerPs = null;
@@ -1593,7 +1592,7 @@ public class TeamAI
 				foreach (GameObject go in lstOther) {
 					PlayerScript ps1 = go.GetComponent<PlayerScript>();
 					FieldPlayerAI fpai = go.GetComponent<FieldPlayerAI>();
-					if (fpai.mState != FieldPlayerAI.STATE_START && fpai.mState != FieldPlayerAI.STATE_WAIT) {
+					if (fpai.mState != FieldPlayerAI.STATE_IDLE && fpai.mState != FieldPlayerAI.STATE_WAIT) {
 						continue;
 					}
 					float distMarking = Vector2.Distance(ps1.GetCurrentPosition(), ps.GetCurrentPosition());
@@ -1614,7 +1613,7 @@ public class TeamAI
 	{
 		bool isMateControl = IsMateControllBall();
 		if (isMateControl == false) {
-			GameObject goPlayerAiFilter = GetPlayerByAIState(FieldPlayerAI.STATE_FILTER_TACKLE);
+			GameObject goPlayerAiFilter = GetPlayerByAIState(FieldPlayerAI.STATE_CHASE_BALL);
 			if (goPlayerAiFilter == null) {
 				CheckForChasingBall(deltaTime);
 			}
@@ -1627,7 +1626,7 @@ public class TeamAI
 			FieldRange fr = mTeamFieldRange.GetFieldRangeFromXPos(vPosBall.x);
 			// A new tactic is chosen only while the ball is in this team's defence range, and only
 			// after the 60 s timer has set the flag.
-			if (fr.mFieldType == TeamFieldRange.FIELD_TYPE_DEF) {
+			if (fr.mFieldType == FieldRange.FIELD_DEFENDER) {
 				ChooseAttackTactic();
 			}
 		}
@@ -1847,7 +1846,7 @@ public class TeamAI
 		List<PlayerWrapper> lstFilter = new List<PlayerWrapper>();
 		foreach (PlayerWrapper ps in lstWrapper) {
 			FieldPlayerAI fpai = ps.mAi;
-			if (fpai.mState == FieldPlayerAI.STATE_RUN12_PREPARE_RUN) {
+			if (fpai.mState == FieldPlayerAI.STATE_RUN_12) {
 				lstFilter.Add(ps);
 			}
 		}

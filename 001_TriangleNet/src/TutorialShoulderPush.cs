@@ -44,7 +44,7 @@ public class TutorialShoulderPush : BaseTutorial
             // that won it decides the result.
             if( playerScript.IsHasBall() )
             {
-                if( playerScript.mLastTackleStyle == TackleStyle.SHOULDER_PUSH )
+                if( playerScript.mLastTackleStyle == TackleStyle.PUSH_SHOULDER )
                 {
                     MatchSceneScript.Instance.SetOutFieldStopTutorial( true );
                 }

@@ -149,7 +149,7 @@ public class Utils
 
         public static GameDirection GetRandomDirection()
         {
-                return GetAChance(50) ? GameDirection.Attack : GameDirection.Defend;
+                return GetAChance(50) ? GameDirection.Left : GameDirection.Right;
         }
 
         public static bool HasPlayTutorial()

@@ -184,6 +184,7 @@ public class WheelScene : ADownload {
             // once.
             if (spinSpeed < 0) {
                 spinSpeed = 0;
+                enableButtonSpin = true;
                 CheckResult();
             }
             else {

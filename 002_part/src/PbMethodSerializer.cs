@@ -19,7 +19,7 @@ public sealed class PbMethodSerializer : global::ProtoBuf.Meta.TypeModel
         int tmp = obj.service;
         // Zero is not written. When the field is absent the reader leaves service as it is, so a
         // fresh object reads back 0. For example, service = 3 is written as the bytes 08 03.
-        if (tmp != default(int)) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, writer); global::ProtoBuf.ProtoWriter.WriteInt32(tmp, writer); }
+        if (tmp != default(int)) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer); global::ProtoBuf.ProtoWriter.WriteInt32(tmp, writer); }
         byte[] tmp2 = obj.data;
         // A null array is skipped, but an empty array is still written as header plus length 0 (12
         // 00), so null and empty stay apart on the wire.
@@ -250,23 +250,23 @@ public sealed class PbMethodSerializer : global::ProtoBuf.Meta.TypeModel
         int tmp = obj.id;
         // WriteInt32 writes a varint. A negative value is sign-extended, so -1 takes 10 bytes
         // where 1 takes one.
-        if (tmp != default(int)) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, writer); global::ProtoBuf.ProtoWriter.WriteInt32(tmp, writer); }
+        if (tmp != default(int)) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer); global::ProtoBuf.ProtoWriter.WriteInt32(tmp, writer); }
         tmp = obj.skin;
-        if (tmp != default(int)) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, writer); global::ProtoBuf.ProtoWriter.WriteInt32(tmp, writer); }
+        if (tmp != default(int)) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, writer); global::ProtoBuf.ProtoWriter.WriteInt32(tmp, writer); }
         tmp = obj.head;
-        if (tmp != default(int)) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Varint, writer); global::ProtoBuf.ProtoWriter.WriteInt32(tmp, writer); }
+        if (tmp != default(int)) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, writer); global::ProtoBuf.ProtoWriter.WriteInt32(tmp, writer); }
         tmp = obj.level;
-        if (tmp != default(int)) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Varint, writer); global::ProtoBuf.ProtoWriter.WriteInt32(tmp, writer); }
+        if (tmp != default(int)) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Variant, writer); global::ProtoBuf.ProtoWriter.WriteInt32(tmp, writer); }
         tmp = obj.status;
-        if (tmp != default(int)) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Varint, writer); global::ProtoBuf.ProtoWriter.WriteInt32(tmp, writer); }
+        if (tmp != default(int)) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Variant, writer); global::ProtoBuf.ProtoWriter.WriteInt32(tmp, writer); }
         tmp = obj.indexStadium;
-        if (tmp != default(int)) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Varint, writer); global::ProtoBuf.ProtoWriter.WriteInt32(tmp, writer); }
+        if (tmp != default(int)) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Variant, writer); global::ProtoBuf.ProtoWriter.WriteInt32(tmp, writer); }
         string tmp3 = obj.playerName;
         // Both null and "" are skipped, so an empty name is never sent and the reader leaves
         // playerName as it was.
         if (tmp3 != null && tmp3 != "") { global::ProtoBuf.ProtoWriter.WriteFieldHeader(7, global::ProtoBuf.WireType.String, writer); global::ProtoBuf.ProtoWriter.WriteString(tmp3, writer); }
         tmp = obj.onStadium;
-        if (tmp != default(int)) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(8, global::ProtoBuf.WireType.Varint, writer); global::ProtoBuf.ProtoWriter.WriteInt32(tmp, writer); }
+        if (tmp != default(int)) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(8, global::ProtoBuf.WireType.Variant, writer); global::ProtoBuf.ProtoWriter.WriteInt32(tmp, writer); }
         if (obj is global::ProtoBuf.IExtensible extensible) global::ProtoBuf.ProtoWriter.AppendExtensionData(extensible, writer);
     }
     private static global::com.proto.PlayerModelProto Read(global::com.proto.PlayerModelProto obj, global::ProtoBuf.ProtoReader reader)
@@ -358,9 +358,9 @@ public sealed class PbMethodSerializer : global::ProtoBuf.Meta.TypeModel
         // As with playerName, an empty team name is not sent.
         if (tmp3 != null && tmp3 != "") { global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.String, writer); global::ProtoBuf.ProtoWriter.WriteString(tmp3, writer); }
         int tmp2 = obj.strength;
-        if (tmp2 != default(int)) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Varint, writer); global::ProtoBuf.ProtoWriter.WriteInt32(tmp2, writer); }
+        if (tmp2 != default(int)) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, writer); global::ProtoBuf.ProtoWriter.WriteInt32(tmp2, writer); }
         tmp2 = obj.formation;
-        if (tmp2 != default(int)) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Varint, writer); global::ProtoBuf.ProtoWriter.WriteInt32(tmp2, writer); }
+        if (tmp2 != default(int)) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Variant, writer); global::ProtoBuf.ProtoWriter.WriteInt32(tmp2, writer); }
         if (obj is global::ProtoBuf.IExtensible extensible) global::ProtoBuf.ProtoWriter.AppendExtensionData(extensible, writer);
     }
     private static global::com.proto.TeamInforProto Read(global::com.proto.TeamInforProto obj, global::ProtoBuf.ProtoReader reader)
