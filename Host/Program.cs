@@ -49,10 +49,13 @@ namespace Host
 					case "--seed": UnityEngine.Random.InitState(int.Parse(args[++i])); break;
 					case "--prefs": PlayerPrefs.FilePath = args[++i]; break;
 					case "--follow": mFollow = true; break;
+					case "--mode": Scenes.MatchSceneBuilder.Mode = (GameMode)Enum.Parse(typeof(GameMode), "MODE_" + args[++i]); break;
 					default: input.Add(args[i]); break;
 				}
 			}
+			Scenes.MatchSceneBuilder.InputGiven = input.Count > 0;
 			Start(args[0]);
+			Engine.Frame(Dt);
 			foreach (string item in input)
 			{
 				if (Engine.QuitRequested) break;

@@ -60,6 +60,8 @@ public class MatchSceneScript : ADownload
 			}
 		}
 		mWayPoint.CalculateInfo();
+		SupportPointMng.Instance.mLstPoint.Clear();	//	Init appends: one grid per match
+		SupportPointMng.Instance.Init(mWayPoint);
 
 		mGoBall = mGoFootball.transform.Find("Ball").gameObject;
 		mBall = mGoBall.GetComponent<BallScript>();
@@ -278,13 +280,14 @@ public class MatchSceneScript : ADownload
 	{
 		Waypoints wp = mWayPoint;
 		Vector2 p = mBall.goBallShadow.transform.localPosition;
-		float left = wp.pointFieldTopLeft.x;
-		float right = wp.pointFieldTopRight.x;
 		float top = wp.pointFieldTopLeft.y;
 		float bottom = wp.pointFieldBottomLeft.y;
-		if (p.x >= left && p.x <= right && p.y >= bottom && p.y <= top) {
+		// The goal lines slant with the view (LineEquation cannot hold them upright): judged by side.
+		if (Utils.IsPointInGameField(p)) {
 			return;
 		}
+		bool overLeft = Utils.IsPointAtLeft(wp.pointFieldTopLeft, wp.pointFieldBottomLeft, p);
+		bool overRight = !Utils.IsPointAtLeft(wp.pointFieldTopRight, wp.pointFieldBottomRight, p);
 		GameSide sideTouch = mPlayerLastTouchBall != null ? mPlayerLastTouchBall.mSide : GameSide.A;
 		// Online, each game judges only the balls its own players played, and tells the other.
 		if (mMatchNetworkProcessor != null && sideTouch != mSideOfPlayer) {
@@ -293,7 +296,7 @@ public class MatchSceneScript : ADownload
 		GameSide sideOther = Utils.ReverseGameSide(sideTouch);
 		MatchNetworkProcessor mnp = mMatchNetworkProcessor;
 		float yInside = p.y > (top + bottom) / 2f ? top - INSET_BOF_POINT : bottom + INSET_BOF_POINT;
-		if (p.x >= left && p.x <= right) {
+		if (!overLeft && !overRight) {
 			Vector2 pointThrowIn = new Vector2(p.x, yInside);
 			SetOutFieldThrowIn(sideOther, pointThrowIn);
 			if (mnp != null) {
@@ -302,7 +305,7 @@ public class MatchSceneScript : ADownload
 			return;
 		}
 		// Over a goal line: the side defending it is A on the left, B on the right.
-		GameSide sideGoalLine = p.x < left ? GameSide.A : GameSide.B;
+		GameSide sideGoalLine = overLeft ? GameSide.A : GameSide.B;
 		Vector2 midGoal = wp.GetPointMidGoal(sideGoalLine);
 		if (Mathf.Abs(p.y - midGoal.y) < wp.mGoalWidth / 2f && mBall.mDistBallToGround <= wp.hGoal && !mBall.mIgnoreGetGoal) {
 			GameSide sideScore = Utils.ReverseGameSide(sideGoalLine);
@@ -312,7 +315,10 @@ public class MatchSceneScript : ADownload
 				mnp.MatchBofCheering(sideScore);
 			}
 		} else if (sideTouch == sideGoalLine) {
-			Vector2 pointCorner = new Vector2(sideGoalLine == GameSide.A ? left + INSET_BOF_POINT : right - INSET_BOF_POINT, yInside);
+			Vector2 c1 = sideGoalLine == GameSide.A ? wp.pointFieldBottomLeft : wp.pointFieldBottomRight;
+			Vector2 c2 = sideGoalLine == GameSide.A ? wp.pointFieldTopLeft : wp.pointFieldTopRight;
+			float xLine = Mathf.Lerp(c1.x, c2.x, (yInside - c1.y) / (c2.y - c1.y));
+			Vector2 pointCorner = new Vector2(sideGoalLine == GameSide.A ? xLine + INSET_BOF_POINT : xLine - INSET_BOF_POINT, yInside);
 			SetOutFieldCornerKick(sideOther, pointCorner);
 			if (mnp != null) {
 				mnp.MatchBofCornerKick(sideOther, pointCorner);
@@ -417,6 +423,9 @@ public class MatchSceneScript : ADownload
 		PanelEndRound panel = go.GetComponent<PanelEndRound>();
 		panel.mFirstHalf = mBallOutFieldStatus.mType == BallOutFieldType.HALF_TIME;
 		panel.ShowGameStats(mMatchScore);
+		if (mGameMode == GameMode.MODE_TEST) {
+			panel.Invoke("BtnCloseClick", 5f);	//	no one clicks in an AI-only match
+		}
 	}
 
 	public void DelayStartSecondHalf(float delay)

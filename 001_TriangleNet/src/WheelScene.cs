@@ -219,7 +219,7 @@ public class WheelScene : ADownload {
                         showPopupSpinGift("3", 1);
                         UserModel.GetInstance().wheelCount += 3;
                         UserModel.GetInstance().saveData();
-                        labelSpinTimes.text = "x" + UserModel.GetInstance().wheelCount;
+                        labelSpinTimes.text = "x " + UserModel.GetInstance().wheelCount;
                         break;
                     case 2:
                         showPopupSpinGift("1", 2);
@@ -236,7 +236,7 @@ public class WheelScene : ADownload {
                         showPopupSpinGift("5", 1);
                         UserModel.GetInstance().wheelCount += 5;
                         UserModel.GetInstance().saveData();
-                        labelSpinTimes.text = "x" + UserModel.GetInstance().wheelCount;
+                        labelSpinTimes.text = "x " + UserModel.GetInstance().wheelCount;
                         break;
                     case 5:
                         showPopupSpinGift("3", 2);
