@@ -33,7 +33,12 @@ namespace Host
 
 		public static int Main(string[] args)
 		{
-			if (args.Length == 0) { Console.WriteLine("usage: Host <Scene> [options] [input...]"); return 2; }
+			if (args.Length == 0) { Console.WriteLine("usage: Host <Scene> [options] [input...] | Host --match-server [PORT]"); return 2; }
+			if (args[0] == "--match-server")
+			{
+				MatchServerStub.Run(args.Length > 1 ? int.Parse(args[1]) : int.Parse(Environment.GetEnvironmentVariable("MATCH_SERVER_PORT") ?? "7777"), Console.WriteLine);
+				return 0;
+			}
 			return new Runner(Console.Out).Run(args);
 		}
 

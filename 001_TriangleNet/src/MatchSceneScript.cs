@@ -307,7 +307,9 @@ public class MatchSceneScript : ADownload
 		// Over a goal line: the side defending it is A on the left, B on the right.
 		GameSide sideGoalLine = overLeft ? GameSide.A : GameSide.B;
 		Vector2 midGoal = wp.GetPointMidGoal(sideGoalLine);
-		if (Mathf.Abs(p.y - midGoal.y) < wp.mGoalWidth / 2f && mBall.mDistBallToGround <= wp.hGoal && !mBall.mIgnoreGetGoal) {
+		// The flight's own verdict on this goal (a keeper's parry behind him is no goal); special shots fly their own path.
+		GoalShootInfo gsi = sideGoalLine == GameSide.A ? mBall.mGoalShootSideA : mBall.mGoalShootSideB;
+		if (Mathf.Abs(p.y - midGoal.y) < wp.mGoalWidth / 2f && mBall.mDistBallToGround <= wp.hGoal && (mBall.mOnSpecialShot || gsi == null || gsi.mIsGoToGoal)) {
 			GameSide sideScore = Utils.ReverseGameSide(sideGoalLine);
 			mBall.SetMakeGoal(mBall.mDistBallToGround);
 			SetOutFieldGoalCheering(sideScore);

@@ -8,12 +8,12 @@ using static Host.Kit;
 
 namespace Host.Scenes
 {
-	/// <summary>The match: field markers under Football/Waypoints (a 60 x 24 field centred on the kick-off spot, in perspective),
+	/// <summary>The match: field markers under Football/Waypoints (an 84 x 28 field centred on the kick-off spot, its goal lines slanted by the view),
 	/// ball, goals with their net triggers, camera, HUD and controller on the Canvas, SceneScripts with
 	/// MatchSceneScript. Prefabs are in MatchPrefabs.cs.</summary>
 	public partial class MatchSceneBuilder : SceneBuilder
 	{
-		public const float HalfLength = 30f, HalfWidth = 12f, HalfGoal = 3f, Slant = 3f;
+		public const float HalfLength = 42f, HalfWidth = 14f, HalfGoal = 3f, Slant = 3f;
 		public static float GoalLineX(float y) { return HalfLength - Slant * (y + HalfWidth) / (2 * HalfWidth); }
 		/// <summary>--mode: null = TEST when the match is the first scene and no input is given, else REAL_PLAY.</summary>
 		public static GameMode? Mode;
@@ -45,7 +45,7 @@ namespace Host.Scenes
 				["GoalKeeperTopA"] = A(1, G), ["GoalKeeperBottomA"] = A(1, -G), ["GoalKeeperTopB"] = B(1, G), ["GoalKeeperBottomB"] = B(1, -G),
 				["KickOff"] = Vector2.zero, ["GoOut"] = new Vector2(0, W + 1),
 				["VpTop"] = new Vector2(0, W + 3), ["VpBottom"] = new Vector2(0, -W - 3), ["VpLeft"] = new Vector2(-L - 4, 0), ["VpRight"] = new Vector2(L + 4, 0),
-				["BoxTopA"] = A(9, 7), ["BoxBottomA"] = A(9, -7), ["BoxTopB"] = B(9, 7), ["BoxBottomB"] = B(9, -7),
+				["BoxTopA"] = A(13, 9), ["BoxBottomA"] = A(13, -9), ["BoxTopB"] = B(13, 9), ["BoxBottomB"] = B(13, -9),
 			};
 			foreach (var m in marks) Obj(m.Key, wp, m.Value.x, m.Value.y);
 
@@ -173,32 +173,29 @@ namespace Host.Scenes
 		}
 	}
 
-	/// <summary>Watches MatchSceneScript for each new restart and prints the goals as they happen.</summary>
+	/// <summary>Watches MatchSceneScript for each new restart, prints the goals and the end-of-half panel as they come.</summary>
 	public class MatchWatch : MonoBehaviour
 	{
 		BallOutFieldStatus mLast;
-		static string GkAb(GoalKeeperAI k)
-		{
-			object a = typeof(GoalKeeperAI).GetField("mAbility", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public).GetValue(k);
-			if (a == null) return "-";
-			string r = a.GetType().Name + ((BaseAbility)a).mDone;
-			var fi = a.GetType().GetField("mFlyToBallInfo", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-			if (fi != null) { var i = (GkFlyToBallInfo)fi.GetValue(a); r += i.mSubState + "w" + i.mCountTimeWait + "/" + i.mTimeWait + "@" + i.mPointBallReachGoal; }
-			return r;
-		}
+		PanelEndRound mPanel;
+
 		void Update()
 		{
 			MatchSceneScript m = MatchSceneScript.Instance;
-			if (System.Environment.GetEnvironmentVariable("MH_TRACE") != null && m != null && m.mGameStats != null && Time.frameCount % 15 == 0) {
-				BallScript b = m.mGameStats.GetBallScript();
-				string ps = string.Join(" ", m.mGameStats.mLstGoPlayerSideA.Concat(m.mGameStats.mLstGoPlayerSideB).Concat(m.mGameStats.mLstWrapperAllGk.Select(w => w.mGoGk)).Select(g => { var f = g.GetComponent<FieldPlayerAI>(); var k = g.GetComponent<GoalKeeperAI>(); var bp = g.GetComponent<BasePlayerScript>(); return bp.mPlayerId + ":" + (f != null ? f.mState.ToString() + "/" + typeof(FieldPlayerAI).GetField("mSubStateBof", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(f) : "gk" + k.mState + "/" + GkAb(k) + "/a" + bp.mCurrentAnimation) + "@" + bp.GetCurrentPosition(); }));
-				Debug.Log("TRACE ball " + b.GetBallPosition() + " air " + b.onAir + " pos " + b.playerPossesed + " out " + m.mIsBallOutField + " ts " + Time.timeScale + " teams " + m.aiTeamA.mTeamState + "/" + m.aiTeamA.mSubStateProcessBof + " " + m.aiTeamB.mTeamState + "/" + m.aiTeamB.mSubStateProcessBof + " | " + ps);
+			PanelEndRound panel = FindObjectOfType<PanelEndRound>();
+			if (panel != null && panel != mPanel)
+			{
+				mPanel = panel;
+				string T(GameObject go) { return go.GetComponent<Text>().text; }
+				UnityEngine.Debug.Log((panel.mFirstHalf ? "Half time" : "Full time") + " panel: " + T(panel.mGoTxtTeam1) + " " + T(panel.mGoTxtGoal1) + " - " + T(panel.mGoTxtGoal2) + " " + T(panel.mGoTxtTeam2)
+					+ ", shots " + T(panel.mGoTxtShot1) + "/" + T(panel.mGoTxtShot2) + ", passes " + T(panel.mGoTxtPass1) + "/" + T(panel.mGoTxtPass2)
+					+ ", possession " + T(panel.mGoTxtPossesion1) + "/" + T(panel.mGoTxtPossesion2));
 			}
 			if (m == null || m.mBallOutFieldStatus == null || m.mBallOutFieldStatus == mLast) return;
 			mLast = m.mBallOutFieldStatus;
 			MatchSceneBuilder.Restarts.Add(mLast);
 			if (mLast.mType == BallOutFieldType.GOAL_CHEERING)
-				Debug.Log("GOAL for side " + mLast.mSide + ": " + m.mMatchScore.mGoal1 + " - " + m.mMatchScore.mGoal2 + " at " + m.mMatchCountTime.ToString("F0") + " s");
+				UnityEngine.Debug.Log("GOAL for side " + mLast.mSide + ": " + m.mMatchScore.mGoal1 + " - " + m.mMatchScore.mGoal2 + " (HUD clock " + m.mMatchCountTime.ToString("F0") + " s of play)");
 		}
 	}
 }
