@@ -35,7 +35,19 @@ namespace Host.Scenes
 			foreach (string f in new[] { "field_sun", "field_fog", "field_rain", "field_snow", "field_wind" })
 				Resources.Register("Images/MatchScene/" + f, () => new SpriteSheet(f + "_0", f + "_1"));
 			foreach (string path in Effects) Resources.Register(path, () => Effect(path));
+			RegisterControlsPrefabs(); RegisterSkillsPrefabs(); RegisterWeatherPrefabs(); RegisterTutorialPrefabs();
 		}
+
+		// Each part of the match that another file adds: its prefabs and its scene objects.
+		partial void RegisterControlsPrefabs();
+		partial void RegisterSkillsPrefabs();
+		partial void RegisterWeatherPrefabs();
+		partial void RegisterTutorialPrefabs();
+		partial void BuildControls(GameObject scripts);
+		partial void BuildSkills(GameObject scripts);
+		partial void BuildWeather(GameObject scripts);
+		partial void BuildTutorial(GameObject scripts);
+		partial void BuildOnline(GameObject scripts);
 
 		static GameObject Sprite(string name, Transform parent, float x = 0, float y = 0, string tag = null)
 		{

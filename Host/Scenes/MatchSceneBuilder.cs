@@ -86,6 +86,7 @@ namespace Host.Scenes
 			Add<WeatherMatchScript>(scripts, w => { w.mGoField = stadium; w.mWeather = Weather.FINE; });
 			Add<MatchSceneScript>(scripts, s => s.mGameMode = Mode ?? (Time.frameCount == 0 && !InputGiven ? GameMode.MODE_TEST : GameMode.MODE_REAL_PLAY));
 			scripts.AddComponent<MatchWatch>();
+			BuildControls(scripts); BuildSkills(scripts); BuildWeather(scripts); BuildTutorial(scripts); BuildOnline(scripts);
 		}
 
 		/// <summary>A goal on goal line s (-1 A, +1 B): three triggers behind the line, inside the net (top side, back, bottom side).</summary>
