@@ -54,7 +54,9 @@ namespace Host
 					case "--seed": UnityEngine.Random.InitState(int.Parse(args[++i])); break;
 					case "--prefs": PlayerPrefs.FilePath = args[++i]; break;
 					case "--follow": mFollow = true; break;
+					case "--online": Scenes.MatchSceneBuilder.Online = args[++i]; break;
 					case "--mode": Scenes.MatchSceneBuilder.Mode = (GameMode)Enum.Parse(typeof(GameMode), "MODE_" + args[++i]); break;
+					case "--skill": Scenes.MatchSceneBuilder.SkillId = int.Parse(args[++i]); break;
 					default: input.Add(args[i]); break;
 				}
 			}

@@ -4255,6 +4255,7 @@ public class FieldPlayerAI : MonoBehaviour
 
 	public void ShoulderPush(GameObject goOpponent)
 	{
+        mPs.mLastTackleStyle = TackleStyle.PUSH_SHOULDER;
         mShoulderPushAvailable = false;
         mCountShoulderPush = 0;
         mAbility = new ShoulderPushAbility(gameObject, goOpponent);
@@ -4498,6 +4499,7 @@ public class FieldPlayerAI : MonoBehaviour
                     PlayerScript psMatePass = goMatePass.GetComponent<PlayerScript>();
                     mPs.PassTo(psMatePass.GetPointToPass());
                     MatchSceneScript.Instance.ContinueMatchFromBof();
+                    MatchSceneScript.Instance.mMatchNetworkProcessor?.MatchBofContinue();
 
                     mSubStateBof = 99;
                 }
@@ -4666,6 +4668,7 @@ public class FieldPlayerAI : MonoBehaviour
 
                     // The sub-state is not cleared, so this pass branch runs on every later
                     // update.
+                    if (MatchSceneScript.Instance.mIsBallOutField) MatchSceneScript.Instance.mMatchNetworkProcessor?.MatchBofContinue();
                     MatchSceneScript.Instance.ContinueMatchFromBof();
                 }
                 break;

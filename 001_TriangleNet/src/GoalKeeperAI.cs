@@ -230,7 +230,7 @@ public class GoalKeeperAI : MonoBehaviour {
 		// A dead-fish keeper the player does not control is woken into a short idle before the
 		// state switch.
 		if (this.mGs.mAvoidDeadFish && this.mGs.mIsDeadFish && this.mGs.mOnFocus == false) {
-			this.mGs.mIsDeadFish = false;
+			this.mGs.ResetDeadFish();
 			this.Idle(0.1f);
 		}
 
@@ -359,6 +359,7 @@ public class GoalKeeperAI : MonoBehaviour {
 					// Play resumes only after the pass has been made, then the keeper goes back to
 					// covering.
 					MatchSceneScript.Instance.ContinueMatchFromBof();
+					MatchSceneScript.Instance.mMatchNetworkProcessor?.MatchBofContinue();
 					this.mState = STATE_COVER_GOAL;
 				}
 				break;

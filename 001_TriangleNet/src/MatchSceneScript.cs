@@ -69,6 +69,7 @@ public class MatchSceneScript : ADownload
 		GameObject.Find("Main Camera").GetComponent<CameraControler>().SetTargetToFollow(mGoBall.transform);
 		mGameController = GameObject.Find("Canvas/GameController").GetComponent<GameController>();
 		if (StaticData.mMultiPlayer) {
+			NetworkStatic.Connect();
 			mMatchNetworkProcessor = new MatchNetworkProcessor();
 		}
 
@@ -106,8 +107,9 @@ public class MatchSceneScript : ADownload
 		teamMe.initTeam(user.getPlayerOnStadium(), user.currentTeamFormation);
 		TeamDetail teamOpp = new TeamDetail(2, mission.missionName, ClothesColor.RED, 6);
 		teamOpp.initTeam(mission);
-		TeamDetail teamA = mSideOfPlayer == GameSide.A ? teamMe : teamOpp;
-		TeamDetail teamB = mSideOfPlayer == GameSide.A ? teamOpp : teamMe;
+		// Online both games build the same two teams (no team exchange here): the player's on A, the opponents on B.
+		TeamDetail teamA = mSideOfPlayer == GameSide.A || StaticData.mMultiPlayer ? teamMe : teamOpp;
+		TeamDetail teamB = teamA == teamMe ? teamOpp : teamMe;
 		mMatchScore = new MatchScore(teamA.mTeamId, teamA.mTeamName, teamB.mTeamId, teamB.mTeamName, user.nameTeam);
 
 		NewTeams(teamA.mTeamName, teamB.mTeamName);

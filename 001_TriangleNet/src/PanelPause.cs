@@ -17,9 +17,9 @@ public class PanelPause : MonoBehaviour {
 
         // Opening this panel freezes the game. Every close path must set the time scale back.
         Time.timeScale = 0;
-        // isAndroid is always set to true here, so the camera zoom branch below never runs. Its
-        // group is hidden and the settings group moves up 27 units to fill the gap.
-        isAndroid = true;
+        // On Android the camera zoom group is hidden and the settings group moves up 27 units to
+        // fill the gap.
+        isAndroid = Application.platform == RuntimePlatform.Android;
         if (!isAndroid) {
             GameObject mainCamera = GameObject.Find("Main Camera");
             if (mainCamera != null) {

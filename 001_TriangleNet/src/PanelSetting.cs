@@ -54,6 +54,7 @@ public class PanelSetting : ADownload
         {
             weldarel.UserModel.GetInstance().showDpad = 0;
         }
+        weldarel.UserModel.GetInstance().saveData();
     }
     public void musicClick()
     {

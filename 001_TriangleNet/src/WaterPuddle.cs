@@ -28,6 +28,7 @@ public class WaterPuddle : MonoBehaviour
             Transform parent = other.transform.parent;
             PlayerScript ps = parent.GetComponent<PlayerScript>();
             ps.AddWaterTrail();
+            ps.mWaterTrail.GetComponent<WaterTrail>().SetPlayerScript(ps);
         }
     }
 

@@ -78,6 +78,7 @@ namespace Host.Scenes
 		static GameObject Player()
 		{
 			GameObject go = Body("Player", Constants.TAG_FIELD_PLAYER, out GameObject hand, out GameObject guide);
+			Add<CircleCollider2D>(go.transform.Find("Shadow").gameObject, c => { c.isTrigger = true; c.radius = 0.3f; });
 			Transform g = guide.transform;
 			Obj("PointKeepBall", g, 0.35f, 0);
 			Obj("PointHighStop", g, 0.3f, 1.5f);

@@ -171,6 +171,7 @@ namespace Host.Scenes
 			w.WriteLine("possession   " + (pos > 0 ? (p1 + "%").PadRight(10) + (100 - p1) + "%" : "-"));
 			w.WriteLine("restarts: " + string.Join(", ", new[] { BallOutFieldType.KICK_OFF, BallOutFieldType.THROW_IN, BallOutFieldType.CORNER_KICK, BallOutFieldType.GOAL_KICK, BallOutFieldType.GOAL_CHEERING }
 				.Select(t => t + " " + Restarts.Count(r => r.mType == t))));
+			ReportControls(w);
 		}
 	}
 
