@@ -24,15 +24,14 @@ namespace Host.Scenes
 	public class OnlinePace : MonoBehaviour
 	{
 		public float mSpeed = 1f;
-		readonly Stopwatch mClock = Stopwatch.StartNew();
-		float mStart = -1;
+		Stopwatch mClock;
+		float mStart;
 
 		void Update()
 		{
-			if (mStart < 0) mStart = Time.unscaledTime;
+			if (mClock == null) { mClock = Stopwatch.StartNew(); mStart = Time.unscaledTime; }
 			int ahead = (int)(((Time.unscaledTime - mStart) / mSpeed - mClock.Elapsed.TotalSeconds) * 1000);
 			if (ahead > 0) Thread.Sleep(ahead);
-			if (Time.frameCount % 150 == 0 && MatchSceneScript.Instance?.mGameStats != null) { var m = MatchSceneScript.Instance; foreach (var go in new[]{m.mGameStats.mWrapperGkA.mAi.gameObject, m.mGameStats.mWrapperGkB.mAi.gameObject}) { var ai = go.GetComponent<GoalKeeperAI>(); UnityEngine.Debug.Log("DBG " + go.name + " state " + typeof(GoalKeeperAI).GetField("mState", System.Reflection.BindingFlags.Instance|System.Reflection.BindingFlags.Public|System.Reflection.BindingFlags.NonPublic).GetValue(ai) + " sub " + typeof(GoalKeeperAI).GetField("mSubStateGoalKick", System.Reflection.BindingFlags.Instance|System.Reflection.BindingFlags.Public|System.Reflection.BindingFlags.NonPublic).GetValue(ai) + " anim " + go.GetComponent<GoalKeeperScript>().IsOnActionAnimation() + " abil " + typeof(GoalKeeperAI).GetField("mAbility", System.Reflection.BindingFlags.Instance|System.Reflection.BindingFlags.Public|System.Reflection.BindingFlags.NonPublic).GetValue(ai) + " out " + m.mIsBallOutField + " bof " + m.mBallOutFieldStatus?.mType + " teamA " + m.aiTeamA.mTeamState + "/" + m.aiTeamA.mSubStateProcessBof + " teamB " + m.aiTeamB.mTeamState + "/" + m.aiTeamB.mSubStateProcessBof + " ball " + m.mGameStats.GetBallScript().playerPossesed); } }
 		}
 	}
 }
