@@ -30,8 +30,7 @@ public class DashDribbleAbility : BaseAbility {
 		float x = moveDist;
 		float y = 0f;
 
-		if ( ps.mFacing == GameDirection.Right) {
-			// Facing right negates the x step, so the dash moves toward negative x in that case.
+		if ( ps.mFacing == GameDirection.Left) {
 			x *= -1;
 		}
 

@@ -90,7 +90,7 @@ public class FallStunAbility : BaseAbility  {
 				float fixWidth = 2f;
 
 				// adjust direction
-				if ( mFallDirection == GameDirection.Right) {
+				if ( mFallDirection == GameDirection.Left) {
 					fixWidth *= -1;
 				}
 

@@ -750,6 +750,7 @@ public class GoalKeeperAI : MonoBehaviour {
 		if (bs.onAir == false) return;
 
 		if (bs.mOnSpecialShot) {
+			if ((bs.mPointTo.x > bs.GetBallPosition().x) == (this.mGs.mSide == GameSide.A)) return;
 			Debug.Log("------ GK check special shot");
 			GkFlyToBallInfo infoGkFly = bs.mSpecialShot.CheckGoalShot(this.mGs, this.mPointGoalKeeperTop, this.mPointGoalKeeperBottom);
 			if (infoGkFly != null) {

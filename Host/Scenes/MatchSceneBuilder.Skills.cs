@@ -45,7 +45,9 @@ namespace Host.Scenes
 			{
 				GameObject crack = Sprite("GroundCrack", null);
 				Add<AutoDestroy>(crack, a => a.mLiveTime = 3f);
-				Add<MyTrailRenderer>(go, t => { t.mGoTrail = crack; t.mGap = 0.8f; });
+				MyTrailRenderer t = go.GetComponent<MyTrailRenderer>();
+				t.mGoTrail = crack;
+				t.mGap = 0.8f;
 			}
 			return go;
 		}
@@ -58,7 +60,7 @@ namespace Host.Scenes
 		/// <summary>Clip -> (event time, skill effect) of the skill clips.</summary>
 		static readonly Dictionary<string, (float time, string skill)> SkillEvents = new Dictionary<string, (float, string)> { ["Skill_defend"] = (0.1f, "Skill_Wall1") };
 		static readonly int[] Falls = { PlayerScript.ANIMATION_FALL_DOWN, PlayerScript.ANIMATION_FALL_BACK, PlayerScript.ANIMATION_FALL_STUN, PlayerScript.ANIMATION_BURN_OUT };
-		readonly Dictionary<BasePlayerScript, (BaseAbility ab, Vector2 from, string clip, float t, int anim)> mPlayers = new Dictionary<BasePlayerScript, (BaseAbility, Vector2, string, float, int)>();
+		readonly Dictionary<BasePlayerScript, (BaseAbility ab, Vector2 from, Vector2 to, string clip, float t, int anim)> mPlayers = new Dictionary<BasePlayerScript, (BaseAbility, Vector2, Vector2, string, float, int)>();
 		bool mStarted;
 		BaseSpecialShot mShot, mLastShot;
 		string mShooter;
@@ -92,8 +94,8 @@ namespace Host.Scenes
 					Log("[skill] --skill " + id + ": every player of side " + m.mSideOfPlayer + " carries only skill " + id + " (" + weldarel.DataBaseModel.getInstanse().getSkillModel(id)?.skillName + ")");
 				}
 			}
-			foreach (PlayerWrapper w in gs.mLstWrapperAllPlayer) Watch(gs, w.mPs, w.mAi.mAbility, w.mPs.mCurrentAnimation);
-			foreach (GkWrapper w in gs.mLstWrapperAllGk) Watch(gs, w.mGs, w.mAi.mAbility, -1);
+			foreach (PlayerWrapper w in gs.mLstWrapperAllPlayer) Watch(gs, w.mPs, w.mAi.mAbility);
+			foreach (GkWrapper w in gs.mLstWrapperAllGk) Watch(gs, w.mGs, w.mAi.mAbility);
 			WatchShot(m, gs.GetBallScript());
 		}
 
@@ -103,8 +105,9 @@ namespace Host.Scenes
 			return h != null ? "held by " + h.name : "loose at " + P(gs.GetBallScript().GetBallPosition());
 		}
 
-		void Watch(GameStats gs, BasePlayerScript p, BaseAbility ab, int anim)
+		void Watch(GameStats gs, BasePlayerScript p, BaseAbility ab)
 		{
+			int anim = p.mCurrentAnimation;
 			mPlayers.TryGetValue(p, out var s);
 			Vector2 pos = p.GetCurrentPosition();
 			if (ab != null && ab != s.ab)
@@ -118,7 +121,12 @@ namespace Host.Scenes
 				Log("[skill] " + ab.GetType().Name + " done: " + p.name + " " + P(s.from) + " -> " + P(pos) + ", ball " + Holder(gs));
 				s.from = Utils.VECTOR2_NULL;
 			}
-			if (anim != s.anim && Falls.Contains(anim)) Log("[skill] " + p.name + " falls at " + P(pos) + (p.IsHasBall() ? "" : ", ball " + Holder(gs)));
+			BallScript b = gs.GetBallScript();
+			if (ab != null && !ab.mDone && b.onAir && !b.mOnSpecialShot && !b.mOnBounce && b.mPointTo != s.to && Vector2.Distance(b.mPointFrom, pos) < 2.5f
+				&& (MatchSceneScript.Instance.mPlayerLastTouchBall == p || ab is WallSummonAbility))
+				Log("[skill] " + ab.GetType().Name + ": " + p.name + " knocks the ball from " + P(b.mPointFrom) + " to " + P(b.mPointTo));
+			s.to = b.mPointTo;
+			if (anim != s.anim && (p is GoalKeeperScript ? anim == GoalKeeperScript.ANIMATION_GK_FALL : Falls.Contains(anim))) Log("[skill] " + p.name + " falls at " + P(pos) + (p.IsHasBall() ? "" : ", ball " + Holder(gs)));
 			s.anim = anim;
 			Animator an = p.goMesh == null ? null : p.goMesh.GetComponent<Animator>();
 			string clip = an == null ? null : an.CurrentState;
@@ -137,14 +145,16 @@ namespace Host.Scenes
 			if (b.mSpecialShot != null && b.mSpecialShot != mLastShot)
 			{
 				mShot = mLastShot = b.mSpecialShot;
-				mShooter = m.mPlayerLastTouchBall == null ? "?" : m.mPlayerLastTouchBall.name;
+				PlayerScript kicker = m.mGameStats.mLstWrapperAllPlayer.Select(w => w.mPs).OrderBy(q => (q.mKickType == 99 ? 0 : 100) + Vector2.Distance(q.GetCurrentPosition(), pos)).First();
+				mShooter = kicker.name;
 				mFrom = pos; mTo = b.mPointTo;
 				mPath.Clear(); mSpeeds.Clear(); mPath.Add(pos);
 				mSample = 0; mScale0 = b.transform.localScale.x; mMaxScale = 1; mHidden = false; mOutcome = -1; mBof = m.mBallOutFieldStatus;
 				mDecoys = FindObjectsOfType<IllusionBall>().Length;
-				int id = m.mPlayerLastTouchBall is PlayerScript ps ? (int)typeof(PlayerScript).GetField("mSpecialShootId", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(ps) : -1;
+				string fx = string.Join(", ", FindObjectsOfType<MasterFollower>().Where(f => f.gameObject.activeInHierarchy && Vector2.Distance(f.transform.localPosition, pos) < 1f).Select(f => f.name));
+				int id = (int)typeof(PlayerScript).GetField("mSpecialShootId", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(kicker);
 				Log("[shot] " + mShot.GetType().Name + " (skill " + id + " " + weldarel.DataBaseModel.getInstanse().getSkillModel(id)?.skillName + ") by " + mShooter + " from " + P(mFrom) + " to " + P(mTo)
-					+ (mDecoys > 0 ? ", " + mDecoys + " illusion balls fly with it" : ""));
+					+ (fx.Length > 0 ? ", effect " + fx : "") + (mDecoys > 0 ? ", " + mDecoys + " illusion balls fly with it" : ""));
 			}
 			if (mShot == null) return;
 			if (!mShot.mDone)
@@ -164,7 +174,8 @@ namespace Host.Scenes
 				mPath.Add(pos);
 				Vector2 d = (mTo - mFrom).normalized;
 				float off = mPath.Max(q => Mathf.Abs((q - mFrom).x * d.y - (q - mFrom).y * d.x));
-				Log("[shot] " + mShot.GetType().Name + " path: " + string.Join(" ", mPath.Select(P)));
+				var steps = mPath.Select(P).ToList();
+				Log("[shot] " + mShot.GetType().Name + " path: " + string.Join(" ", steps.Where((q, i) => i == 0 || q != steps[i - 1]).Select(q => q + (steps.Count(x => x == q) > 1 ? " x" + steps.Count(x => x == q) : ""))));
 				Log("[shot] " + mShot.GetType().Name + " ends at " + P(pos) + ": farthest " + off.ToString("F1") + " off the straight line, speed "
 					+ (mSpeeds.Count > 0 ? mSpeeds.First().ToString("F1") + " -> " + mSpeeds.Last().ToString("F1") + " (max " + mSpeeds.Max().ToString("F1") + ")" : "-")
 					+ (mHidden ? ", ball sprite hidden in flight" : "") + (mMaxScale > 1.01f ? ", ball grown x" + mMaxScale.ToString("F1") : ""));
