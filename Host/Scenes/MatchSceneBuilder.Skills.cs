@@ -67,10 +67,11 @@ namespace Host.Scenes
 		Vector2 mFrom, mTo;
 		readonly List<Vector2> mPath = new List<Vector2>();
 		readonly List<float> mSpeeds = new List<float>();
-		float mSample, mScale0, mMaxScale, mOutcome = -1;
+		float mSample, mOutcome = -1;
 		int mDecoys;
 		bool mHidden;
 		BallOutFieldStatus mBof;
+		BasePlayerScript mLastTouch;
 
 		static void Log(string s) { UnityEngine.Debug.Log(s); }
 		static string P(Vector2 v) { return "(" + v.x.ToString("F1") + ", " + v.y.ToString("F1") + ")"; }
@@ -149,9 +150,9 @@ namespace Host.Scenes
 				mShooter = kicker.name;
 				mFrom = pos; mTo = b.mPointTo;
 				mPath.Clear(); mSpeeds.Clear(); mPath.Add(pos);
-				mSample = 0; mScale0 = b.transform.localScale.x; mMaxScale = 1; mHidden = false; mOutcome = -1; mBof = m.mBallOutFieldStatus;
+				mSample = 0; mHidden = false; mOutcome = -1; mBof = m.mBallOutFieldStatus; mLastTouch = m.mPlayerLastTouchBall;
 				mDecoys = FindObjectsOfType<IllusionBall>().Length;
-				string fx = string.Join(", ", FindObjectsOfType<MasterFollower>().Where(f => f.gameObject.activeInHierarchy && Vector2.Distance(f.transform.localPosition, pos) < 1f).Select(f => f.name));
+				string fx = string.Join(", ", FindObjectsOfType<MasterFollower>().Where(f => f.gameObject.activeInHierarchy && Vector2.Distance(f.transform.localPosition, pos) < 6f).Select(f => f.name));
 				int id = (int)typeof(PlayerScript).GetField("mSpecialShootId", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(kicker);
 				Log("[shot] " + mShot.GetType().Name + " (skill " + id + " " + weldarel.DataBaseModel.getInstanse().getSkillModel(id)?.skillName + ") by " + mShooter + " from " + P(mFrom) + " to " + P(mTo)
 					+ (fx.Length > 0 ? ", effect " + fx : "") + (mDecoys > 0 ? ", " + mDecoys + " illusion balls fly with it" : ""));
@@ -159,7 +160,6 @@ namespace Host.Scenes
 			if (mShot == null) return;
 			if (!mShot.mDone)
 			{
-				mMaxScale = Mathf.Max(mMaxScale, b.transform.localScale.x / mScale0);
 				mHidden |= !b.GetComponent<SpriteRenderer>().enabled;
 				mSample += Time.deltaTime;
 				if (mSample >= 0.2f)
@@ -178,7 +178,7 @@ namespace Host.Scenes
 				Log("[shot] " + mShot.GetType().Name + " path: " + string.Join(" ", steps.Where((q, i) => i == 0 || q != steps[i - 1]).Select(q => q + (steps.Count(x => x == q) > 1 ? " x" + steps.Count(x => x == q) : ""))));
 				Log("[shot] " + mShot.GetType().Name + " ends at " + P(pos) + ": farthest " + off.ToString("F1") + " off the straight line, speed "
 					+ (mSpeeds.Count > 0 ? mSpeeds.First().ToString("F1") + " -> " + mSpeeds.Last().ToString("F1") + " (max " + mSpeeds.Max().ToString("F1") + ")" : "-")
-					+ (mHidden ? ", ball sprite hidden in flight" : "") + (mMaxScale > 1.01f ? ", ball grown x" + mMaxScale.ToString("F1") : ""));
+					+ (mHidden ? ", ball sprite hidden in flight" : ""));
 				mOutcome = 0;
 			}
 			mOutcome += Time.deltaTime;
@@ -188,7 +188,7 @@ namespace Host.Scenes
 			if (m.mBallOutFieldStatus != mBof && m.mBallOutFieldStatus != null)
 				result = m.mBallOutFieldStatus.mType == BallOutFieldType.GOAL_CHEERING ? "GOAL for side " + m.mBallOutFieldStatus.mSide : "out of play: " + m.mBallOutFieldStatus.mType;
 			else if (holder != null && holder.tag == Constants.TAG_GOAL_KEEPER) result = "SAVED: caught by " + holder.name;
-			else if (last != null && last.tag == Constants.TAG_GOAL_KEEPER) result = "SAVED: parried by " + last.name;
+			else if (last != mLastTouch && last.tag == Constants.TAG_GOAL_KEEPER) result = "SAVED: parried by " + last.name;
 			else if (mOutcome > 3f) result = "no goal, ball " + Holder(m.mGameStats);
 			if (result == null) return;
 			Log("[shot] " + mShot.GetType().Name + " by " + mShooter + ": " + result);

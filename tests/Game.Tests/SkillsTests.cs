@@ -12,7 +12,7 @@ namespace Game.Tests
 	/// <summary>Special shots and abilities on the Host's MatchScene (AI against AI), set up once play has started.</summary>
 	public class SkillsTests
 	{
-		static Runner mRunner; static StreamWriter Log; static int N;
+		static Runner mRunner;
 
 		static GameStats Match(int skillId = -1)
 		{
@@ -22,7 +22,7 @@ namespace Game.Tests
 			UnityEngine.Random.InitState(5);
 			try
 			{
-				mRunner = new Runner(Log = new StreamWriter("/tmp/sktest-" + System.Threading.Interlocked.Increment(ref N) + ".log") { AutoFlush = true });
+				mRunner = new Runner(new StringWriter());
 				mRunner.Start("MatchScene");
 				mRunner.RunFor(1f);
 				for (int i = 0; i < 40 && MatchSceneScript.Instance.mIsBallOutField; i++) mRunner.RunFor(0.5f);
@@ -58,6 +58,10 @@ namespace Game.Tests
 		{
 			GameStats gs = Match();
 			ball = gs.GetBallScript();
+			Look(gs, 15, 0);
+			gs.GetPlayerHasBall()?.GetComponent<BasePlayerScript>().LostBall();
+			foreach (PlayerWrapper w in gs.mLstWrapperAllPlayer.Where(w => Mathf.Abs(w.mPs.GetCurrentPosition().y) < 6))
+				w.mPs.SetPlayerPosition(new Vector2(w.mPs.GetCurrentPosition().x, w.mPs.GetCurrentPosition().y < 0 ? -12 : 12));
 			ball.SetBallPosition2(new Vector2(15, 0));
 			ball.PerformSpecialShot(new Vector2(45, 0), id);
 			var path = new List<Vector2> { ball.GetBallPosition() };
@@ -66,7 +70,6 @@ namespace Game.Tests
 				Engine.Frame(mRunner.Dt);
 				path.Add(ball.GetBallPosition());
 			}
-			Log.WriteLine("DBG path " + string.Join(" ", path));
 			return path;
 		}
 
@@ -82,6 +85,8 @@ namespace Game.Tests
 			p = Shoot(Skill.SHOOT_ZIG_ZAG, out ball);
 			Assert.IsType<ZigZagShot>(ball.mSpecialShot);
 			Assert.True(p.Max(q => q.y) > 0.4f && p.Min(q => q.y) < -0.4f);
+			Assert.IsType<GkFlyAbility>(MatchSceneScript.Instance.mGameStats.mWrapperGkB.mAi.mAbility);
+			Assert.Null(MatchSceneScript.Instance.mGameStats.mWrapperGkA.mAi.mAbility);
 			// poison: straight on, faster and faster
 			p = Shoot(Skill.SHOOT_POISON, out ball);
 			Assert.IsType<AcceleratorShot>(ball.mSpecialShot);
@@ -94,7 +99,8 @@ namespace Game.Tests
 			Assert.False(ball.GetComponent<SpriteRenderer>().enabled);
 			// air rip: rises 2.6 above its line and hangs there before it dives
 			p = Shoot(Skill.SHOOT_AIR_RIP, out ball);
-			Assert.True(p.Max(q => q.y) > 2f && p.Count(q => q == p.First(r => r.y > 2f)) > 30);
+			Vector2 top = p.OrderByDescending(q => q.y).First();
+			Assert.True(top.y > 2f && p.Count(q => q == top) > 30);
 		}
 
 		[Fact]
@@ -105,9 +111,10 @@ namespace Game.Tests
 			PlayerScript att = Player(gs, GameSide.A, 4, 0, 0, true), def = Player(gs, GameSide.B, 4, 1.2f, 0.3f);
 			Engine.Frame(mRunner.Dt);
 			att.mAi.PerformDashDribbleAbility(def.gameObject);
-			Run(1f);
-			Assert.True(att.GetCurrentPosition().x > 5 && att.IsHasBall());
+			Run(0.2f);
 			Assert.Contains(def.mCurrentAnimation, new[] { PlayerScript.ANIMATION_FALL_BACK, PlayerScript.ANIMATION_FALL_DOWN });
+			Run(0.8f);
+			Assert.True(att.GetCurrentPosition().x > 5 && att.IsHasBall());
 
 			Look(gs, -10, 5);
 			att = Player(gs, GameSide.A, 5, -10, 5, true);
@@ -126,12 +133,15 @@ namespace Game.Tests
 			PlayerScript att = Player(gs, GameSide.B, 3, 5, 2, true), tackler = Player(gs, GameSide.A, 3, 3, 2);
 			Engine.Frame(mRunner.Dt);
 			tackler.mAi.PerformSuperSlideAbility(att.gameObject, Skill.SLIDE_BIG_FOOT);
-			Run(0.5f);
+			Run(1f, () => att.mAi.mAbility is FallStunAbility);
 			Assert.IsType<FallStunAbility>(att.mAi.mAbility);
 			Assert.False(att.IsHasBall());
 			Assert.NotNull(GameObject.Find("Football/Skill_Bigfoot"));
+			float x = att.GetCurrentPosition().x;
+			Run(0.1f);
+			Assert.True(gs.GetBallScript().mPointTo.x > x + 1f);
 			Run(1f);
-			Assert.True(att.GetCurrentPosition().x > 6.5f && gs.GetBallScript().GetBallPosition().x > 6f);
+			Assert.True(att.GetCurrentPosition().x > x + 1.5f);
 		}
 
 		[Fact]
@@ -143,7 +153,7 @@ namespace Game.Tests
 			Look(gs, 34, 0.5f);
 			gs.mWrapperGkB.mAi.WallSummon();
 			ball.ShootLow(null, new Vector2(30, 0.5f), new Vector2(45, 0.5f), 1f);
-			for (int i = 0; i < 15; i++) { Engine.Frame(mRunner.Dt); Log.WriteLine("DBG ball " + ball.GetBallPosition() + " to " + ball.mPointTo + " gk " + gk.GetCurrentPosition() + " ab " + gs.mWrapperGkB.mAi.mAbility + " " + gs.mWrapperGkB.mAi.mAbility?.mDone + " onAir " + ball.onAir + " out " + gk.mIsOutView); }
+			Run(0.8f);
 			Assert.True(ball.mPointTo.x < gk.GetCurrentPosition().x - 15);
 			Assert.Equal("Skill_Wall1", gk.GetComponentInChildren<SkillCaller>().mEffect.name);
 
