@@ -11,7 +11,7 @@ namespace Host
 {
 	/// <summary>
 	/// The start: does what Unity does for the game. Usage:
-	///   Host &lt;Scene&gt; [--seconds N] [--dt S] [--seed N] [--prefs FILE] [--follow] [input...]
+	///   Host &lt;Scene&gt; [--seconds N] [--dt S] [--seed N] [--prefs FILE] [--follow] [--mode M] [--online A|B[:SPEED]] [--skill ID] [input...]
 	/// input, in order: wait=N (run N seconds), click=PATH, key=KEYCODE, slider=PATH:VALUE,
 	///   down=PATH@X,Y  up=PATH@X,Y  drag=PATH@X1,Y1:X2,Y2[:SECONDS]  (screen points in pixels)
 	/// </summary>
@@ -22,6 +22,8 @@ namespace Host
 		public readonly List<string> ScenesLoaded = new List<string>();
 		public SceneBuilder Current;
 		public float Dt = 1f / 30f;
+		/// <summary>The random seed of a start (--seed, else the setting GAME_SEED, else 1), so that a run can be repeated.</summary>
+		public int Seed = int.TryParse(Environment.GetEnvironmentVariable("GAME_SEED"), out int seed) ? seed : 1;
 		float mSeconds = -1;
 		bool mFollow;
 
@@ -51,7 +53,7 @@ namespace Host
 				{
 					case "--seconds": mSeconds = F(args[++i]); break;
 					case "--dt": Dt = F(args[++i]); break;
-					case "--seed": UnityEngine.Random.InitState(int.Parse(args[++i])); break;
+					case "--seed": Seed = int.Parse(args[++i]); break;
 					case "--prefs": PlayerPrefs.FilePath = args[++i]; break;
 					case "--follow": mFollow = true; break;
 					case "--online": Scenes.MatchSceneBuilder.Online = args[++i]; break;
@@ -80,6 +82,7 @@ namespace Host
 		public void Start(string scene)
 		{
 			Engine.Reset();
+			UnityEngine.Random.InitState(Seed);
 			PlayerPrefs.Reload();
 			global::Debug.isDebugBuild = true;
 			Engine.LogSink = s => mOut.WriteLine("[" + Time.unscaledTime.ToString("F2", CultureInfo.InvariantCulture).PadLeft(7) + "] " + s);

@@ -234,10 +234,10 @@ namespace UnityEngine
 		public bool Contains(Vector2 p) { return p.x >= x && p.x < x + width && p.y >= y && p.y < y + height; }
 	}
 
-	/// <summary>Seeded so that a run can be repeated: the seed comes from the Host (InitState) or the setting GAME_SEED.</summary>
+	/// <summary>Seeded so that a run can be repeated: the Host gives the seed (InitState).</summary>
 	public static class Random
 	{
-		static System.Random sRandom = new System.Random(int.TryParse(Environment.GetEnvironmentVariable("GAME_SEED"), out int s) ? s : 1);
+		static System.Random sRandom = new System.Random(1);
 		public static void InitState(int seed) { sRandom = new System.Random(seed); }
 		public static float Range(float min, float max) { return min + (float)sRandom.NextDouble() * (max - min); }
 		public static int Range(int min, int max) { return max <= min ? min : sRandom.Next(min, max); }

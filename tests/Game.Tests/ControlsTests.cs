@@ -18,9 +18,8 @@ namespace Game.Tests
 		{
 			PlayerPrefs.FilePath = prefs ?? Path.GetTempFileName();
 			typeof(UserModel).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-			UnityEngine.Random.InitState(seed);
 			MatchSceneBuilder.Mode = GameMode.MODE_REAL_PLAY;
-			var r = new Runner(new StringWriter());
+			var r = new Runner(new StringWriter()) { Seed = seed };
 			r.Start("MatchScene");
 			MatchSceneBuilder.Mode = null;
 			return r;

@@ -19,10 +19,9 @@ namespace Game.Tests
 			PlayerPrefs.FilePath = Path.GetTempFileName();
 			MatchSceneBuilder.Mode = GameMode.MODE_TEST;
 			MatchSceneBuilder.SkillId = skillId;
-			UnityEngine.Random.InitState(5);
 			try
 			{
-				mRunner = new Runner(new StringWriter());
+				mRunner = new Runner(new StringWriter()) { Seed = 5 };
 				mRunner.Start("MatchScene");
 				mRunner.RunFor(1f);
 				for (int i = 0; i < 40 && MatchSceneScript.Instance.mIsBallOutField; i++) mRunner.RunFor(0.5f);

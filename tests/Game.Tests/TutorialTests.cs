@@ -19,9 +19,8 @@ namespace Game.Tests
 		static Runner Open(string button, GameMode mode = GameMode.MODE_TUTORIAL)
 		{
 			PlayerPrefs.FilePath = Path.GetTempFileName();
-			UnityEngine.Random.InitState(2);
 			MatchSceneBuilder.Mode = mode;
-			var r = new Runner(new StringWriter());
+			var r = new Runner(new StringWriter()) { Seed = 2 };
 			r.Start("MatchScene");
 			MatchSceneBuilder.Mode = null;
 			if (mode != GameMode.MODE_TUTORIAL) return r;

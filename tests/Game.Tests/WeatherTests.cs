@@ -45,7 +45,7 @@ namespace Game.Tests
 				r.RunFor(0.1f);
 				r.Apply("click=Canvas/PanelWeatherSelect/ButtonRain");
 				Assert.Equal((true, global::Weather.RAINY), (StaticData.setWeather, StaticData.matchWeather));
-				UnityEngine.Random.InitState(3);
+				r.Seed = 3;
 				r.Start("MatchScene");
 				r.RunFor(1.5f);
 				Assert.Equal(global::Weather.RAINY, Script().mWeather);
