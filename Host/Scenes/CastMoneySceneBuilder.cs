@@ -35,7 +35,6 @@ namespace Host.Scenes
 			GameObject popup = Img("Popup_Cast", ct, "bg_popup").gameObject;
 			Popup_Cast p = popup.AddComponent<Popup_Cast>();
 			p.gridView = (RectTransform)UI("Grid", popup.transform).transform;
-			p.gridView.gameObject.AddComponent<GridLayoutGroup>();
 			Btn("ButtonClose", popup.transform, p, "close", null, 400, 250);
 			Img("money_envet", ct, "coin_effect").gameObject.AddComponent<money_envet>();
 		}

@@ -15,7 +15,7 @@ namespace UnityEngine
 		static readonly List<MonoBehaviour> sBehaviours = new List<MonoBehaviour>();
 		static readonly List<Coroutine> sCoroutines = new List<Coroutine>();
 		static readonly List<(Object obj, float at)> sDestroy = new List<(Object, float)>();
-		class InvokeItem { public MonoBehaviour Mb; public string Method; public float At, Repeat; }
+		class InvokeItem { public MonoBehaviour Mb; public string Method; public float At; }
 		static readonly List<InvokeItem> sInvokes = new List<InvokeItem>();
 		static readonly HashSet<(Collider2D, Collider2D)> sContacts = new HashSet<(Collider2D, Collider2D)>();
 
@@ -108,25 +108,18 @@ namespace UnityEngine
 			var c = new Coroutine { Owner = mb, Routine = routine };
 			c.Stack.Push(routine);
 			sCoroutines.Add(c);
-			Step(c, false);
+			Step(c);
 			return c;
 		}
-		internal static void StopCoroutines(MonoBehaviour mb, Func<Coroutine, bool> which)
-		{
-			foreach (Coroutine c in sCoroutines.Where(c => c.Owner == mb && which(c)).ToList()) { c.Done = true; sCoroutines.Remove(c); }
-		}
-		static bool Ready(Coroutine c, bool endOfFrame)
+		static bool Ready(Coroutine c)
 		{
 			object w = c.Waiting;
-			if (w is WaitForEndOfFrame) return endOfFrame;
-			if (endOfFrame) return false;
 			if (w is WaitForSeconds) return Time.time >= c.WakeTime;
 			if (w is Coroutine sub) return sub.Done;
 			if (w is AsyncOperation op) return op.isDone;
-			if (w is CustomYieldInstruction y) return !y.keepWaiting;
 			return true;
 		}
-		static void Step(Coroutine c, bool endOfFrame)
+		static void Step(Coroutine c)
 		{
 			while (!c.Done)
 			{
@@ -141,26 +134,24 @@ namespace UnityEngine
 					continue;
 				}
 				object cur = top.Current;
-				if (cur is IEnumerator nested && !(cur is CustomYieldInstruction)) { c.Stack.Push(nested); continue; }
+				if (cur is IEnumerator nested) { c.Stack.Push(nested); continue; }
 				c.Waiting = cur;
 				if (cur is WaitForSeconds ws) c.WakeTime = Time.time + ws.Seconds;
 				return;
 			}
 		}
-		static void RunCoroutines(bool endOfFrame)
+		static void RunCoroutines()
 		{
 			foreach (Coroutine c in sCoroutines.ToList())
-				if (!c.Done && c.Owner != null && !c.Owner.mDestroyed && Ready(c, endOfFrame)) Step(c, endOfFrame);
+				if (!c.Done && c.Owner != null && !c.Owner.mDestroyed && Ready(c)) Step(c);
 		}
-		internal static void AddInvoke(MonoBehaviour mb, string method, float t, float repeat) { sInvokes.Add(new InvokeItem { Mb = mb, Method = method, At = Time.time + t, Repeat = repeat }); }
-		internal static void CancelInvoke(MonoBehaviour mb, string method) { sInvokes.RemoveAll(i => i.Mb == mb && (method == null || i.Method == method)); }
-		internal static bool IsInvoking(MonoBehaviour mb, string method) { return sInvokes.Any(i => i.Mb == mb && i.Method == method); }
+		internal static void AddInvoke(MonoBehaviour mb, string method, float t) { sInvokes.Add(new InvokeItem { Mb = mb, Method = method, At = Time.time + t }); }
 		static void RunInvokes()
 		{
 			foreach (InvokeItem i in sInvokes.Where(i => i.At <= Time.time).OrderBy(i => i.At).ToList())
 			{
 				if (!sInvokes.Contains(i)) continue;
-				if (i.Repeat > 0) i.At += i.Repeat; else sInvokes.Remove(i);
+				sInvokes.Remove(i);
 				if (i.Mb != null && i.Mb.isActiveAndEnabled) Call(i.Mb, i.Method, null);
 			}
 		}
@@ -360,10 +351,9 @@ namespace UnityEngine
 			if (Time.timeScale > 0) { Each("FixedUpdate", mb => mb.mStarted); Physics(); }
 			Each("Update", mb => mb.mStarted);
 			RunInvokes();
-			RunCoroutines(false);
+			RunCoroutines();
 			Each("LateUpdate", mb => mb.mStarted);
 			Each("OnGUI", mb => mb.mStarted);
-			RunCoroutines(true);
 			foreach (var d in sDestroy.Where(d => d.at <= Time.time).ToList()) { sDestroy.Remove(d); if (!d.obj.mDestroyed) DestroyNow(d.obj); }
 			Input.EndFrame();
 			if (PendingScene != null) LoadScene(PendingScene);

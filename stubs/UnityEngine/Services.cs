@@ -15,7 +15,6 @@ namespace UnityEngine
 		public static float realtimeSinceStartup { get { return unscaledTime; } }
 		public static float timeSinceLevelLoad { get; internal set; }
 		public static float timeScale { get; set; } = 1f;
-		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static int frameCount { get; private set; }
 		internal static void Reset() { time = deltaTime = unscaledTime = unscaledDeltaTime = timeSinceLevelLoad = 0; timeScale = 1; frameCount = 0; }
 		internal static void Advance(float dt)
@@ -27,20 +26,12 @@ namespace UnityEngine
 	}
 
 	public enum KeyCode { None, Space, Escape, Return, A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z, LeftArrow, RightArrow, UpArrow, DownArrow, Alpha0, Alpha1, Alpha2, Alpha3 }
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-	public struct Touch { public int fingerId; public Vector2 position; public Vector2 deltaPosition; public TouchPhase phase; }
 
 	/// <summary>Keys and the pointer as the Host feeds them for the current frame.</summary>
 	public static class Input
 	{
 		static readonly HashSet<KeyCode> sDown = new HashSet<KeyCode>(), sHeld = new HashSet<KeyCode>(), sUp = new HashSet<KeyCode>();
-		public static Vector3 mousePosition { get; set; }
 		public static bool GetKeyDown(KeyCode k) { return sDown.Contains(k); }
-		public static bool GetKey(KeyCode k) { return sHeld.Contains(k); }
-		public static bool GetKeyUp(KeyCode k) { return sUp.Contains(k); }
-		public static bool GetMouseButtonDown(int b) { return false; }
-		public static bool GetMouseButton(int b) { return false; }
-		public static int touchCount { get { return 0; } }
 		public static void PressKey(KeyCode k) { sDown.Add(k); sHeld.Add(k); }
 		public static void ReleaseKey(KeyCode k) { sHeld.Remove(k); sUp.Add(k); }
 		internal static void EndFrame() { sDown.Clear(); sUp.Clear(); }
@@ -50,11 +41,8 @@ namespace UnityEngine
 	{
 		public static int width { get; set; } = 1280;
 		public static int height { get; set; } = 720;
-		public static int sleepTimeout { get; set; }
 	}
-	public static class SleepTimeout { public const int NeverSleep = -1; }
 
-	public enum LogType { Error, Assert, Warning, Log, Exception }
 	public static class Debug
 	{
 		public static bool isDebugBuild { get { return true; } }
@@ -80,9 +68,6 @@ namespace UnityEngine
 		public static void CaptureScreenshot(string file) { Engine.LogSink("Screenshot (nothing is drawn): " + file); }
 		public static void OpenURL(string url) { Engine.LogSink("OpenURL: " + url); }
 		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-		public static bool isEditor { get { return false; } }
-		public static string persistentDataPath { get { return Path.GetDirectoryName(Path.GetFullPath(PlayerPrefs.FilePath)); } }
-		public static int targetFrameRate { get; set; }
 	}
 
 	/// <summary>PlayerPrefs kept in a file (setting GAME_PREFS, else prefs/playerprefs.txt) so that state lasts from run to run.</summary>
@@ -115,9 +100,6 @@ namespace UnityEngine
 		public static int GetInt(string key, int def = 0) { return Values.TryGetValue(key, out string s) && int.TryParse(s, out int v) ? v : def; }
 		public static float GetFloat(string key, float def = 0) { return Values.TryGetValue(key, out string s) && float.TryParse(s, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float v) ? v : def; }
 		public static string GetString(string key, string def = "") { return Values.TryGetValue(key, out string s) ? s : def; }
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { Values.Remove(key); }
-		public static void DeleteAll() { Values.Clear(); }
 		public static void Save()
 		{
 			string dir = Path.GetDirectoryName(Path.GetFullPath(FilePath));
@@ -142,7 +124,6 @@ namespace UnityEngine
 		public static readonly List<string> Folders = new List<string>();
 
 		public static void Register(string path, Func<Object> build) { sBuilders[path] = build; sCache.Remove(path); }
-		public static bool IsRegistered(string path) { return sBuilders.ContainsKey(path); }
 
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
 		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
@@ -179,7 +160,6 @@ namespace UnityEngine
 		}
 		public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
 		public static ResourceRequest LoadAsync(string path, Type type) { return new ResourceRequest { asset = Load(path, type), isDone = true }; }
-		public static void UnloadUnusedAssets() { }
 	}
 
 	/// <summary>Several sprites under one path (what LoadAll returns for a sliced texture or a folder).</summary>
@@ -196,7 +176,5 @@ namespace UnityEngine.SceneManagement
 	public static class SceneManager
 	{
 		public static void LoadScene(string name) { Engine.RequestScene(name); }
-		public static AsyncOperation LoadSceneAsync(string name) { return Engine.RequestScene(name); }
-		public static Scene GetActiveScene() { return new Scene { name = Engine.CurrentScene }; }
 	}
 }

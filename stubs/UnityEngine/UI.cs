@@ -11,11 +11,8 @@ namespace UnityEngine
 	{
 		public Vector2 sizeDelta = new Vector2(100, 100);
 		public Vector2 pivot = new Vector2(0.5f, 0.5f);
-		public Vector2 anchorMin = new Vector2(0.5f, 0.5f), anchorMax = new Vector2(0.5f, 0.5f);
 		public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
 		public Rect rect { get { return new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y); } }
-		public void SetSizeWithCurrentAnchors(RectTransform.Axis axis, float size) { if (axis == Axis.Horizontal) sizeDelta.x = size; else sizeDelta.y = size; }
-		public enum Axis { Horizontal, Vertical }
 	}
 	public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
 	public class Canvas : Behaviour
@@ -24,11 +21,7 @@ namespace UnityEngine
 		public Camera worldCamera;
 		public int sortingOrder;
 		public string sortingLayerName = "Default";
-		public bool overrideSorting;
 	}
-	public class CanvasGroup : Component { public float alpha = 1f; public bool interactable = true, blocksRaycasts = true; }
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-	public class Font : Object { }
 }
 
 namespace UnityEngine.Events
@@ -46,7 +39,6 @@ namespace UnityEngine.Events
 		public void RemoveListener(UnityAction a) { mListeners?.Remove(a); }
 		public void RemoveAllListeners() { mListeners?.Clear(); }
 		public void AddPersistent(Object target, string method, object argument = null) { persistent.Add(new Call { target = target, method = method, argument = argument }); }
-		public int GetPersistentEventCount() { return persistent.Count; }
 		public void Invoke()
 		{
 			foreach (Call c in persistent.ToList())
@@ -78,32 +70,21 @@ namespace UnityEngine.UI
 	{
 		public Color color = Color.white;
 		public Material material;
-		public bool raycastTarget = true;
 		public RectTransform rectTransform { get { return transform as RectTransform; } }
-		public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { color.a = alpha; }
 	}
-	public class MaskableGraphic : Graphic { }
-	public class Text : MaskableGraphic
+	public class Selectable : Behaviour { public bool interactable = true; }
+	public class Text : Graphic
 	{
 		public string text = "";
-		public int fontSize = 14;
-		public Font font;
-		public TextAnchor alignment;
 	}
-	public class Image : MaskableGraphic
+	public class Image : Graphic
 	{
 		public enum Type { Simple, Sliced, Tiled, Filled }
-		public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
 		public Sprite sprite;
-		public Sprite overrideSprite;
 		public Type type;
-		public FillMethod fillMethod;
 		public float fillAmount = 1f;
-		public bool preserveAspect;
 		public void SetNativeSize() { if (sprite != null && rectTransform != null) rectTransform.sizeDelta = sprite.rect.size; }
 	}
-	public class RawImage : MaskableGraphic { public Texture texture; }
-	public class Selectable : Behaviour { public bool interactable = true; public Graphic targetGraphic; }
 	public class Button : Selectable
 	{
 		[Serializable] public class ButtonClickedEvent : UnityEvent { }
@@ -115,32 +96,18 @@ namespace UnityEngine.UI
 	{
 		[Serializable] public class ToggleEvent : UnityEvent<bool> { }
 		public ToggleEvent onValueChanged = new ToggleEvent();
-		public ToggleGroup group;
 		bool mIsOn;
 		public bool isOn { get { return mIsOn; } set { if (mIsOn == value) return; mIsOn = value; onValueChanged.Invoke(value); } }
 		public void Press() { if (isActiveAndEnabled && interactable) isOn = !isOn; }
 	}
-	public class ToggleGroup : Behaviour { }
 	public class Slider : Selectable
 	{
 		[Serializable] public class SliderEvent : UnityEvent<float> { }
 		public SliderEvent onValueChanged = new SliderEvent();
 		public float minValue = 0f, maxValue = 1f;
-		public bool wholeNumbers;
 		float mValue;
 		public float value { get { return mValue; } set { float v = Mathf.Clamp(value, minValue, maxValue); if (v == mValue) return; mValue = v; onValueChanged.Invoke(v); } }
-		public float normalizedValue { get { return maxValue == minValue ? 0 : (mValue - minValue) / (maxValue - minValue); } }
 	}
-	public class ScrollRect : Behaviour { public RectTransform content; public bool horizontal = true, vertical = true; public Vector2 normalizedPosition; }
-	public class InputField : Selectable { public string text = ""; }
-	public class Outline : Behaviour { public Color effectColor; }
-	public class Shadow : Behaviour { public Color effectColor; }
-	public class GridLayoutGroup : Behaviour { }
-	public class HorizontalLayoutGroup : Behaviour { }
-	public class VerticalLayoutGroup : Behaviour { }
-	public class LayoutElement : Behaviour { }
-	public class ContentSizeFitter : Behaviour { }
-	public class Mask : Behaviour { }
 }
 
 namespace UnityEngine.EventSystems
@@ -150,21 +117,15 @@ namespace UnityEngine.EventSystems
 	{
 		public int pointerId;
 		public Vector2 position, delta, pressPosition;
-		public GameObject pointerPress, pointerDrag, pointerEnter;
 		public bool dragging;
-		public float clickTime;
-		public int clickCount;
 	}
 	public interface IEventSystemHandler { }
 	public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData e); }
 	public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData e); }
 	public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData e); }
-	public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData e); }
-	public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData e); }
 	public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData e); }
 	public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData e); }
 	public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData e); }
-	public class EventSystem : Behaviour { public static EventSystem current; }
 	public class EventTrigger : MonoBehaviour
 	{
 		public enum EventTriggerType { PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick, Drag, Drop, Scroll, UpdateSelected, Select, Deselect, Move, InitializePotentialDrag, BeginDrag, EndDrag, Submit, Cancel }
