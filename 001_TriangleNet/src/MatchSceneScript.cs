@@ -273,6 +273,7 @@ public class MatchSceneScript : ADownload
 		float timeHalf = mMatchTimeInMin * 60f / 2f;
 		if (mMatchCountTime >= timeHalf * (mFirstHalf ? 1f : 2f)) {
 			SetOutField(mFirstHalf ? BallOutFieldType.HALF_TIME : BallOutFieldType.END_MATCH, mBall.GetBallPosition(), GameSide.A);
+			mEndRoundIsHalf = mFirstHalf;
 			mFirstHalf = false;
 			Invoke("ShowPanelEndRound", 4f);
 		}
@@ -421,11 +422,14 @@ public class MatchSceneScript : ADownload
 		}
 	}
 
+	/// <summary>Whether the panel due is the half-time one (a restart from the other side may come in meanwhile).</summary>
+	private bool mEndRoundIsHalf;
+
 	private void ShowPanelEndRound()
 	{
 		GameObject go = Utils.LoadPrefab("Prefabs/MatchScene/PanelEndRound", GameObject.Find("Canvas").transform);
 		PanelEndRound panel = go.GetComponent<PanelEndRound>();
-		panel.mFirstHalf = mBallOutFieldStatus.mType == BallOutFieldType.HALF_TIME;
+		panel.mFirstHalf = mEndRoundIsHalf;
 		panel.ShowGameStats(mMatchScore);
 		if (mGameMode == GameMode.MODE_TEST) {
 			panel.Invoke("BtnCloseClick", 5f);	//	no one clicks in an AI-only match
@@ -462,7 +466,7 @@ public class MatchSceneScript : ADownload
 		} else {
 			mMatchScore.mGoal2 = mMatchScore.mGoal1 + 1;
 		}
-		mFirstHalf = false;
+		mFirstHalf = mEndRoundIsHalf = false;
 		SetOutField(BallOutFieldType.END_MATCH, mBall.GetBallPosition(), GameSide.A);
 		Invoke("ShowPanelEndRound", 2f);
 	}

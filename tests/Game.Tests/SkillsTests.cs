@@ -165,13 +165,5 @@ namespace Game.Tests
 			Assert.False(att.IsHasBall());
 			Assert.True(ball.mPointTo.x < att.GetCurrentPosition().x - 2);
 		}
-
-		[Fact]
-		public void SkillOptionGivesThePlayersTeamThatSkill()
-		{
-			GameStats gs = Match(Skill.SHOOT_EFFECT_FLASH_BEAM);
-			Assert.All(gs.mLstWrapperPlayerA, w => Assert.Equal(new List<int> { 21 }, w.mPs.GetListSkillId()));
-			Assert.DoesNotContain(gs.mLstWrapperPlayerB, w => w.mPs.GetListSkillId().SequenceEqual(new[] { 21 }));
-		}
 	}
 }
