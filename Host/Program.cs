@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -27,10 +28,30 @@ namespace Host
 		float mSeconds = -1;
 		bool mFollow;
 
+		/// <summary>A new start of the program: the game's static state is put back as a new process has it.</summary>
 		public Runner(TextWriter output)
 		{
 			mOut = output;
 			mScenes = SceneBuilder.All().ToDictionary(s => s.Name);
+			ResetGameStatics();
+		}
+
+		/// <summary>The game's static state as a new process has it: the fields of the classes with no initializer back to
+		/// their defaults (the screens' hand-overs and the singletons: player data, database, sound settings, the match),
+		/// the ones that the screens and the match change to their initial values.</summary>
+		static void ResetGameStatics()
+		{
+			foreach (Type t in typeof(MatchSceneScript).Assembly.GetTypes())
+				if (t.TypeInitializer == null && !t.IsGenericTypeDefinition)
+					foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+						if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, null);
+			StaticData.mMultiPlayer = StaticData.mAiStupidMode = StaticData.setWeather = false;
+			StaticData.matchWeather = Weather.FINE;
+			PanelWeatherSelect.weatherIndex = -1;
+			WheelScene.enableButtonSpin = true;
+			CacheSceneSquad.backScene = "HomeScene";
+			Constants.RatioPlayer = 1f;
+			GameController.mStrStaticDebug = string.Empty;
 		}
 
 		public static int Main(string[] args)

@@ -1,6 +1,5 @@
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using Host;
 using UnityEngine;
 using UnityEngine.UI;
@@ -12,13 +11,12 @@ namespace Game.Tests
 	/// <summary>The club screens run from the Host: team formation, profiles and upgrade, result popups, avatar.</summary>
 	public class ClubTests
 	{
-		/// <summary>A new start of the game on the prefs file (written first, unless null): no state kept from an earlier run.</summary>
-		static Runner Run(string scene, string prefs = "")
+		/// <summary>A new start of the game on the prefs file (written first, unless null), after a match that ended in score.</summary>
+		static Runner Run(string scene, string prefs = "", MatchScore score = null)
 		{
 			if (prefs != null) File.WriteAllText(PlayerPrefs.FilePath, prefs);
-			typeof(UserModel).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-			ProfileScene1.currentId = 0;
 			var runner = new Runner(new StringWriter());
+			ResultScene.matchScrore = score;
 			runner.Start(scene);
 			runner.RunFor(0.2f);
 			return runner;
@@ -85,9 +83,8 @@ namespace Game.Tests
 		public void WinningTheLastStageOfAChapterOpensTheNextWithItsPlayers()
 		{
 			PlayerPrefs.FilePath = Path.GetTempFileName();
-			MapScene.currentMission = null;
-			ResultScene.matchScrore = new MatchScore(2, "Stage 1-7", 1, "My Team", "My Team") { mGoal1 = 0, mGoal2 = 3 };
-			Runner r = Run("ResultScene", "user_teamLevel=7\nuser_currentMision=7\n");
+			var score = new MatchScore(2, "Stage 1-7", 1, "My Team", "My Team") { mGoal1 = 0, mGoal2 = 3 };
+			Runner r = Run("ResultScene", "user_teamLevel=7\nuser_currentMision=7\n", score);
 			Assert.Equal("3", Text("Panel_Result/Goal2"));
 			UserModel u = UserModel.GetInstance();
 			Assert.Equal((8, 2, 1, 2), (u.teamLevel, u.currentMap, u.currentMision, u.currentMapUnlock));
@@ -100,19 +97,15 @@ namespace Game.Tests
 			Assert.Equal("ProfileScene", Engine.CurrentScene);
 			Assert.Equal("Eli", Text("PlayerName"));
 			Assert.Contains("hair_27", ProfileWearing("Eli"));
-			ResultScene.matchScrore = null;
 		}
 
 		[Fact]
 		public void ALostMatchChangesNothing()
 		{
 			PlayerPrefs.FilePath = Path.GetTempFileName();
-			MapScene.currentMission = null;
-			ResultScene.matchScrore = new MatchScore(1, "My Team", 2, "Stage 1-1", "My Team") { mGoal1 = 1, mGoal2 = 1 };
-			Run("ResultScene");
+			Run("ResultScene", "", new MatchScore(1, "My Team", 2, "Stage 1-1", "My Team") { mGoal1 = 1, mGoal2 = 1 });
 			Assert.Equal(1, UserModel.GetInstance().teamLevel);
 			Assert.Null(Object.FindObjectOfType<PopupLvlUp>());
-			ResultScene.matchScrore = null;
 		}
 
 		static string ProfileWearing(string name)

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using Host;
 using Host.Scenes;
 using UnityEngine;
@@ -17,7 +16,6 @@ namespace Game.Tests
 		static Runner Start(int seed, string prefs = null)
 		{
 			PlayerPrefs.FilePath = prefs ?? Path.GetTempFileName();
-			typeof(UserModel).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 			MatchSceneBuilder.Mode = GameMode.MODE_REAL_PLAY;
 			var r = new Runner(new StringWriter()) { Seed = seed };
 			r.Start("MatchScene");

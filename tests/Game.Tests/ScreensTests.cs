@@ -111,7 +111,6 @@ namespace Game.Tests
 			Assert.Equal("MatchScene", Engine.CurrentScene);
 			Assert.Equal("Stage 1-1", MapScene.currentMission.missionName);
 			Assert.Equal(4, PlayerPrefs.GetInt("user_stamina"));
-			MapScene.currentMission = null;
 		}
 
 		[Fact]

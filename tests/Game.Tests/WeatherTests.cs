@@ -12,27 +12,16 @@ namespace Game.Tests
 	/// <summary>The weather panel's choice and the weather it gives the next match, on the Host's MatchScene (AI against AI).</summary>
 	public class WeatherTests
 	{
-		/// <summary>Starts a first match as the QA team (the panel shows), with the weather state reset before and after.</summary>
+		/// <summary>Starts a first match as the QA team (the panel shows).</summary>
 		static void Qa(Action<Runner> body)
 		{
 			PlayerPrefs.FilePath = Path.GetTempFileName();
 			MatchSceneBuilder.Mode = GameMode.MODE_TEST;
-			PanelWeatherSelect.weatherIndex = -1;
-			StaticData.setWeather = false;
 			var r = new Runner(new StringWriter());
 			r.Start("MatchScene");
-			UserModel u = UserModel.GetInstance();
-			string team = u.nameTeam;
-			u.nameTeam = "qa_team_1";
+			UserModel.GetInstance().nameTeam = "qa_team_1";
 			try { body(r); }
-			finally
-			{
-				u.nameTeam = team;
-				MatchSceneBuilder.Mode = null;
-				PanelWeatherSelect.weatherIndex = -1;
-				StaticData.setWeather = false;
-				StaticData.matchWeather = global::Weather.FINE;
-			}
+			finally { MatchSceneBuilder.Mode = null; }
 		}
 
 		static WeatherMatchScript Script() { return GameObject.Find("SceneScripts").GetComponent<WeatherMatchScript>(); }
