@@ -35,7 +35,7 @@ public class AcceleratorShot : BaseSpecialShot
 		tt *= 20f;
 		mSpeedBall = distance / tt;
 		
-		mSpeedInit = 0f;
+		mSpeedInit = mSpeedBall;
 		// Acceleration is ten times the base speed per second, e.g. base 0.5 gives 5 units per
 		// second squared.
 		mAcclerator = mSpeedBall * 10f;

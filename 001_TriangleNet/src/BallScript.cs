@@ -488,7 +488,7 @@ public class BallScript : MonoBehaviour {
 		float lengthHalf = Mathf.PI / 2;
 		float angleDegreeMaxFactor = lengthHalf / 3;
 		float angleDirectionFactor = UnityEngine.Random.Range(-angleDegreeMaxFactor, angleDegreeMaxFactor);
-		float directionFactor = direction == GameDirection.Left ? Mathf.PI : 0 + angleDirectionFactor;
+		float directionFactor = (direction == GameDirection.Left ? Mathf.PI : 0) + angleDirectionFactor;
 		float pX = Mathf.Cos (directionFactor) * distance;
 		float pY = Mathf.Sin (directionFactor) * distance;
 
@@ -849,7 +849,7 @@ public class BallScript : MonoBehaviour {
 		float hBallMax = 3.9f;
 		Vector2 pointHeader = ps.GetLocalPointHeader(headerDirection);
 
-		return FindActionInfoForAirBall (ps.GetCurrentPosition (), ps.GetSpeedPure (), hBallMin, hBallMax, pointHeader, false, 1, headerDirection, true);
+		return FindActionInfoForAirBall (ps.GetCurrentPosition (), ps.GetSpeedPure (), hBallMin, hBallMax, pointHeader, checkFromBallStartPoint, 1, headerDirection, true);
 	}
 
 	public CatchBallInfo CalculateBicycleKickInfo(PlayerScript ps, GameDirection attackDirection, AirBallCheckType checkType = AirBallCheckType.FROM_BEGINNING) {
@@ -866,7 +866,7 @@ public class BallScript : MonoBehaviour {
 		float hBallMax = 3.9f;
 		Vector2 pointHeader = ps.GetLocalPointHeader(attackDirection);
 
-		return FindActionInfoForAirBall (ps.GetCurrentPosition (), ps.GetSpeedPure (), hBallMin, hBallMax, pointHeader, false, 6, attackDirection, true);
+		return FindActionInfoForAirBall (ps.GetCurrentPosition (), ps.GetSpeedPure (), hBallMin, hBallMax, pointHeader, checkFromBallStartPoint, 6, attackDirection, true);
 	}
 
 
@@ -1084,7 +1084,7 @@ public class BallScript : MonoBehaviour {
 		Vector2 directionNormalized = new Vector2 (directionVector.x / totalDistance, directionVector.y / totalDistance);
 
 
-		return directionVector * totalDistance;
+		return from + directionNormalized * estimatedDistance;
 	}
 
 	private void Bounce(Vector2 from, Vector2 to) {

@@ -97,7 +97,7 @@ public class BasePlayerScript : MonoBehaviour {
 	public GameObject mGoDirection;
 
 	[HideInInspector]
-	public float mDelayAngleController;
+	public float mDelayAngleController = float.NaN;
 	//only allow avoid deadfish if deadfish by this state
 	[HideInInspector]
 	public bool mAvoidDeadFish = true;
@@ -462,6 +462,7 @@ public class BasePlayerScript : MonoBehaviour {
 		mGoMarkFocus.SetActive (true);
 		mGoDirection.SetActive (false);
 		mAngleControllerRad = float.NaN;
+		mDelayAngleController = float.NaN;
 	}
 
 	/// <summary>

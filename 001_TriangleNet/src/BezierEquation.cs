@@ -48,8 +48,15 @@ public class BezierEquation {
 	public float GetTimeToBezierGo( Vector2 aPointFrom , Vector2 aPointTo)
 	{
 		float tFrom = GetTFromXBezier (aPointFrom.x);
+		// A point at the path's end finds no t before the search runs out: it is the end, t = 1.
+		if (tFrom == float.MaxValue) {
+			tFrom = 1;
+		}
 
 		float tTo = GetTFromXBezier (aPointTo.x);
+		if (tTo == float.MaxValue) {
+			tTo = 1;
+		}
 
 		float dt = tTo - tFrom;
 
@@ -61,6 +68,9 @@ public class BezierEquation {
 	public float GetTimeToGoFromStartToAPoint( Vector2 pointCheck)
 	{
 		float t = GetTFromXBezier (pointCheck.x);
+		if (t == float.MaxValue) {
+			t = 1;
+		}
 
 		return mDuration * t;
 	}

@@ -147,8 +147,8 @@ public class BlinkDribbleAbility : BaseAbility  {
 
 
 
-		// safe forward limit time
-		if (mCountTime > 4f) {
+		// safe forward limit time: only the run is cut short, a blink under way ends on its own
+		if (mCountTime > 4f && mAbilityState == STATE_KEEP_RUNNING) {
 			Debug.Log("-------------- Blink ability exprired");
 			// time over, make ability to be done.
 			Done();

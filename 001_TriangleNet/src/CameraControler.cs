@@ -12,7 +12,7 @@ public class CameraControler : MonoBehaviour
     /// <summary>
     /// SmoothDamp owns this value after the first frame; it is the damping velocity.
     /// </summary>
-    private Vector3 velocity = new Vector3(10f, 10f, 10f);
+    private Vector3 velocity = Vector3.zero;
 
 	float mLastCheckVpSize = -1;
 

@@ -46,9 +46,10 @@ public class CanvasScript : MonoBehaviour {
             // path.
             goAura = GameObjectPool.instance.CreateAndInitPoolForNotYetCachedObject("Images/SkillAura/AuraFlare");
         }
-        // worldPositionStays is false, so the localPosition set next is relative to the ball.
+        // worldPositionStays is false, so the localPosition set next is relative to the ball: the
+        // aura's game position less the ball's.
         goAura.transform.SetParent(goBall.transform, false);
-        goAura.transform.localPosition = posGameAura;
+        goAura.transform.localPosition = posGameAura - (Vector2)goBall.transform.localPosition;
         goAura.transform.localScale = new Vector3(1f, 0.7f, 1f);
     }
     

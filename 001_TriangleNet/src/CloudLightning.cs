@@ -136,7 +136,7 @@ public class CloudLightning : MonoBehaviour
         }
 
         // The flash and sound play only when the cloud is within 10% outside the viewport, but the
-        // stun below applies either way.
+        // stun below applies either way; an unseen flash goes straight back to the pool.
         Vector3 pointScreen = mCameraScript.WorldToViewportPoint(transform.position);
 
         bool isShowEffect = false;
@@ -157,6 +157,10 @@ public class CloudLightning : MonoBehaviour
         // degrees turns a bolt drawn downward toward the target's atan2 direction.
         goLightningEffect.transform.localPosition = new Vector2(0f, -3.55f);
         goLightningEffect.transform.localScale = Vector3.one;
+        if (!isShowEffect)
+        {
+            go.PoolObject(goLightningEffect);
+        }
 
         Vector2 pointThroughball = transform.localPosition;
         Vector2 targetVect = pointStrike - pointThroughball;

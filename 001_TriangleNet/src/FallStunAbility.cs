@@ -164,6 +164,7 @@ public class FallStunAbility : BaseAbility  {
 	public override void ForceDone() {
 		base.ForceDone ();
 		mPsPerformer.AniIdle();
+		Object.Destroy(mGoStunEffect);
 		mGoPlayer.GetComponentInChildren<SkillCaller>().DestroyEffect();
 	}
 

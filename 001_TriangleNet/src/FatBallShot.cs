@@ -65,6 +65,10 @@ public class FatBallShot : BaseSpecialShot
         {
             MonoBehaviour.Destroy(mGoDigTrail);
         }
+        if(mGoCharging != null)
+        {
+            MonoBehaviour.Destroy(mGoCharging);
+        }
     }
 
     override public void UpdateShot(float deltaTime)
@@ -89,7 +93,7 @@ public class FatBallShot : BaseSpecialShot
                         mBs.SetBallPosition(mPointFat);
                         mLastPosBall = mPointFat;
                         // This is the only reference to the charging effect; it is destroyed when
-                        // the pause ends.
+                        // the pause ends, or in Done if the shot ends first.
                         mGoCharging = Utils.LoadPrefab("Prefabs/ShotEffect/ParticleBallFatUp", GameObject.Find("Football").transform, mBs.GetBallPosition());
                     }
                     else

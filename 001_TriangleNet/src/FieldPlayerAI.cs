@@ -4199,7 +4199,7 @@ public class FieldPlayerAI : MonoBehaviour
         {
             mCountTimeSendRunForAttack = 99;
         }
-        // This counter is never advanced by deltaTime, so sends depend on the 2 s reset above.
+        mCountTimeSendRunForAttack += deltaTime;
         if (mCountTimeSendRunForAttack > 0.5f)
         {
             mCountTimeSendRunForAttack = 0;
@@ -4665,9 +4665,8 @@ public class FieldPlayerAI : MonoBehaviour
 
 
                     mPs.HighPassTo(randomPassTo, time);
+                    mSubStateBof = 99;
 
-                    // The sub-state is not cleared, so this pass branch runs on every later
-                    // update.
                     if (MatchSceneScript.Instance.mIsBallOutField) MatchSceneScript.Instance.mMatchNetworkProcessor?.MatchBofContinue();
                     MatchSceneScript.Instance.ContinueMatchFromBof();
                 }

@@ -72,7 +72,7 @@ public class TeamFieldRange
             return mFieldForward;
         }
 
-        if (posX > mFieldForward.mX2)
+        if (posX > mFieldDefender.mX2)
         {
             return mFieldDefender;
         }

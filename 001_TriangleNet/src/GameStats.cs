@@ -127,11 +127,11 @@ public class GameStats {
 	}
 	
 	/// <summary>
-	/// Always measures the horizontal distance to goal line A at the same y; playerSide is not
-	/// used.
+	/// Measures the horizontal distance to the opponent's goal line at the same y: goal line B
+	/// for side A, goal line A for side B.
 	/// </summary>
 	public float DistanceToOpponentGoal(GameSide playerSide, Vector2 pointCheck){
-		float zonePosX = mLineEquationGoalA.GetXFromY (pointCheck.y);
+		float zonePosX = (playerSide == GameSide.A ? mLineEquationGoalB : mLineEquationGoalA).GetXFromY (pointCheck.y);
 		float zonePosY = pointCheck.y;
 		return Vector2.Distance (pointCheck, new Vector2 (zonePosX, zonePosY));
 	}

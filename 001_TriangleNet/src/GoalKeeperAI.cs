@@ -388,9 +388,13 @@ public class GoalKeeperAI : MonoBehaviour {
 	}
 
 	private void UpdateChaseBall(float deltaTime) {
-		// No return here, so a keeper already holding the ball still switches to dribble below.
+		// A keeper already holding the ball still switches to dribble below; one without it stops
+		// chasing.
 		if (MatchSceneScript.Instance.mIsBallOutField) {
 			this.mState = GoalKeeperAI.STATE_COVER_GOAL;
+			if (!this.mGs.IsHasBall()) {
+				return;
+			}
 		}
 		if (this.mGs.IsHasBall()) {
 			this.mState = GoalKeeperAI.STATE_DRIBBLE_BALL;

@@ -27,11 +27,11 @@ public class GoalScript : MonoBehaviour
 		{
 			mCountTime += Time.deltaTime;
 
-			// After TIME_EFFECT seconds the effect is pooled on every frame until Reset clears
-			// mBlowed.
+			// After TIME_EFFECT seconds the effect is pooled once.
 			if(mCountTime > TIME_EFFECT)
 			{
 				GameObjectPool.instance.PoolObject (mGoEffect);
+				mBlowed = false;
 			}
 			
 		}
@@ -39,6 +39,11 @@ public class GoalScript : MonoBehaviour
 
 	public void Reset()
 	{
+		// An effect still showing goes back to the pool before the next one is taken.
+		if(mBlowed)
+		{
+			GameObjectPool.instance.PoolObject (mGoEffect);
+		}
 		mBlowed = false;
 		mCountTime = 0;
 	}

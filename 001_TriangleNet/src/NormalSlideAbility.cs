@@ -80,9 +80,8 @@ public class NormalSlideAbility : BaseAbility
 					}
 					else
 					{
-						// Angles strictly between -90° and 90°, excluding 0, face right. Exactly 0
-						// falls through to the left branch.
-						if((mAngleSlide < GlobalManager.ANGLE_90 && mAngleSlide > 0)
+						// Angles strictly between -90° and 90° face right.
+						if((mAngleSlide < GlobalManager.ANGLE_90 && mAngleSlide >= 0)
 						   || (mAngleSlide > -GlobalManager.ANGLE_90 && mAngleSlide < 0))
 						{
 							mPsPerformer.FaceRight();

@@ -84,8 +84,8 @@ public class PanelEndRound : ADownload {
             mGoTxtPossesion2.GetComponent<Text>().text = possesion2 + "%";
         }
         else {
-            mGoTxtPossesion1.GetComponent<Text>().text = "1%";
-            mGoTxtPossesion2.GetComponent<Text>().text = "1%";
+            mGoTxtPossesion1.GetComponent<Text>().text = "50%";
+            mGoTxtPossesion2.GetComponent<Text>().text = "50%";
         }
 
         ResultScene.matchScrore = stats;

@@ -107,6 +107,7 @@ public class PanelPause : MonoBehaviour {
                 script.showPopupConfirmQuit();
             }
             else {
+                Time.timeScale = 1f;
                 Application.LoadLevel("HomeScene");
             }
         }

@@ -221,7 +221,7 @@ public class PlayerPointComparator
 
         // The keeper's share of the combined points, from 0 to 1, so the offset can reach at most
         // maxChanceDiff. The clamp below only bites if a stat goes past the other's negative.
-        float percentDiff = pointGoalKeeper / (pointGoalKeeper + pointShootPlayer);
+        float percentDiff = pointGoalKeeper + pointShootPlayer > 0 ? pointGoalKeeper / (pointGoalKeeper + pointShootPlayer) : 0.5f;
         float offsetChanceByDiffPoint = percentDiff * maxChanceDiff;
         float totalChancePreserve = chanceBase + offsetChanceByDiffPoint;
 
@@ -300,7 +300,7 @@ public class PlayerPointComparator
             maxChanceDiffDistance = 20;
         }
 
-        float percentDiff = playerTackle / (playerTackle + playerShoot);
+        float percentDiff = playerTackle + playerShoot > 0 ? playerTackle / (playerTackle + playerShoot) : 0.5f;
         float offsetChanceByDiffPoint = percentDiff * maxChanceDiff;
         float totalChancePreserve = chanceBase + offsetChanceByDiffPoint;
         if (totalChancePreserve > (chanceBase + maxChanceDiff)) {
@@ -456,9 +456,9 @@ public class PlayerPointComparator
 
             // The odds scale by point1's share of the combined points, not by the raw difference.
             // Example: 600 vs 200 with base 30 and max 95 gives 30 + 0.75 * 65 = 78.75, then 78
-            // after truncation. Equal points always land halfway between base and max. Both points
-            // at zero gives 0/0 = NaN.
-            percentDiffPoint = (point1 / (point1 + pointCompare)) * maxDiffPoints;
+            // after truncation. Equal points always land halfway between base and max, both points
+            // at zero too.
+            percentDiffPoint = (point1 + pointCompare > 0 ? point1 / (point1 + pointCompare) : 0.5f) * maxDiffPoints;
             chanceSuccess = chanceSuccessBase + percentDiffPoint;
 
             textNotifyPoint = string.Format("------ Point 1:{0} , Point 2:{1}, chanceBase:{2}, chance Max:{3}, Diff Point:{4}, Diff Percent: {5}, Chance success:{6}", point1, pointCompare, chanceSuccessBase, chanceSuccessMax, diff, percentDiffPoint, chanceSuccess);

@@ -1263,7 +1263,7 @@ public class PlayerScript : BasePlayerScript {
 	{
 		float rateFast = 1.2f;
 		float speed = GetSpeedWithPush () * rateFast;
-		return MoveToPoint (pointTo, GetSpeedWithPush (), ANIMATION_DASH, deltaTime);
+		return MoveToPoint (pointTo, speed, ANIMATION_DASH, deltaTime);
 	}
 
 	public bool WalkToPoint (Vector2 pointTo, float deltaTime)

@@ -46,8 +46,7 @@ public class ShootEffectController : MonoBehaviour {
 
     public void Reset()
     {
-        // mStop is not cleared here, so a reused effect that was stopped keeps counting toward its
-        // removal.
+        mStop = false;
         mCountTime = 0;
         foreach (var go in mLstParticleDestroy)
         {

@@ -15,8 +15,8 @@ public class SwipeData
 	
 	public bool IsSwipeValid()
 	{
-		// A single point counts as valid, but it yields a zero-length shot vector.
-		if (mLstSwipePoint == null || mLstSwipePoint.Count < 1)
+		// A single point, such as a tap, gives no shot vector.
+		if (mLstSwipePoint == null || mLstSwipePoint.Count < 2)
 		{
 			return false;
 		}

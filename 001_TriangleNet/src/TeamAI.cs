@@ -361,7 +361,7 @@ public class TeamAI
 			// play. Failing that, it goes to the nearest free mate on the other side. The player
 			// losing focus idles for 0.3 s so he does not keep chasing under AI.
 			GameObject goControlPlayer = GetFocusPlayer();
-			int playerId = goControlPlayer.GetComponent<PlayerScript>().mPlayerId;
+			int playerId = goControlPlayer == null ? -1 : goControlPlayer.GetComponent<BasePlayerScript>().mPlayerId;
 			List<PlayerWrapper> lstMate = GetListWrapperPlayerMate(playerId);
 			//	find nearest, not behind player
 			//	find nearest, behind player, use for deffend
@@ -394,21 +394,21 @@ public class TeamAI
 			GameObject goFocusPlayer = GetFocusPlayer();
 			int focusPlayerId = -1;
 			if (goFocusPlayer != null) {
-				PlayerScript ps = goFocusPlayer.GetComponent<PlayerScript>();
+				BasePlayerScript ps = goFocusPlayer.GetComponent<BasePlayerScript>();
 				focusPlayerId = ps.mPlayerId;
 			}
 			if (goMin1 != null) {
 				PlayerScript ps = goMin1.GetComponent<PlayerScript>();
 				FocusControlToPlayer(ps.mPlayerId);
 				if (focusPlayerId != ps.mPlayerId) {
-					goFocusPlayer.GetComponent<FieldPlayerAI>().Idle(0.3f);
+					goFocusPlayer?.GetComponent<FieldPlayerAI>()?.Idle(0.3f);
 				}
 			}
 			else if (goMin2 != null) {
 				PlayerScript ps = goMin2.GetComponent<PlayerScript>();
 				FocusControlToPlayer(ps.mPlayerId);
 				if (focusPlayerId != ps.mPlayerId) {
-					goFocusPlayer.GetComponent<FieldPlayerAI>().Idle(0.3f);
+					goFocusPlayer?.GetComponent<FieldPlayerAI>()?.Idle(0.3f);
 				}
 			}
 
@@ -696,7 +696,7 @@ public class TeamAI
 		else {
 			weldarel.GGSoundManager.getInstance().playSFX("kick");
 			BallScript bs = MatchSceneScript.Instance.mGameStats.GetBallScript();
-			bs.HighPass(psPlayerMakePass, bs.GetBallPosition(), pointPassTo, duration);
+			bs.LowPass(psPlayerMakePass, bs.GetBallPosition(), pointPassTo, duration);
 		}
 	}
 

@@ -44,9 +44,8 @@ public class Utils
         Waypoints mWayPoint = MatchSceneScript.Instance.mGameStats.mWayPoint;
 
         Vector2 pointGoalMid;
-        // The target goal is chosen by the direction of the shot, while the goal mouth is chosen
-        // by side; the two can disagree.
-        if (pointShootTo.x > pointShoot.x)
+        // The target goal is the opponent's, the same one whose mouth is checked below.
+        if (side == GameSide.A)
         {
             pointGoalMid = mWayPoint.pointMidGoalB;
         }
@@ -94,10 +93,11 @@ public class Utils
         LineEquation liGoal = new LineEquation(goalPoint1, goalPoint2);
 
         // A vertical shot, with equal x values, gives an infinite slope and a meaningless crossing
-        // point.
+        // point. The crossing counts only ahead of the shot, not behind it.
         LineEquation liShootFrom = new LineEquation(pointShoot, pointShootTo);
         Vector2 imPoint = liGoal.GetIntersectionPoint(liShootFrom);
-        isGoalOK = Utils.IsPointBettween2PointOfLine(imPoint, goalPoint1, goalPoint2);
+        isGoalOK = Utils.IsPointBettween2PointOfLine(imPoint, goalPoint1, goalPoint2)
+            && (imPoint.x - pointShoot.x) * (pointShootTo.x - pointShoot.x) > 0;
 
         Debug.Log("---------- Dirrection ok: " + isGoalOK);
         return (isGoalOK && isDisOK);

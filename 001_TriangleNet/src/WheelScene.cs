@@ -69,9 +69,9 @@ public class WheelScene : ADownload {
     }
 
     void InitWheel() {
-        // Only the day of the month is compared. On a new day the count is set to 1, not added to,
-        // so unused spins are lost.
-        if (UserModel.GetInstance().lastTimeLucky.Day != System.DateTime.Now.Day) {
+        // The date is compared. On a new day the count is set to 1, not added to, so unused spins
+        // are lost.
+        if (UserModel.GetInstance().lastTimeLucky.Date != System.DateTime.Now.Date) {
             UserModel.GetInstance().wheelCount = 1;
             UserModel.GetInstance().lastTimeLucky = System.DateTime.Now;
         }

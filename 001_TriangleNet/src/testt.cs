@@ -40,9 +40,9 @@ public class testt : MonoBehaviour {
 
 
         Vector2[] uvs = new Vector2[] {         new Vector2(listPos[0].transform.localPosition.x, listPos[0].transform.localPosition.y) ,
-                                                new Vector2(listPos[0].transform.localPosition.x, listPos[0].transform.localPosition.y),
-                                              new Vector2(listPos[0].transform.localPosition.x,listPos[0].transform.localPosition.y),
-                                              new Vector2(listPos[0].transform.localPosition.x, listPos[0].transform.localPosition.y)
+                                                new Vector2(listPos[1].transform.localPosition.x, listPos[1].transform.localPosition.y),
+                                              new Vector2(listPos[2].transform.localPosition.x,listPos[2].transform.localPosition.y),
+                                              new Vector2(listPos[3].transform.localPosition.x, listPos[3].transform.localPosition.y)
                                              };
 
         int[] triangles = new int[] { 0, 1, 2,
