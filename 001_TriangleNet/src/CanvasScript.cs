@@ -46,10 +46,10 @@ public class CanvasScript : MonoBehaviour {
             // path.
             goAura = GameObjectPool.instance.CreateAndInitPoolForNotYetCachedObject("Images/SkillAura/AuraFlare");
         }
-        // worldPositionStays is false, so the localPosition set next is relative to the ball: the
-        // aura's game position less the ball's.
+        // worldPositionStays is false, so the localPosition set next is a game position: mGoFootball
+        // is the root of the field, not the ball.
         goAura.transform.SetParent(goBall.transform, false);
-        goAura.transform.localPosition = posGameAura - (Vector2)goBall.transform.localPosition;
+        goAura.transform.localPosition = posGameAura;
         goAura.transform.localScale = new Vector3(1f, 0.7f, 1f);
     }
     

@@ -94,6 +94,33 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void SwitchInDefenceFindsAFieldPlayerWhenTheKeeperOrNobodyHasTheFocus()
+		{
+			Runner r = Start(1);
+			Until(r, () => Controller.mControlMode == GameController.MODE_DEFENSE);
+			TeamAI team = Controller.mTeamAiUnderControl;
+			team.FocusControlToPlayer(MatchSceneScript.Instance.mGameStats.mWrapperGkA.mGs.mPlayerId);
+			team.SwitchPlayerFocus();
+			Assert.NotNull(Focus.GetComponent<PlayerScript>());
+			team.FocusControlToPlayer(-1);
+			team.SwitchPlayerFocus();
+			Assert.NotNull(Focus.GetComponent<PlayerScript>());
+		}
+
+		[Fact]
+		public void WithNoAimAPlayerPassesTheWayHeFacesAndDashesFasterThanHeRuns()
+		{
+			Runner r = Start(1);
+			r.RunFor(1f);
+			PlayerScript ps = MatchSceneScript.Instance.mGameStats.mLstWrapperPlayerB[2].mPs;
+			ps.FaceLeft();
+			Assert.Equal(Mathf.PI, ps.GetAngleToCheckPass());
+			ps.SetPlayerPosition(Vector2.zero);
+			ps.DashToPoint(new Vector2(10, 0), 0.1f);
+			Assert.Equal(ps.GetSpeedWithPush() * 1.2f * 0.1f, ps.GetCurrentPosition().x, 3);
+		}
+
+		[Fact]
 		public void GoalKickWaitsForThePlayerUntilAKeyTakesIt()
 		{
 			Runner r = Start(2);

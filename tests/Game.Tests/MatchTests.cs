@@ -65,5 +65,27 @@ namespace Game.Tests
 			Assert.Equal((BallOutFieldType.GOAL_CHEERING, GameSide.A), (s.mType, s.mSide));
 			Assert.Equal(goals + 1, MatchSceneScript.Instance.mMatchScore.mGoal1);
 		}
+
+		[Fact]
+		public void PassesFlyAndBounceOnTheirLineAndShotsAreJudgedAtTheOpponentGoal()
+		{
+			Start().RunFor(1f);
+			MatchSceneScript m = MatchSceneScript.Instance;
+			BallScript ball = m.mGameStats.GetBallScript();
+			ball.LowPass(null, Vector2.zero, new Vector2(10, 0), 1f);
+			Assert.True(Vector2.Distance(new Vector2(14.94f, 0), ball.mPointBounceTo) < 0.05f, "bounces to " + ball.mPointBounceTo);
+			Assert.Equal(1f, ball.bezierEquation.GetTimeToGoFromStartToAPoint(new Vector2(10, 0)), 1);
+			// without the kick animation, a high pass is high and a pass is low
+			PlayerScript ps = m.mGameStats.mLstWrapperPlayerA[3].mPs;
+			m.aiTeamA.TeamMakeHighPass(ps, new Vector2(10, 5), false);
+			Assert.Equal(MatchNetworkProcessor.BALLFLY_TYPE_PASS_HIGH, ball.mTypePass);
+			m.aiTeamA.TeamMakePass(ps, new Vector2(10, 5), false);
+			Assert.Equal(MatchNetworkProcessor.BALLFLY_TYPE_PASS_LOW, ball.mTypePass);
+
+			Assert.Equal(MatchSceneBuilder.GoalLineX(0) - 10, m.mGameStats.DistanceToOpponentGoal(GameSide.A, new Vector2(10, 0)), 1);
+			Assert.True(Utils.IsOkForPowerShot(new Vector2(20, 0), new Vector2(45, 0), GameSide.A));
+			Assert.False(Utils.IsOkForPowerShot(new Vector2(-10, 0), new Vector2(-30, 0), GameSide.A));
+			Assert.False(Utils.IsOkForPowerShot(new Vector2(10, 0), new Vector2(0, 0), GameSide.A));
+		}
 	}
 }

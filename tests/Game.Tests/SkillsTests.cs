@@ -90,6 +90,12 @@ namespace Game.Tests
 			p = Shoot(Skill.SHOOT_POISON, out ball);
 			Assert.IsType<AcceleratorShot>(ball.mSpecialShot);
 			Assert.True((p[p.Count - 1] - p[p.Count - 2]).magnitude > 3 * (p[2] - p[1]).magnitude);
+			// its effect, stopped with the shot and then reset as a new shot does, stays on
+			Run(3f, () => ball.mSpecialShot.mDone);
+			ShootEffectController fx = UnityEngine.Object.FindObjectsOfType<ShootEffectController>().First(e => e.name == "ParticlePoison");
+			fx.Reset();
+			Run(4.5f);
+			Assert.True(fx.gameObject.activeSelf);
 			// illusion: decoy balls jitter round the hidden ball
 			p = Shoot(Skill.SHOOT_ILLUSION, out ball);
 			IllusionBall[] decoys = UnityEngine.Object.FindObjectsOfType<IllusionBall>();
@@ -122,6 +128,18 @@ namespace Game.Tests
 			Run(0.8f);
 			Assert.Equal(-6f, att.GetCurrentPosition().x, 1);
 			Assert.True(Vector2.Distance(gs.GetBallScript().GetBallPosition(), att.GetCurrentPosition()) < 1f);
+
+			// a defender who comes near late in the run still sees the whole blink
+			Look(gs, -25, 10);
+			att = Player(gs, GameSide.A, 6, -35, 10, true);
+			foreach (PlayerWrapper w in gs.mLstWrapperPlayerB) w.mPs.SetPlayerPosition(new Vector2(38, -10));
+			Engine.Frame(mRunner.Dt);
+			att.mAi.PerformBlinkDribbleAbility(gs.mLstWrapperPlayerB[4].mGoPlayer);
+			Run(3.3f);
+			float x = att.GetCurrentPosition().x;
+			Player(gs, GameSide.B, 4, x + 4f, att.GetCurrentPosition().y).mAi.mAiStyle = AiStyle.STAY_STILL_ALWAYS;
+			Run(1.5f);
+			Assert.True(att.GetCurrentPosition().x > x + 4f, "from " + x + " to " + att.GetCurrentPosition().x);
 		}
 
 		[Fact]
@@ -141,6 +159,13 @@ namespace Game.Tests
 			Assert.True(gs.GetBallScript().mPointTo.x > x + 1f);
 			Run(1f);
 			Assert.True(att.GetCurrentPosition().x > x + 1.5f);
+			// ended early while the stars show, the ability takes them away
+			Func<int> stars = () => Engine.SceneObjects().Count(g => g.name == "Stuna(Clone)");
+			int n = stars();
+			Assert.True(n > 0);
+			att.mAi.mAbility.ForceDone();
+			Engine.Frame(mRunner.Dt);
+			Assert.Equal(n - 1, stars());
 		}
 
 		[Fact]
