@@ -47,16 +47,11 @@ public class BezierEquation {
 	/// </summary>
 	public float GetTimeToBezierGo( Vector2 aPointFrom , Vector2 aPointTo)
 	{
-		float tFrom = GetTFromXBezier (aPointFrom.x);
-		// A point at the path's end finds no t before the search runs out: it is the end, t = 1.
-		if (tFrom == float.MaxValue) {
-			tFrom = 1;
-		}
+		// A point at the path's end finds no t before the search runs out (float.MaxValue): it is
+		// the end, t = 1.
+		float tFrom = Mathf.Min (GetTFromXBezier (aPointFrom.x), 1f);
 
-		float tTo = GetTFromXBezier (aPointTo.x);
-		if (tTo == float.MaxValue) {
-			tTo = 1;
-		}
+		float tTo = Mathf.Min (GetTFromXBezier (aPointTo.x), 1f);
 
 		float dt = tTo - tFrom;
 
@@ -67,10 +62,7 @@ public class BezierEquation {
 
 	public float GetTimeToGoFromStartToAPoint( Vector2 pointCheck)
 	{
-		float t = GetTFromXBezier (pointCheck.x);
-		if (t == float.MaxValue) {
-			t = 1;
-		}
+		float t = Mathf.Min (GetTFromXBezier (pointCheck.x), 1f);
 
 		return mDuration * t;
 	}
