@@ -16,14 +16,12 @@ public sealed class PbMethodSerializer : global::ProtoBuf.Meta.TypeModel
         // Only the exact type is accepted. Nothing written here records a subtype, so a derived
         // instance is rejected instead of being written as its base.
         if (obj.GetType() != typeof(global::com.proto.ActionProto)) ThrowUnexpectedSubtype(typeof(global::com.proto.ActionProto), obj.GetType());
-        int tmp = obj.service;
         // Zero is not written. When the field is absent the reader leaves service as it is, so a
         // fresh object reads back 0. For example, service = 3 is written as the bytes 08 03.
-        if (tmp != default(int)) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer); global::ProtoBuf.ProtoWriter.WriteInt32(tmp, writer); }
-        byte[] tmp2 = obj.data;
+        if (obj.service != default(int)) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer); global::ProtoBuf.ProtoWriter.WriteInt32(obj.service, writer); }
         // A null array is skipped, but an empty array is still written as header plus length 0 (12
         // 00), so null and empty stay apart on the wire.
-        if (tmp2 != null) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.String, writer); global::ProtoBuf.ProtoWriter.WriteBytes(tmp2, writer); }
+        if (obj.data != null) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.String, writer); global::ProtoBuf.ProtoWriter.WriteBytes(obj.data, writer); }
         // Unknown fields kept from an earlier read go out after the known ones, so a message
         // passed on unchanged keeps them.
         if (obj is global::ProtoBuf.IExtensible extensible) global::ProtoBuf.ProtoWriter.AppendExtensionData(extensible, writer);
@@ -62,7 +60,7 @@ public sealed class PbMethodSerializer : global::ProtoBuf.Meta.TypeModel
                 // The object is created lazily on the first field and registered with NoteObject,
                 // so it is noted before any of its contents are read.
                 if (obj is null) { obj = new(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
-                int tmp = reader.ReadInt32();obj.service = tmp;
+                obj.service = reader.ReadInt32();
             }
         }
         // A message with no fields still yields an object, never null.
@@ -72,10 +70,9 @@ public sealed class PbMethodSerializer : global::ProtoBuf.Meta.TypeModel
     private static void Write(global::com.proto.CommonInt obj, global::ProtoBuf.ProtoWriter writer)
     {
         if (obj.GetType() != typeof(global::com.proto.CommonInt)) ThrowUnexpectedSubtype(typeof(global::com.proto.CommonInt), obj.GetType());
-        float tmp = obj.value;
         // Unlike the other scalars, value is written even when it is 0. It always takes 5 bytes:
         // header 0D plus a 4-byte float. Reading it back therefore always sets value.
-        global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Fixed32, writer); global::ProtoBuf.ProtoWriter.WriteSingle(tmp, writer);
+        global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Fixed32, writer); global::ProtoBuf.ProtoWriter.WriteSingle(obj.value, writer);
         if (obj is global::ProtoBuf.IExtensible extensible) global::ProtoBuf.ProtoWriter.AppendExtensionData(extensible, writer);
     }
     private static global::com.proto.CommonInt Read(global::com.proto.CommonInt obj, global::ProtoBuf.ProtoReader reader)
@@ -91,7 +88,7 @@ public sealed class PbMethodSerializer : global::ProtoBuf.Meta.TypeModel
             else
             {
                 if (obj is null) { obj = new(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
-                float tmp = reader.ReadSingle();obj.value = tmp;
+                obj.value = reader.ReadSingle();
             }
         }
         if (obj is null) { obj = new(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
@@ -100,9 +97,8 @@ public sealed class PbMethodSerializer : global::ProtoBuf.Meta.TypeModel
     private static void Write(global::com.proto.CommonString obj, global::ProtoBuf.ProtoWriter writer)
     {
         if (obj.GetType() != typeof(global::com.proto.CommonString)) ThrowUnexpectedSubtype(typeof(global::com.proto.CommonString), obj.GetType());
-        string tmp = obj.value;
         // An empty string is written here (0A 00), unlike playerName and teamName, which skip it.
-        if (tmp != null) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.String, writer); global::ProtoBuf.ProtoWriter.WriteString(tmp, writer); }
+        if (obj.value != null) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.String, writer); global::ProtoBuf.ProtoWriter.WriteString(obj.value, writer); }
         if (obj is global::ProtoBuf.IExtensible extensible) global::ProtoBuf.ProtoWriter.AppendExtensionData(extensible, writer);
     }
     private static global::com.proto.CommonString Read(global::com.proto.CommonString obj, global::ProtoBuf.ProtoReader reader)
@@ -128,11 +124,11 @@ public sealed class PbMethodSerializer : global::ProtoBuf.Meta.TypeModel
     private static void Write(global::com.proto.CommonVector obj, global::ProtoBuf.ProtoWriter writer)
     {
         if (obj.GetType() != typeof(global::com.proto.CommonVector)) ThrowUnexpectedSubtype(typeof(global::com.proto.CommonVector), obj.GetType());
-        var tmp = obj.lstNumber;
+        var numbers = obj.lstNumber;
         // Each number gets its own header (unpacked), so three numbers cost 3 × 5 = 15 bytes.
-        if (tmp is not null) for(int i = 0; i < tmp.Count; i++) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Fixed32, writer); global::ProtoBuf.ProtoWriter.WriteSingle(tmp[i], writer); }
-        var tmp2 = obj.lstString;
-        if (tmp2 is not null) for(int i = 0; i < tmp2.Count; i++) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.String, writer); global::ProtoBuf.ProtoWriter.WriteString(tmp2[i], writer); }
+        if (numbers is not null) for(int i = 0; i < numbers.Count; i++) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Fixed32, writer); global::ProtoBuf.ProtoWriter.WriteSingle(numbers[i], writer); }
+        var strings = obj.lstString;
+        if (strings is not null) for(int i = 0; i < strings.Count; i++) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.String, writer); global::ProtoBuf.ProtoWriter.WriteString(strings[i], writer); }
         if (obj is global::ProtoBuf.IExtensible extensible) global::ProtoBuf.ProtoWriter.AppendExtensionData(extensible, writer);
     }
     private static global::com.proto.CommonVector Read(global::com.proto.CommonVector obj, global::ProtoBuf.ProtoReader reader)
@@ -150,11 +146,11 @@ public sealed class PbMethodSerializer : global::ProtoBuf.Meta.TypeModel
                 else
                 {
                     if (obj is null) { obj = new(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
-                    global::System.Collections.Generic.List<string> tmp = obj.lstString ?? new();
+                    global::System.Collections.Generic.List<string> strings = obj.lstString ?? new();
                     int field = reader.FieldNumber;
                     // This loop reads back-to-back repeats of the same field in one pass. If other
                     // fields are interleaved, the branch is entered again when field 2 reappears.
-                    do { tmp.Add(reader.ReadString()); } while (reader.TryReadFieldHeader(field));
+                    do { strings.Add(reader.ReadString()); } while (reader.TryReadFieldHeader(field));
                 }
             }
             else
@@ -163,8 +159,8 @@ public sealed class PbMethodSerializer : global::ProtoBuf.Meta.TypeModel
                 // Both encodings are accepted. One is a Fixed32 value per header, as Write
                 // produces. The other is a packed block (wire type String) of back-to-back 4-byte
                 // floats; a 12-byte block holds three numbers.
-                global::System.Collections.Generic.List<float> tmp = obj.lstNumber ?? new();if (reader.WireType != global::ProtoBuf.WireType.String) { int field = reader.FieldNumber; do { tmp.Add(reader.ReadSingle()); } while (reader.TryReadFieldHeader(field)); }
-                else { var token = global::ProtoBuf.ProtoReader.StartSubItem(reader); while (global::ProtoBuf.ProtoReader.HasSubValue(global::ProtoBuf.WireType.Fixed32, reader)) { tmp.Add(reader.ReadSingle()); } global::ProtoBuf.ProtoReader.EndSubItem(token, reader); }
+                global::System.Collections.Generic.List<float> numbers = obj.lstNumber ?? new();if (reader.WireType != global::ProtoBuf.WireType.String) { int field = reader.FieldNumber; do { numbers.Add(reader.ReadSingle()); } while (reader.TryReadFieldHeader(field)); }
+                else { var token = global::ProtoBuf.ProtoReader.StartSubItem(reader); while (global::ProtoBuf.ProtoReader.HasSubValue(global::ProtoBuf.WireType.Fixed32, reader)) { numbers.Add(reader.ReadSingle()); } global::ProtoBuf.ProtoReader.EndSubItem(token, reader); }
             }
         }
         if (obj is null) { obj = new(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
@@ -173,10 +169,10 @@ public sealed class PbMethodSerializer : global::ProtoBuf.Meta.TypeModel
     private static void Write(global::com.proto.ListActionProto obj, global::ProtoBuf.ProtoWriter writer)
     {
         if (obj.GetType() != typeof(global::com.proto.ListActionProto)) ThrowUnexpectedSubtype(typeof(global::com.proto.ListActionProto), obj.GetType());
-        var tmp = obj.aAction;
+        var actions = obj.aAction;
         // Each action is nested as a length-prefixed sub-message. StartSubItem and EndSubItem must
         // pair around the inner Write so the length can be filled in.
-        if (tmp is not null) for(int i = 0; i < tmp.Count; i++) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.String, writer); var tmpToken = global::ProtoBuf.ProtoWriter.StartSubItem(tmp[i], writer); Write(tmp[i], writer); global::ProtoBuf.ProtoWriter.EndSubItem(tmpToken, writer); }
+        if (actions is not null) for(int i = 0; i < actions.Count; i++) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.String, writer); var tmpToken = global::ProtoBuf.ProtoWriter.StartSubItem(actions[i], writer); Write(actions[i], writer); global::ProtoBuf.ProtoWriter.EndSubItem(tmpToken, writer); }
         if (obj is global::ProtoBuf.IExtensible extensible) global::ProtoBuf.ProtoWriter.AppendExtensionData(extensible, writer);
     }
     private static global::com.proto.ListActionProto Read(global::com.proto.ListActionProto obj, global::ProtoBuf.ProtoReader reader)
@@ -192,18 +188,18 @@ public sealed class PbMethodSerializer : global::ProtoBuf.Meta.TypeModel
             else
             {
                 if (obj is null) { obj = new(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
-                global::System.Collections.Generic.List<global::com.proto.ActionProto> tmp = obj.aAction ?? new();
+                global::System.Collections.Generic.List<global::com.proto.ActionProto> actions = obj.aAction ?? new();
                 int field = reader.FieldNumber;
                 do
                 {
                     var tmpToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
                     // Passing null makes every element a new object instead of merging into a
                     // previous one.
-                    var item = Read((global::com.proto.ActionProto?)null, reader);
+                    var item = Read((global::com.proto.ActionProto)null, reader);
                     // EndSubItem returns the reader to the enclosing message, so the next header
                     // is read from the outer list.
                     global::ProtoBuf.ProtoReader.EndSubItem(tmpToken, reader);
-                    tmp.Add(item);
+                    actions.Add(item);
                 } while (reader.TryReadFieldHeader(field));
             }
         }
@@ -213,8 +209,8 @@ public sealed class PbMethodSerializer : global::ProtoBuf.Meta.TypeModel
     private static void Write(global::com.proto.ListCommonVector obj, global::ProtoBuf.ProtoWriter writer)
     {
         if (obj.GetType() != typeof(global::com.proto.ListCommonVector)) ThrowUnexpectedSubtype(typeof(global::com.proto.ListCommonVector), obj.GetType());
-        var tmp = obj.aVector;
-        if (tmp is not null) for(int i = 0; i < tmp.Count; i++) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.String, writer); var tmpToken = global::ProtoBuf.ProtoWriter.StartSubItem(tmp[i], writer); Write(tmp[i], writer); global::ProtoBuf.ProtoWriter.EndSubItem(tmpToken, writer); }
+        var vectors = obj.aVector;
+        if (vectors is not null) for(int i = 0; i < vectors.Count; i++) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.String, writer); var tmpToken = global::ProtoBuf.ProtoWriter.StartSubItem(vectors[i], writer); Write(vectors[i], writer); global::ProtoBuf.ProtoWriter.EndSubItem(tmpToken, writer); }
         if (obj is global::ProtoBuf.IExtensible extensible) global::ProtoBuf.ProtoWriter.AppendExtensionData(extensible, writer);
     }
     private static global::com.proto.ListCommonVector Read(global::com.proto.ListCommonVector obj, global::ProtoBuf.ProtoReader reader)
@@ -230,14 +226,14 @@ public sealed class PbMethodSerializer : global::ProtoBuf.Meta.TypeModel
             else
             {
                 if (obj is null) { obj = new(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
-                global::System.Collections.Generic.List<global::com.proto.CommonVector> tmp = obj.aVector ?? new();
+                global::System.Collections.Generic.List<global::com.proto.CommonVector> vectors = obj.aVector ?? new();
                 int field = reader.FieldNumber;
                 do
                 {
                     var tmpToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                    var item = Read((global::com.proto.CommonVector?)null, reader);
+                    var item = Read((global::com.proto.CommonVector)null, reader);
                     global::ProtoBuf.ProtoReader.EndSubItem(tmpToken, reader);
-                    tmp.Add(item);
+                    vectors.Add(item);
                 } while (reader.TryReadFieldHeader(field));
             }
         }
@@ -247,26 +243,18 @@ public sealed class PbMethodSerializer : global::ProtoBuf.Meta.TypeModel
     private static void Write(global::com.proto.PlayerModelProto obj, global::ProtoBuf.ProtoWriter writer)
     {
         if (obj.GetType() != typeof(global::com.proto.PlayerModelProto)) ThrowUnexpectedSubtype(typeof(global::com.proto.PlayerModelProto), obj.GetType());
-        int tmp = obj.id;
         // WriteInt32 writes a varint. A negative value is sign-extended, so -1 takes 10 bytes
         // where 1 takes one.
-        if (tmp != default(int)) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer); global::ProtoBuf.ProtoWriter.WriteInt32(tmp, writer); }
-        tmp = obj.skin;
-        if (tmp != default(int)) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, writer); global::ProtoBuf.ProtoWriter.WriteInt32(tmp, writer); }
-        tmp = obj.head;
-        if (tmp != default(int)) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, writer); global::ProtoBuf.ProtoWriter.WriteInt32(tmp, writer); }
-        tmp = obj.level;
-        if (tmp != default(int)) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Variant, writer); global::ProtoBuf.ProtoWriter.WriteInt32(tmp, writer); }
-        tmp = obj.status;
-        if (tmp != default(int)) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Variant, writer); global::ProtoBuf.ProtoWriter.WriteInt32(tmp, writer); }
-        tmp = obj.indexStadium;
-        if (tmp != default(int)) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Variant, writer); global::ProtoBuf.ProtoWriter.WriteInt32(tmp, writer); }
-        string tmp3 = obj.playerName;
+        if (obj.id != default(int)) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer); global::ProtoBuf.ProtoWriter.WriteInt32(obj.id, writer); }
+        if (obj.skin != default(int)) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, writer); global::ProtoBuf.ProtoWriter.WriteInt32(obj.skin, writer); }
+        if (obj.head != default(int)) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, writer); global::ProtoBuf.ProtoWriter.WriteInt32(obj.head, writer); }
+        if (obj.level != default(int)) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Variant, writer); global::ProtoBuf.ProtoWriter.WriteInt32(obj.level, writer); }
+        if (obj.status != default(int)) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Variant, writer); global::ProtoBuf.ProtoWriter.WriteInt32(obj.status, writer); }
+        if (obj.indexStadium != default(int)) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Variant, writer); global::ProtoBuf.ProtoWriter.WriteInt32(obj.indexStadium, writer); }
         // Both null and "" are skipped, so an empty name is never sent and the reader leaves
         // playerName as it was.
-        if (tmp3 != null && tmp3 != "") { global::ProtoBuf.ProtoWriter.WriteFieldHeader(7, global::ProtoBuf.WireType.String, writer); global::ProtoBuf.ProtoWriter.WriteString(tmp3, writer); }
-        tmp = obj.onStadium;
-        if (tmp != default(int)) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(8, global::ProtoBuf.WireType.Variant, writer); global::ProtoBuf.ProtoWriter.WriteInt32(tmp, writer); }
+        if (obj.playerName != null && obj.playerName != "") { global::ProtoBuf.ProtoWriter.WriteFieldHeader(7, global::ProtoBuf.WireType.String, writer); global::ProtoBuf.ProtoWriter.WriteString(obj.playerName, writer); }
+        if (obj.onStadium != default(int)) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(8, global::ProtoBuf.WireType.Variant, writer); global::ProtoBuf.ProtoWriter.WriteInt32(obj.onStadium, writer); }
         if (obj is global::ProtoBuf.IExtensible extensible) global::ProtoBuf.ProtoWriter.AppendExtensionData(extensible, writer);
     }
     private static global::com.proto.PlayerModelProto Read(global::com.proto.PlayerModelProto obj, global::ProtoBuf.ProtoReader reader)
@@ -298,7 +286,7 @@ public sealed class PbMethodSerializer : global::ProtoBuf.Meta.TypeModel
                                         else
                                         {
                                             if (obj is null) { obj = new(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
-                                            int tmp = reader.ReadInt32();obj.onStadium = tmp;
+                                            obj.onStadium = reader.ReadInt32();
                                         }
                                     }
                                     else
@@ -311,37 +299,37 @@ public sealed class PbMethodSerializer : global::ProtoBuf.Meta.TypeModel
                                 else
                                 {
                                     if (obj is null) { obj = new(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
-                                    int tmp = reader.ReadInt32();obj.indexStadium = tmp;
+                                    obj.indexStadium = reader.ReadInt32();
                                 }
                             }
                             else
                             {
                                 if (obj is null) { obj = new(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
-                                int tmp = reader.ReadInt32();obj.status = tmp;
+                                obj.status = reader.ReadInt32();
                             }
                         }
                         else
                         {
                             if (obj is null) { obj = new(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
-                            int tmp = reader.ReadInt32();obj.level = tmp;
+                            obj.level = reader.ReadInt32();
                         }
                     }
                     else
                     {
                         if (obj is null) { obj = new(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
-                        int tmp = reader.ReadInt32();obj.head = tmp;
+                        obj.head = reader.ReadInt32();
                     }
                 }
                 else
                 {
                     if (obj is null) { obj = new(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
-                    int tmp = reader.ReadInt32();obj.skin = tmp;
+                    obj.skin = reader.ReadInt32();
                 }
             }
             else
             {
                 if (obj is null) { obj = new(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
-                int tmp = reader.ReadInt32();obj.id = tmp;
+                obj.id = reader.ReadInt32();
             }
         }
         if (obj is null) { obj = new(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
@@ -350,17 +338,14 @@ public sealed class PbMethodSerializer : global::ProtoBuf.Meta.TypeModel
     private static void Write(global::com.proto.TeamInforProto obj, global::ProtoBuf.ProtoWriter writer)
     {
         if (obj.GetType() != typeof(global::com.proto.TeamInforProto)) ThrowUnexpectedSubtype(typeof(global::com.proto.TeamInforProto), obj.GetType());
-        var tmp = obj.aPlayer;
+        var players = obj.aPlayer;
         // Fields go out in ascending number order: players, name, strength, formation. Read
         // dispatches by number, so it does not depend on this order.
-        if (tmp is not null) for(int i = 0; i < tmp.Count; i++) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.String, writer); var tmpToken = global::ProtoBuf.ProtoWriter.StartSubItem(tmp[i], writer); Write(tmp[i], writer); global::ProtoBuf.ProtoWriter.EndSubItem(tmpToken, writer); }
-        string tmp3 = obj.teamName;
+        if (players is not null) for(int i = 0; i < players.Count; i++) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.String, writer); var tmpToken = global::ProtoBuf.ProtoWriter.StartSubItem(players[i], writer); Write(players[i], writer); global::ProtoBuf.ProtoWriter.EndSubItem(tmpToken, writer); }
         // As with playerName, an empty team name is not sent.
-        if (tmp3 != null && tmp3 != "") { global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.String, writer); global::ProtoBuf.ProtoWriter.WriteString(tmp3, writer); }
-        int tmp2 = obj.strength;
-        if (tmp2 != default(int)) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, writer); global::ProtoBuf.ProtoWriter.WriteInt32(tmp2, writer); }
-        tmp2 = obj.formation;
-        if (tmp2 != default(int)) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Variant, writer); global::ProtoBuf.ProtoWriter.WriteInt32(tmp2, writer); }
+        if (obj.teamName != null && obj.teamName != "") { global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.String, writer); global::ProtoBuf.ProtoWriter.WriteString(obj.teamName, writer); }
+        if (obj.strength != default(int)) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, writer); global::ProtoBuf.ProtoWriter.WriteInt32(obj.strength, writer); }
+        if (obj.formation != default(int)) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Variant, writer); global::ProtoBuf.ProtoWriter.WriteInt32(obj.formation, writer); }
         if (obj is global::ProtoBuf.IExtensible extensible) global::ProtoBuf.ProtoWriter.AppendExtensionData(extensible, writer);
     }
     private static global::com.proto.TeamInforProto Read(global::com.proto.TeamInforProto obj, global::ProtoBuf.ProtoReader reader)
@@ -382,33 +367,33 @@ public sealed class PbMethodSerializer : global::ProtoBuf.Meta.TypeModel
                         else
                         {
                             if (obj is null) { obj = new(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
-                            int tmp2 = reader.ReadInt32();obj.formation = tmp2;
+                            obj.formation = reader.ReadInt32();
                         }
                     }
                     else
                     {
                         if (obj is null) { obj = new(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
-                        int tmp2 = reader.ReadInt32();obj.strength = tmp2;
+                        obj.strength = reader.ReadInt32();
                     }
                 }
                 else
                 {
                     if (obj is null) { obj = new(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
-                    string tmp3;
-                    if ((tmp3 = reader.ReadString()) != null) { obj.teamName = tmp3; }
+                    string tmp;
+                    if ((tmp = reader.ReadString()) != null) { obj.teamName = tmp; }
                 }
             }
             else
             {
                 if (obj is null) { obj = new(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
-                global::System.Collections.Generic.List<global::com.proto.PlayerModelProto> tmp = obj.aPlayer ?? new();
+                global::System.Collections.Generic.List<global::com.proto.PlayerModelProto> players = obj.aPlayer ?? new();
                 int field = reader.FieldNumber;
                 do
                 {
                     var tmpToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                    var item = Read((global::com.proto.PlayerModelProto?)null, reader);
+                    var item = Read((global::com.proto.PlayerModelProto)null, reader);
                     global::ProtoBuf.ProtoReader.EndSubItem(tmpToken, reader);
-                    tmp.Add(item);
+                    players.Add(item);
                 } while (reader.TryReadFieldHeader(field));
             }
         }
@@ -447,14 +432,14 @@ public sealed class PbMethodSerializer : global::ProtoBuf.Meta.TypeModel
             default:
                 // An unknown key reads nothing and returns null.
                 return null;
-            case 0: return Read((global::com.proto.ActionProto?)value, reader);
-            case 1: return Read((global::com.proto.CommonInt?)value, reader);
-            case 2: return Read((global::com.proto.CommonString?)value, reader);
-            case 3: return Read((global::com.proto.CommonVector?)value, reader);
-            case 4: return Read((global::com.proto.ListActionProto?)value, reader);
-            case 5: return Read((global::com.proto.ListCommonVector?)value, reader);
-            case 6: return Read((global::com.proto.PlayerModelProto?)value, reader);
-            case 7: return Read((global::com.proto.TeamInforProto?)value, reader);
+            case 0: return Read((global::com.proto.ActionProto)value, reader);
+            case 1: return Read((global::com.proto.CommonInt)value, reader);
+            case 2: return Read((global::com.proto.CommonString)value, reader);
+            case 3: return Read((global::com.proto.CommonVector)value, reader);
+            case 4: return Read((global::com.proto.ListActionProto)value, reader);
+            case 5: return Read((global::com.proto.ListCommonVector)value, reader);
+            case 6: return Read((global::com.proto.PlayerModelProto)value, reader);
+            case 7: return Read((global::com.proto.TeamInforProto)value, reader);
         }
     }
 }
