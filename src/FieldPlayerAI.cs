@@ -409,8 +409,7 @@ public class FieldPlayerAI : MonoBehaviour
 
 	public FallStyle ForceFall()
 	{        
-        FallStyle fs = mPs.FallOff(FallStyle.NONE);
-        return fs;
+        return mPs.FallOff(FallStyle.NONE);
     }
 
     public void Wait()
@@ -437,7 +436,7 @@ public class FieldPlayerAI : MonoBehaviour
             {
                 float minDelay = 0f;
                 float maxDelay = 0.6f;
-                if (bs.mTypePass == 2 || bs.mTypePass == 3)
+                if (bs.mTypePass == BallScript.TYPE_PASS_HIGH || bs.mTypePass == BallScript.TYPE_HIGH_SHOOT)
                 {
                     minDelay = 0f;
                     maxDelay = 0.3f;
@@ -779,8 +778,8 @@ public class FieldPlayerAI : MonoBehaviour
                 UpdateMakeThrowInReceive(deltaTime);
                 break;
         }
-        // Runs every tick whatever the state, so the knob angle stays current even during
-        // abilities? No: abilities return early above, so it is skipped while an ability runs.
+        // Runs every tick whatever the state, so the knob angle stays current; abilities return
+        // early above, so it is skipped while an ability runs.
         CheckControllerFocus(deltaTime);        
     }
 
@@ -890,14 +889,14 @@ public class FieldPlayerAI : MonoBehaviour
 					MatchNetworkProcessor mnp = MatchSceneScript.Instance.mMatchNetworkProcessor;
                     if (mnp != null)
                     {
-                        // The state constants are reused as animation codes for the network
-                        // message, chosen by how the player fell.
-                        int makeAis = STATE_THROW_IN_RECEIVE;
+                        // The network message carries the fall animation, chosen by how the
+                        // player fell.
+                        int aniId = PlayerScript.ANIMATION_FALL_BACK;
                         if (fs == FallStyle.FALL_DOWN)
                         {
-                            makeAis = STATE_THROW_IN_PASS;
+                            aniId = PlayerScript.ANIMATION_FALL_DOWN;
                         }
-                        mnp.PlayerMakeAnimation(mPs.mPlayerId, makeAis, mPs.GetCurrentPosition());
+                        mnp.PlayerMakeAnimation(mPs.mPlayerId, aniId, mPs.GetCurrentPosition());
                     }                    
                     ballScript.StopFlying();
                     float force = 1.3f * Random.Range(4f, 6f);
@@ -1204,9 +1203,8 @@ public class FieldPlayerAI : MonoBehaviour
             return;
         }
 
-        // Team state 2 is handled as attack, 1 as defence and 3 as ball out of field. Both attack
-        // branches do the same thing.
-        if (mTeamAi.mTeamState == 2)
+        // Both attack branches do the same thing.
+        if (mTeamAi.mTeamState == TeamAI.STATE_ATTACK)
         {
             float dist = Vector2.Distance(pos, mPs.GetCurrentPosition());
             FieldRange fr = mTeamFieldRange.GetFieldRangeFromXPos(pos.x);
@@ -1221,11 +1219,11 @@ public class FieldPlayerAI : MonoBehaviour
                 FindPositionForAttack(deltaTime);
             }
         }
-        else if (mTeamAi.mTeamState == 1)
+        else if (mTeamAi.mTeamState == TeamAI.STATE_DEFENSE)
         {
             FindPositionForDefense(deltaTime);
         }
-        else if (mTeamAi.mTeamState == 3)
+        else if (mTeamAi.mTeamState == TeamAI.STATE_WAIT_BALL_OUT_FIELD)
         {
             FindPositionForWaitBallOutField();
         }
@@ -1924,8 +1922,8 @@ public class FieldPlayerAI : MonoBehaviour
 
 	public void UpdateManMarking(float deltaTime)
 	{
-        if (mTeamAi.mTeamState == 2
-            || mTeamAi.mTeamState == 3)
+        if (mTeamAi.mTeamState == TeamAI.STATE_ATTACK
+            || mTeamAi.mTeamState == TeamAI.STATE_WAIT_BALL_OUT_FIELD)
         {
             // Marking stops once the team attacks or the ball is out.
             Idle(INTERVAL_BIG_UPDATE_OUT_VIEW);
@@ -2044,14 +2042,14 @@ public class FieldPlayerAI : MonoBehaviour
         // Target the spot where the player's keep-ball point lands on the ball.
         Vector2 posCalculateRun = posBall - relativePointKeepBall + vOffsetAvoidBlink;
         
-        bool isOkForServer = mPs.RunToPoint(posCalculateRun, deltaTime, true);       
+        bool isReach = mPs.RunToPoint(posCalculateRun, deltaTime, true);       
         
         if (bs.mTypePass == BallScript.TYPE_PASS_LOW)
         {
             CheckCatchLowStopBall();
         }
 
-        if (isOkForServer)
+        if (isReach)
         {
             GameDirection dirHighStop = GameDirection.Left;
             if (mPs.mSide == GameSide.A)
@@ -2132,7 +2130,7 @@ public class FieldPlayerAI : MonoBehaviour
         Vector2 relativePointKeepBall = mPs.GetLocalPointKeepBall();
         Vector2 posCalculateRun = posBall - relativePointKeepBall + vOffsetAvoidBlink;
 
-        bool isOkForServer = mPs.RunToPoint(posCalculateRun, deltaTime, true);
+        bool isReach = mPs.RunToPoint(posCalculateRun, deltaTime, true);
 
         if (Time.time - mLastTimeSendChaseBall > 2f)
         {
@@ -2154,7 +2152,7 @@ public class FieldPlayerAI : MonoBehaviour
             CheckCatchLowStopBall();
         }
 
-        if (isOkForServer)
+        if (isReach)
         {
             GameDirection dirHighStop = GameDirection.Left;
             if (mPs.mSide == GameSide.A)
@@ -2301,9 +2299,9 @@ public class FieldPlayerAI : MonoBehaviour
                                 mPs.AniHeader();
                                 if (mnp != null)
                                 {
-                                    // The numeric animation codes are protocol values shared with
-                                    // the network peer.
-                                    mnp.PlayerMakeAnimation(mPs.mPlayerId, 6, posPlayer);
+                                    // The animation ids are protocol values shared with the
+                                    // network peer.
+                                    mnp.PlayerMakeAnimation(mPs.mPlayerId, PlayerScript.ANIMATION_HEADER, posPlayer);
                                 }
                             }
                             else
@@ -2325,14 +2323,14 @@ public class FieldPlayerAI : MonoBehaviour
                             mPs.AniHighStopBall();
                             if (mnp != null)
                             {
-                                mnp.PlayerMakeAnimation(mPs.mPlayerId, 11, posPlayer);
+                                mnp.PlayerMakeAnimation(mPs.mPlayerId, PlayerScript.ANIMATION_HIGH_CATCH, posPlayer);
                             }
                             break;
                         case CatchBallInfo.ACTION_CHEST_STOP:
                             mPs.AniChestStopBall();
                             if (mnp != null)
                             {
-                                mnp.PlayerMakeAnimation(mPs.mPlayerId, 9, posPlayer);
+                                mnp.PlayerMakeAnimation(mPs.mPlayerId, PlayerScript.ANIMATION_CHESTER, posPlayer);
                             }
                             break;
                         case CatchBallInfo.ACTION_SLIDE_BALL:
@@ -2341,7 +2339,7 @@ public class FieldPlayerAI : MonoBehaviour
                                 mPs.AniSlideShot();
                                 if (mnp != null)
                                 {
-                                    mnp.PlayerMakeAnimation(mPs.mPlayerId, 15, posPlayer);
+                                    mnp.PlayerMakeAnimation(mPs.mPlayerId, PlayerScript.ANIMATION_SLIDE_SHOT, posPlayer);
                                 }
                             }
                             else
@@ -2603,12 +2601,12 @@ public class FieldPlayerAI : MonoBehaviour
                     }
                     // Pass and through-ball targets farther than a quarter of the field width are
                     // discarded.
-                    float checkHalfWidth = MatchSceneScript.Instance.mGameStats.mWayPoint.mFieldWidth / 4;
+                    float maxDistToMate = MatchSceneScript.Instance.mGameStats.mWayPoint.mFieldWidth / 4;
                     if (findPlayerRes != null)
                     {
                         PlayerScript psPass = findPlayerRes.mGoPlayer.GetComponent<PlayerScript>();
                         float distMatePass = Vector2.Distance(psPass.GetCurrentPosition(), posBall);
-                        if (distMatePass > checkHalfWidth)
+                        if (distMatePass > maxDistToMate)
                         {
                             findPlayerRes = null;
                         }
@@ -2617,7 +2615,7 @@ public class FieldPlayerAI : MonoBehaviour
                     {
                         PlayerScript psThrough = throughBallInfo.mGoMate.GetComponent<PlayerScript>();
                         float distMateThrough = Vector2.Distance(psThrough.GetCurrentPosition(), posBall);
-                        if (distMateThrough > checkHalfWidth)
+                        if (distMateThrough > maxDistToMate)
                         {
                             throughBallInfo = null;
                         }
@@ -2649,10 +2647,10 @@ public class FieldPlayerAI : MonoBehaviour
                             xDir = xDir * -1;
                         }
                         Vector2 dPos = new Vector2(posBall.x + xDir, posBall.y + yDir);
-                        float dist1 = Vector2.Distance(posBall, dPos);
+                        float distKnock = Vector2.Distance(posBall, dPos);
 						float AdjustRate = 1.4f;
-                        float time1 = Utils.GetTimeToPass(dist1).duration * AdjustRate;
-                        mTeamAi.TeamMakePass(mPs, dPos, false, time1);                        
+                        float timeKnock = Utils.GetTimeToPass(distKnock).duration * AdjustRate;
+                        mTeamAi.TeamMakePass(mPs, dPos, false, timeKnock);                        
                     }
                 }
             }
@@ -2813,10 +2811,9 @@ public class FieldPlayerAI : MonoBehaviour
 		switch (mControllerAction.mAction)
 		{
 			case ControllerAction.ACTION_RUN_FORWARD:
-				// Run-forward targets a point 10 units ahead in x; the name says y but only x
-				// changes.
-				float yTarget = mPs.mSide == GameSide.A ? 10f : -10f;
-				posTarget = posCurrent + new Vector2(yTarget, 0);
+				// Run-forward targets a point 10 units ahead in x.
+				float xTarget = mPs.mSide == GameSide.A ? 10f : -10f;
+				posTarget = posCurrent + new Vector2(xTarget, 0);
 				break;
 			case ControllerAction.ACTION_DASH:
 				posTarget = mControllerAction.mPointDashTo;
@@ -3107,7 +3104,7 @@ public class FieldPlayerAI : MonoBehaviour
         List<PassOption> lstMates = mTeamAi.GetListMatePassToInRightAngle(gameObject);
 
         
-        float distFarToPass = -999f;
+        float tooFarScore = -999f;
         float markAgressiveScore = -100;
         float markInMindScore = -100;
         float mateStandAloneScore = 1f;
@@ -3132,7 +3129,7 @@ public class FieldPlayerAI : MonoBehaviour
             float distMatePass = Vector2.Distance(posPass, mPs.GetCurrentPosition());
 			if (po.mDistToControllingPlayer > DISTANCE_TOO_FAR_FOR_PASS_12)
             {                
-                po.mScore += distFarToPass;
+                po.mScore += tooFarScore;
                 po.mStrScore += "\n - 12 Pass: Mate too far";
 			}
 
@@ -3195,16 +3192,16 @@ public class FieldPlayerAI : MonoBehaviour
 			}
         }		
 		
-		float sbu = 0;
+		float numOkPass = 0;
 		foreach (PassOption po in lstMates)
 		{
 			if (po.mScore > -999f)
             {
-				sbu += 1;
+				numOkPass += 1;
 			}
 			Debug.Log("------- Debug score pass: " + po.mGoPlayer.name + " : " + po.mScore + " : " + po.mStrScore);
 		}
-		Debug.Log("------------- Find result ok pass: " + sbu);
+		Debug.Log("------------- Find result ok pass: " + numOkPass);
 		
         PassOption poBest = Utils.GetPassOptionByScore(lstMates);
 
@@ -3233,9 +3230,9 @@ public class FieldPlayerAI : MonoBehaviour
     {
         List<PassOption> lstMates = mTeamAi.GetListMatePassToInRightAngle(gameObject);
 
-        float distForward = 1f;
-        float distFarToPass = -1f;
-        float passableMateScore = -1000;
+        float mateAheadScore = 1f;
+        float tooFarScore = -1f;
+        float mateBehindScore = -1000;
         float markAgressiveScore = -100;
         float markInMindScore = -100;
         float mateChasedMorePiKickScore = 1f; 
@@ -3260,7 +3257,7 @@ public class FieldPlayerAI : MonoBehaviour
             float distMatePass = Vector2.Distance(posPass, mPs.GetCurrentPosition());
 			if (po.mDistToControllingPlayer > DISTANCE_TOO_FAR_FOR_PASS)
             {                
-                po.mScore += distFarToPass;
+                po.mScore += tooFarScore;
                 po.mStrScore += "\n - : Mate too far";
 			}
 
@@ -3307,12 +3304,12 @@ public class FieldPlayerAI : MonoBehaviour
             }
             if (isOkForward)
             {
-                po.mScore += distForward;
+                po.mScore += mateAheadScore;
                 po.mStrScore += "\n + : Mate ahead";
 			}
             else
             {
-                po.mScore += passableMateScore;
+                po.mScore += mateBehindScore;
                 po.mStrScore += "\n + : Mate behind";
 			}
 
@@ -3341,16 +3338,16 @@ public class FieldPlayerAI : MonoBehaviour
                 po.mStrScore += "\n + : No opp can chase";
 			}
         }
-		float sbu = 0;
+		float numOkPass = 0;
 		foreach (PassOption po in lstMates)
 		{
 			if (po.mScore > -999f)
             {
-				sbu += 1;
+				numOkPass += 1;
 			}
 			Debug.Log("------- Debug score pass: " + po.mGoPlayer.name + " : " + po.mScore + " : " + po.mStrScore);
 		}
-		Debug.Log("------------- Find result ok pass: " + sbu);
+		Debug.Log("------------- Find result ok pass: " + numOkPass);
 		
         PassOption poBest = Utils.GetPassOptionByScore(lstMates);
 
@@ -3511,10 +3508,10 @@ public class FieldPlayerAI : MonoBehaviour
         {
             tryPass12 = false;
         }
-        int amfCanWaitSize = pmiController.lstOpponentCloseAHead.Count;
+        int oppCloseAHeadSize = pmiController.lstOpponentCloseAHead.Count;
         int amfCanTackleSize = pmiController.lstOpponentCanTackleAHead.Count;
         
-        if (amfCanWaitSize <= 1 && amfCanTackleSize <= 2 && mTeamAi.mRun12Available && tryPass12)
+        if (oppCloseAHeadSize <= 1 && amfCanTackleSize <= 2 && mTeamAi.mRun12Available && tryPass12)
         {
             FindPassResult findPlayerRes = FindPlayerToPass12();
             if (findPlayerRes != null)
@@ -3534,8 +3531,8 @@ public class FieldPlayerAI : MonoBehaviour
         if (!skipThroughBall)
         {
             BallScript bs = MatchSceneScript.Instance.mGameStats.GetBallScript();
-            bool usePass2 = Utils.GetAChance(40);
-            if (usePass2)
+            bool useHighPass = Utils.GetAChance(40);
+            if (useHighPass)
             {
                 Vector2 bestPointRecommend = BallScript.EstimatePointPassToBounceToExpectedPoint(bs.GetBallPosition(), throughBallInfo.mPointThroughBall);
                 mTeamAi.TeamMakeHighPass(mPs, bestPointRecommend, true);
@@ -3689,17 +3686,17 @@ public class FieldPlayerAI : MonoBehaviour
             case InBoxAction.PASS_ACROSS_GOAL:
                 if (hasReachToPoint || outOfStamina)
                 {
-                    GameObject goGoal = mTeamAi.GetPlayerNearestOpponentGoalInFieldRange(FieldRange.FIELD_FORWARD, mPs.mPlayerId);
-                    if (goGoal != null)
+                    GameObject goMateNearGoal = mTeamAi.GetPlayerNearestOpponentGoalInFieldRange(FieldRange.FIELD_FORWARD, mPs.mPlayerId);
+                    if (goMateNearGoal != null)
                     {
                         Vector2 posMe = mPs.GetCurrentPosition();
-                        Vector2 posGoal = goGoal.GetComponent<PlayerScript>().GetCurrentPosition();
-                        float disMe2Goal = Vector2.Distance(posMe, posGoal);
+                        Vector2 posMateNearGoal = goMateNearGoal.GetComponent<PlayerScript>().GetCurrentPosition();
+                        float disMe2Mate = Vector2.Distance(posMe, posMateNearGoal);
                         float xKickNearDisMax = 0;
                         // For targets over 7.8 units away, the pass aims 2.6 units beyond the mate
                         // toward the opponent goal. The pass line is then extended 1.2 times past
                         // that point.
-                        if (disMe2Goal > 7.8f)
+                        if (disMe2Mate > 7.8f)
                         {
                             if (mPs.mSide == GameSide.A)
                             {
@@ -3710,12 +3707,12 @@ public class FieldPlayerAI : MonoBehaviour
                                 xKickNearDisMax = -2.6f;
                             }
                         }
-                        float xGoalToAttack = posGoal.x + xKickNearDisMax;
-                        float yGoalToAttack = posGoal.y;
-                        Vector2 posGoal2 = new Vector2(xGoalToAttack, yGoalToAttack);
+                        float xGoalToAttack = posMateNearGoal.x + xKickNearDisMax;
+                        float yGoalToAttack = posMateNearGoal.y;
+                        Vector2 posGoalToAttack = new Vector2(xGoalToAttack, yGoalToAttack);
                         
-                        Vector2 toGoalDir = posGoal2 - posMe;
-                        float dist = Vector2.Distance(posMe, posGoal2);
+                        Vector2 toGoalDir = posGoalToAttack - posMe;
+                        float dist = Vector2.Distance(posMe, posGoalToAttack);
                         Vector2 normDir = new Vector2(toGoalDir.x / dist, toGoalDir.y / dist);
                         float lenPass = dist * 1.2f;
                         Vector2 posJoinAttackMatePass = posMe + new Vector2(normDir.x * lenPass, normDir.y * lenPass);
@@ -3759,7 +3756,7 @@ public class FieldPlayerAI : MonoBehaviour
         Vector2 posCurent = mPs.GetCurrentPosition();
         Vector2 posGoal = mPs.mSide == GameSide.A ? wp.pointMidGoalB : wp.pointMidGoalA;
         float goalWidth = wp.mGoalWidth;
-        GameObject goGoal = mTeamAi.GetPlayerNearestOpponentGoalInFieldRange(FieldRange.FIELD_FORWARD, mPs.mPlayerId);
+        GameObject goMateNearGoal = mTeamAi.GetPlayerNearestOpponentGoalInFieldRange(FieldRange.FIELD_FORWARD, mPs.mPlayerId);
 
         float diffPassX = Random.Range(0.1f, 0.4f) * goalWidth * (mPs.mSide == GameSide.A ? 1 : -1);
         // The cross lands 0.8 to 1.4 goal widths beyond the goal centre on this player's side in
@@ -3767,9 +3764,9 @@ public class FieldPlayerAI : MonoBehaviour
         float diffPassY = Random.Range(0.8f, 1.4f) * goalWidth * (posCurent.y < posGoal.y ? 1 : -1);
         float posYOffsideToGoal = posGoal.y + diffPassY;
         float posXOffsideToGoal = posCurent.x + diffPassX;
-        if (goGoal != null)
+        if (goMateNearGoal != null)
         {
-            Vector2 posGoal2 = goGoal.GetComponent<PlayerScript>().GetCurrentPosition();
+            Vector2 posMateNearGoal = goMateNearGoal.GetComponent<PlayerScript>().GetCurrentPosition();
 
             float xKickNearDisMax = 0;
             if (mPs.mSide == GameSide.A)
@@ -3781,11 +3778,9 @@ public class FieldPlayerAI : MonoBehaviour
             {
                 xKickNearDisMax = -2.6f;
             }
-            posXOffsideToGoal = posGoal2.x + xKickNearDisMax;
+            posXOffsideToGoal = posMateNearGoal.x + xKickNearDisMax;
         }
-        Vector2 point = new Vector2(posXOffsideToGoal, posYOffsideToGoal);
-
-        return point;
+        return new Vector2(posXOffsideToGoal, posYOffsideToGoal);
     }
 
     public Vector2 GetPointToPassHeader(float anglePass)
@@ -4068,15 +4063,15 @@ public class FieldPlayerAI : MonoBehaviour
         }
         else
         {
-            float maxChanceSucc = 999f;
+            float minDistMate = 999f;
             ThroughBallInfo resultSort = null;
             foreach (ThroughBallInfo tbi in lstInfo)
             {
                 Vector2 posMate = tbi.mGoMate.GetComponent<PlayerScript>().GetCurrentPosition();
                 float dist = Vector2.Distance(posPlayerHasBall, posMate);
-                if (dist < maxChanceSucc)
+                if (dist < minDistMate)
                 {
-                    maxChanceSucc = dist;
+                    minDistMate = dist;
                     resultSort = tbi;
                 }
             }
@@ -4311,8 +4306,8 @@ public class FieldPlayerAI : MonoBehaviour
                 }
                 break;
             case CRAZY_RUN_LEFT:
-                bool isReach2 = mPs.CrazyToPoint(mPointCrazyLeft, deltaTime);
-                if (isReach2)
+                bool isReachLeft = mPs.CrazyToPoint(mPointCrazyLeft, deltaTime);
+                if (isReachLeft)
                 {
                     mSubStateBof = CRAZY_RUN_RIGHT;
                     float disMoveRight = Random.Range(1.5f, 2.5f);
@@ -4320,8 +4315,8 @@ public class FieldPlayerAI : MonoBehaviour
                 }                
                 break;
             case CRAZY_RUN_RIGHT:
-                bool isReach3 = mPs.CrazyToPoint(mPointCrazyRight, deltaTime);
-                if (isReach3)
+                bool isReachRight = mPs.CrazyToPoint(mPointCrazyRight, deltaTime);
+                if (isReachRight)
                 {
                     mSubStateBof = CRAZY_RUN_LEFT;
                     float disMoveLeft = -1 * Random.Range(1.5f, 2.5f);
@@ -4458,9 +4453,9 @@ public class FieldPlayerAI : MonoBehaviour
                         }
                         Debug.Log("----------- Success got kick off ball: " + mPs.mOnFocus);
                         MatchSceneScript.Instance.mIsFirstGoalKick = false;
-                        // An AI team runs back 0.5 s and then passes to a random mate in range
-                        // group 1 or 3. A human team gets control straight away and the restart is
-                        // broadcast.
+                        // An AI team runs back 0.5 s and then passes to a random defender or
+                        // attacking midfielder. A human team gets control straight away and the
+                        // restart is broadcast.
                         if (!mTeamAi.mUnderControl)
                         {
                             mSubStateBof = KICK_OFF_RECEIVE_RUN_BACK;
@@ -4485,14 +4480,14 @@ public class FieldPlayerAI : MonoBehaviour
                 if (mCountTimeKickOffRunBack > 0.5f)
                 {
                     List<GameObject> lstMatePass;
-                    bool isInRange1 = Utils.GetAChance(50);
-                    if (isInRange1)
+                    bool passToDefender = Utils.GetAChance(50);
+                    if (passToDefender)
                     {
-                        lstMatePass = mTeamAi.GetListMateByRangePosition(1);
+                        lstMatePass = mTeamAi.GetListMateByRangePosition(FieldRange.FIELD_DEFENDER);
                     }
                     else
                     {
-                        lstMatePass = mTeamAi.GetListMateByRangePosition(3);
+                        lstMatePass = mTeamAi.GetListMateByRangePosition(FieldRange.FIELD_ATTACK_MF);
                     }
                     // This fails if the chosen range has no mates.
                     GameObject goMatePass = lstMatePass[Utils.GetRandomInt(0, lstMatePass.Count - 1)];
@@ -5074,7 +5069,7 @@ public class FieldPlayerAI : MonoBehaviour
 
     private bool IsPointOffside(Vector2 pointCheck)
     {
-        bool isOffside2 = false;
+        bool isOffside = false;
         if (MatchSceneScript.Instance.mIsBallOutField)
         {
             return false;
@@ -5087,10 +5082,10 @@ public class FieldPlayerAI : MonoBehaviour
             // && binds tighter than ||, so this reads as (A and past) or (B and past).
             if (mPs.mSide == GameSide.A && pointCheck.x > posLowestOpp.x || mPs.mSide == GameSide.B && pointCheck.x < posLowestOpp.x)
             {
-                isOffside2 = true;
+                isOffside = true;
             }
         }
-        return isOffside2;
+        return isOffside;
     }
 
     private WaitPointCacher mWaitPointCacher = new WaitPointCacher();
@@ -5119,8 +5114,8 @@ public class FieldPlayerAI : MonoBehaviour
 
         float scoreNear = 1;
         float scoreOffside = -2;
-        // Despite the name this holds the best score found; -99 only starts the maximum.
-        float scoreWorst = -99;
+        // Holds the best score found; -99 only starts the maximum.
+        float topScore = -99;
         float disNear = 2 * DISTANCE_WAIT_ALLOW;
         bool isDebugPoint = false;
 
@@ -5138,19 +5133,19 @@ public class FieldPlayerAI : MonoBehaviour
             {
                 sp.mScore += scoreNear;
             }
-            if (sp.mScore > scoreWorst)
+            if (sp.mScore > topScore)
             {
-                scoreWorst = sp.mScore;
+                topScore = sp.mScore;
             }
             
         }
         if (isDebugPoint)
         {
-            Debug.Log("----- Size random wait point:" + spMng.mLstPoint.Count + " , top score: " + scoreWorst);
+            Debug.Log("----- Size random wait point:" + spMng.mLstPoint.Count + " , top score: " + topScore);
         }
         // If every candidate is far from the wait point, wait on the last defender's x at the home
         // y.
-        if (scoreWorst == scoreOffside)
+        if (topScore == scoreOffside)
         {
             if (isDebugPoint)
             {
@@ -5162,7 +5157,7 @@ public class FieldPlayerAI : MonoBehaviour
             return new Vector2(posXBackOpp, posYWait);
         }
 
-        List<Vector2> lstPoint = spMng.GetListTopPoint(scoreWorst);
+        List<Vector2> lstPoint = spMng.GetListTopPoint(topScore);
 
         if (lstPoint.Count == 0)
         {
