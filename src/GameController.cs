@@ -314,20 +314,20 @@ public class GameController : MonoBehaviour, IDragHandler, IEndDragHandler, IBeg
             }
             else
             {
-                PlayerScript script = goFocus.GetComponent<PlayerScript>();
-                if (script.IsHasBall())
+                PlayerScript psFocus = goFocus.GetComponent<PlayerScript>();
+                if (psFocus.IsHasBall())
                 {
                     SetAttackMode();
                 }
                 else
                 {
                     GameStats gameStats = MatchSceneScript.Instance.mGameStats;
-                    GameObject goPlayerMain = gameStats.GetPlayerHasBall();
+                    GameObject goPlayerHasBall = gameStats.GetPlayerHasBall();
                     bool defendMode = false;
-                    if (goPlayerMain != null)
+                    if (goPlayerHasBall != null)
                     {
-                        BasePlayerScript script2 = goPlayerMain.GetComponent<BasePlayerScript>();
-                        if (script2.mSide != mTeamAiUnderControl.mSide)
+                        BasePlayerScript bpsHasBall = goPlayerHasBall.GetComponent<BasePlayerScript>();
+                        if (bpsHasBall.mSide != mTeamAiUnderControl.mSide)
                         {
                             defendMode = true;
                         }
@@ -435,8 +435,8 @@ public class GameController : MonoBehaviour, IDragHandler, IEndDragHandler, IBeg
                 GameObject goPlayerMake12 = mTeamAiUnderControl.GetPlayer(mPlayerIdPassCanRunFwd);
                 if(goPlayerMake12 != null)
                 {
-                    FieldPlayerAI script = goPlayerMake12.GetComponent<FieldPlayerAI>();
-                    script.SetRunFor12Pass();
+                    FieldPlayerAI aiMake12 = goPlayerMake12.GetComponent<FieldPlayerAI>();
+                    aiMake12.SetRunFor12Pass();
                 }
                 mMarkCanMakeRunFwd = false;
                 return;
@@ -447,11 +447,11 @@ public class GameController : MonoBehaviour, IDragHandler, IEndDragHandler, IBeg
             }
         }
         //check ballout field first
-        MatchSceneScript script_1 = MatchSceneScript.Instance;
+        MatchSceneScript mss = MatchSceneScript.Instance;
         // No input is accepted during goal celebrations, half time or the end of the match.
-        if (script_1.mIsBallOutField && script_1.mBallOutFieldStatus != null)
+        if (mss.mIsBallOutField && mss.mBallOutFieldStatus != null)
         {
-            BallOutFieldType type = script_1.mBallOutFieldStatus.mType;
+            BallOutFieldType type = mss.mBallOutFieldStatus.mType;
             if (type == BallOutFieldType.GOAL_CHEERING
                 || type == BallOutFieldType.HALF_TIME
                 || type == BallOutFieldType.END_MATCH)
@@ -474,21 +474,21 @@ public class GameController : MonoBehaviour, IDragHandler, IEndDragHandler, IBeg
         {
             return;
         }
-        BasePlayerScript script2 = goFocusPlayer.GetComponent<BasePlayerScript>();
+        BasePlayerScript bpsFocus = goFocusPlayer.GetComponent<BasePlayerScript>();
         mPointDownAction = eventData.position;
 
         if (goFocusPlayer.tag == "FbPlayer")
         {
-            FieldPlayerAI script3 = goFocusPlayer.GetComponent<FieldPlayerAI>();
-            if (script3.mState == 9
-                || script3.mState == 12)
+            FieldPlayerAI aiFocus = goFocusPlayer.GetComponent<FieldPlayerAI>();
+            if (aiFocus.mState == FieldPlayerAI.STATE_KICK_OFF_PASS
+                || aiFocus.mState == FieldPlayerAI.STATE_THROW_IN_PASS)
             {
                 Debug.Log("-------- ignore pointer down");
                 return;
             }
         }
         //control with player has ball
-        if (script2.IsHasBall())
+        if (bpsFocus.IsHasBall())
         {
             Vector3 worldPos = mCameraScript.ScreenToWorldPoint(new Vector3(xPos, yPos, mCameraScript.nearClipPlane));
 
@@ -599,7 +599,7 @@ public class GameController : MonoBehaviour, IDragHandler, IEndDragHandler, IBeg
             Debug.Log("------- End drag of ACTION");
             mOnDragAction = false;
 
-            Vector2 mPointUp = eventData.position;
+            Vector2 pointUp = eventData.position;
             if (mGaugeForShoot)
             {
                 float gaugeValue = mGaugeScript.GetGaugeValue();
@@ -614,7 +614,7 @@ public class GameController : MonoBehaviour, IDragHandler, IEndDragHandler, IBeg
             }
             if (mSwipeForSlide)
             {
-                Vector2 deltaSwipe = mPointUp - mPointStartSlide;
+                Vector2 deltaSwipe = pointUp - mPointStartSlide;
                 float angleSlide = Mathf.Atan2(deltaSwipe.y, deltaSwipe.x);
                 mStrStaticDebug = "Action slide";
                 ActionSlide(angleSlide);
@@ -642,13 +642,12 @@ public class GameController : MonoBehaviour, IDragHandler, IEndDragHandler, IBeg
                 Vector2 dragPoint = eventData.position;
                 knobPos = dragPoint - center;
 
-                // The variable named distSqr holds a plain distance, not a squared one. It is
-                // measured from the knob's initial local position, while knobPos is relative to
-                // the pad centre.
-                float distSqr = Vector2.Distance(knobPos, mKnobInitPosition);
+                // The distance is measured from the knob's initial local position, while knobPos
+                // is relative to the pad centre.
+                float distKnob = Vector2.Distance(knobPos, mKnobInitPosition);
                 // The knob follows the finger freely inside a radius of SIZE_KNOB_BOUND / 2, which
                 // is 50 units.
-                if (distSqr < SIZE_KNOB_BOUND / 2)
+                if (distKnob < SIZE_KNOB_BOUND / 2)
                 {
                     mGoKnob.GetComponent<RectTransform>().localPosition = new Vector2(knobPos.x, knobPos.y);
                 }
@@ -657,8 +656,8 @@ public class GameController : MonoBehaviour, IDragHandler, IEndDragHandler, IBeg
                     // Outside that radius the offset is divided by its length and rescaled to 50.
                     // For example, a drag offset of (80, 60) with distance 100 becomes (40, 30) on
                     // the rim.
-                    float angleNormalX = knobPos.x / distSqr;
-                    float angleNormalY = knobPos.y / distSqr;
+                    float angleNormalX = knobPos.x / distKnob;
+                    float angleNormalY = knobPos.y / distKnob;
 
                     float posX = angleNormalX * SIZE_KNOB_BOUND / 2;
                     float posY = angleNormalY * SIZE_KNOB_BOUND / 2;
@@ -763,8 +762,8 @@ public class GameController : MonoBehaviour, IDragHandler, IEndDragHandler, IBeg
             GameObject goFocus = mTeamAiUnderControl.GetFocusPlayer();
             if (goFocus != null)
             {
-                PlayerScript script = goFocus.GetComponent<PlayerScript>();
-                float angle = script.GetAngleController(false);
+                PlayerScript psFocus = goFocus.GetComponent<PlayerScript>();
+                float angle = psFocus.GetAngleController(false);
                 ActionSlide();
             }
         }
@@ -800,8 +799,8 @@ public class GameController : MonoBehaviour, IDragHandler, IEndDragHandler, IBeg
                     GameObject goPlayerMake12 = mTeamAiUnderControl.GetPlayer(mPlayerIdPassCanRunFwd);
                     if (goPlayerMake12 != null)
                     {
-                        FieldPlayerAI script = goPlayerMake12.GetComponent<FieldPlayerAI>();
-                        script.SetRunFor12Pass();
+                        FieldPlayerAI aiMake12 = goPlayerMake12.GetComponent<FieldPlayerAI>();
+                        aiMake12.SetRunFor12Pass();
                     }
                     mMarkCanMakeRunFwd = false;
                     return;
@@ -855,8 +854,8 @@ public class GameController : MonoBehaviour, IDragHandler, IEndDragHandler, IBeg
                 GameObject goPlayerMake12 = mTeamAiUnderControl.GetPlayer(mPlayerIdPassCanRunFwd);
                 if (goPlayerMake12 != null)
                 {
-                    FieldPlayerAI script = goPlayerMake12.GetComponent<FieldPlayerAI>();
-                    script.SetRunFor12Pass();
+                    FieldPlayerAI aiMake12 = goPlayerMake12.GetComponent<FieldPlayerAI>();
+                    aiMake12.SetRunFor12Pass();
                 }
                 mMarkCanMakeRunFwd = false;
                 return;
@@ -867,10 +866,10 @@ public class GameController : MonoBehaviour, IDragHandler, IEndDragHandler, IBeg
             }
         }
         //check ballout field first
-        MatchSceneScript script_1 = MatchSceneScript.Instance;
-        if (script_1.mIsBallOutField && script_1.mBallOutFieldStatus != null)
+        MatchSceneScript mss = MatchSceneScript.Instance;
+        if (mss.mIsBallOutField && mss.mBallOutFieldStatus != null)
         {
-            BallOutFieldType type = script_1.mBallOutFieldStatus.mType;
+            BallOutFieldType type = mss.mBallOutFieldStatus.mType;
             if (type == BallOutFieldType.GOAL_CHEERING
                 || type == BallOutFieldType.HALF_TIME
                 || type == BallOutFieldType.END_MATCH)
@@ -884,20 +883,20 @@ public class GameController : MonoBehaviour, IDragHandler, IEndDragHandler, IBeg
         {
             return;
         }
-        BasePlayerScript script2 = goFocusPlayer.GetComponent<BasePlayerScript>();
+        BasePlayerScript bpsFocus = goFocusPlayer.GetComponent<BasePlayerScript>();
 
         if (goFocusPlayer.tag == "FbPlayer")
         {
-            FieldPlayerAI script3 = goFocusPlayer.GetComponent<FieldPlayerAI>();
-            if (script3.mState == 9
-                || script3.mState == 12)
+            FieldPlayerAI aiFocus = goFocusPlayer.GetComponent<FieldPlayerAI>();
+            if (aiFocus.mState == FieldPlayerAI.STATE_KICK_OFF_PASS
+                || aiFocus.mState == FieldPlayerAI.STATE_THROW_IN_PASS)
             {
                 Debug.Log("-------- ignore pointer down");
                 return;
             }
         }
         //control with player has ball
-        if (script2.IsHasBall())
+        if (bpsFocus.IsHasBall())
         {
             mGaugeForPass = true;
 
@@ -959,8 +958,8 @@ public class GameController : MonoBehaviour, IDragHandler, IEndDragHandler, IBeg
             GameObject goFocus = mTeamAiUnderControl.GetFocusPlayer();
             if (goFocus != null)
             {
-                PlayerScript script = goFocus.GetComponent<PlayerScript>();
-                float angle = script.GetAngleController(false);
+                PlayerScript psFocus = goFocus.GetComponent<PlayerScript>();
+                float angle = psFocus.GetAngleController(false);
                 ActionSlide();
             }
         }
@@ -969,9 +968,9 @@ public class GameController : MonoBehaviour, IDragHandler, IEndDragHandler, IBeg
             GameObject goFocus = mTeamAiUnderControl.GetFocusPlayer();
             if (goFocus != null)
             {
-                BasePlayerScript script = goFocus.GetComponent<BasePlayerScript>();
+                BasePlayerScript bpsFocus = goFocus.GetComponent<BasePlayerScript>();
                 Debug.Log("------------- Gauge for shoot");
-                if (script.IsHasBall())
+                if (bpsFocus.IsHasBall())
                 {
                     mGaugeForShoot = true;
                     mGaugeScript.BeginPower();
@@ -1036,9 +1035,9 @@ public class GameController : MonoBehaviour, IDragHandler, IEndDragHandler, IBeg
         {
             strPanelPause = "Prefabs/MatchScene/PanelPause";
         }
-        UnityEngine.Object objSkill = Resources.Load(strPanelPause, typeof(GameObject));
+        UnityEngine.Object objPanelPause = Resources.Load(strPanelPause, typeof(GameObject));
         GameObject goCanvas = GameObject.Find("Canvas");
-        GameObject goPanelPause = (GameObject)Instantiate(objSkill, Vector3.zero, Quaternion.identity);
+        GameObject goPanelPause = (GameObject)Instantiate(objPanelPause, Vector3.zero, Quaternion.identity);
         goPanelPause.transform.SetParent(goCanvas.transform, false);
     }
 
@@ -1078,9 +1077,9 @@ public class GameController : MonoBehaviour, IDragHandler, IEndDragHandler, IBeg
         GameObject goFocus = mTeamAiUnderControl.GetFocusPlayer();
         if (goFocus != null)
         {
-            PlayerScript script = goFocus.GetComponent<PlayerScript>();
-            FieldPlayerAI script2 = goFocus.GetComponent<FieldPlayerAI>();
-            if (script.IsOnActionAnimation() || script2.IsOnActionState())
+            PlayerScript psFocus = goFocus.GetComponent<PlayerScript>();
+            FieldPlayerAI aiFocus = goFocus.GetComponent<FieldPlayerAI>();
+            if (psFocus.IsOnActionAnimation() || aiFocus.IsOnActionState())
             {
                 return;
             }
@@ -1093,10 +1092,10 @@ public class GameController : MonoBehaviour, IDragHandler, IEndDragHandler, IBeg
                     FieldPlayerAI opponentBallOwner = goOpponentBallOwner.GetComponent<FieldPlayerAI>();
                     PlayerScript opponentScript = goOpponentBallOwner.GetComponent<PlayerScript>();
                     FieldPlayerAI opponentAiBallOwner = goOpponentBallOwner.GetComponent<FieldPlayerAI>();
-                    Vector2 posSlide = opponentAiBallOwner.GetPositionBeSlide(script.GetCurrentPosition()) + vOffsetAvoidBlink;
+                    Vector2 posSlide = opponentAiBallOwner.GetPositionBeSlide(psFocus.GetCurrentPosition()) + vOffsetAvoidBlink;
 
                     //check if has super slide skill
-                    List<int> skillIds = script.GetListSkillId();
+                    List<int> skillIds = psFocus.GetListSkillId();
                     List<int> superSlideIds = Skill.GetListSkillSlide(skillIds);
                     bool bHasSuperSlideSkill = superSlideIds.Count > 0 ? true : false;
                     int skillId = -1;
@@ -1121,7 +1120,7 @@ public class GameController : MonoBehaviour, IDragHandler, IEndDragHandler, IBeg
                     //perform super slide if success
                     if (skillId > 0)
                     {
-                        script2.PerformSuperSlideAbility(goOpponentBallOwner, skillId);
+                        aiFocus.PerformSuperSlideAbility(goOpponentBallOwner, skillId);
                     }
                     else
                     {
@@ -1129,11 +1128,11 @@ public class GameController : MonoBehaviour, IDragHandler, IEndDragHandler, IBeg
                         // passes its angle instead.
                         if (float.IsNaN(angleSlide))
                         {
-                            script2.PerformNormalSlideAbility(goOpponentBallOwner);
+                            aiFocus.PerformNormalSlideAbility(goOpponentBallOwner);
                         }
                         else
                         {
-                            script2.PerformNormalSlideAbility(angleSlide);
+                            aiFocus.PerformNormalSlideAbility(angleSlide);
                         }
                     }
 
@@ -1174,49 +1173,49 @@ public class GameController : MonoBehaviour, IDragHandler, IEndDragHandler, IBeg
 
         if (goFocus.tag == "FbPlayer")
         {
-            FieldPlayerAI gkAi = goFocus.GetComponent<FieldPlayerAI>();
-            if (gkAi.mState == 9
-                || gkAi.mState == 12)
+            FieldPlayerAI playerAi = goFocus.GetComponent<FieldPlayerAI>();
+            if (playerAi.mState == FieldPlayerAI.STATE_KICK_OFF_PASS
+                || playerAi.mState == FieldPlayerAI.STATE_THROW_IN_PASS)
             {
                 return;
             }
         }
 
-        BasePlayerScript script = goFocus.GetComponent<BasePlayerScript>();
-        if (script.IsHasBall())
+        BasePlayerScript bpsFocus = goFocus.GetComponent<BasePlayerScript>();
+        if (bpsFocus.IsHasBall())
         {
             // Shooting while the ball is out of play first resumes the match, and in network play
             // tells the processor to resume too.
             if (MatchSceneScript.Instance.mIsBallOutField)
             {
                 MatchSceneScript.Instance.ContinueMatchFromBof();
-                MatchNetworkProcessor script4 = MatchSceneScript.Instance.mMatchNetworkProcessor;
-                if (script4 != null)
+                MatchNetworkProcessor mnp = MatchSceneScript.Instance.mMatchNetworkProcessor;
+                if (mnp != null)
                 {
-                    script4.MatchBofContinue();
+                    mnp.MatchBofContinue();
                 }
             }
 
             if (goFocus.tag == "FbPlayer")
             {
-                GameSide opSide = Utils.ReverseGameSide(script.mSide);
+                GameSide opSide = Utils.ReverseGameSide(bpsFocus.mSide);
                 Vector2 toPoint = MatchSceneScript.Instance.mGameStats.mWayPoint.GetPointMidGoal(opSide);
-                Vector2 fromPoint = script.GetCurrentPosition();
+                Vector2 fromPoint = bpsFocus.GetCurrentPosition();
 
                 
                 float distanceToGoal = Vector2.Distance(fromPoint, toPoint);
                 ShootInfo shootInfo;
                 float angle = goFocus.GetComponent<BasePlayerScript>().GetAngleController(false);
-                shootInfo = Utils.CalculateShootInfo(script.GetStatsPointShoot(), gauge, fromPoint, toPoint, angle);
+                shootInfo = Utils.CalculateShootInfo(bpsFocus.GetStatsPointShoot(), gauge, fromPoint, toPoint, angle);
 
                 //check skill power shot
                 bool skillFound = false;
                 int skillId = -1;
-                bool bCanMakePowerShot = Utils.IsOkForPowerShot(fromPoint, shootInfo.mPointShootTo, script.mSide);
+                bool bCanMakePowerShot = Utils.IsOkForPowerShot(fromPoint, shootInfo.mPointShootTo, bpsFocus.mSide);
                 if (bCanMakePowerShot)
                 {
                     bool bHasPowerSkill = false;
-                    List<int> skillIds = script.GetListSkillId();
+                    List<int> skillIds = bpsFocus.GetListSkillId();
                     List<int> powerShootIds = Skill.GetListSkillShoot(skillIds);
                     if (powerShootIds.Count > 0)
                     {
@@ -1251,11 +1250,11 @@ public class GameController : MonoBehaviour, IDragHandler, IEndDragHandler, IBeg
             {
                 // A goalkeeper's kick is raised to a floor of 0.7, so a tap or a weak gauge still
                 // clears the ball.
-                if (gauge < TIME_MAKE_DRAG_ACTION)
+                if (gauge < 0.7f)
                 {
-                    gauge = TIME_MAKE_DRAG_ACTION;
+                    gauge = 0.7f;
                 }
-                ShootInfo shootInfo = Utils.CalulateShootInfoGk(gauge, script.GetCurrentPosition(), script.mSide);
+                ShootInfo shootInfo = Utils.CalulateShootInfoGk(gauge, bpsFocus.GetCurrentPosition(), bpsFocus.mSide);
 
                 goFocus.GetComponent<GoalKeeperScript>().PassTo(shootInfo.mPointShootTo, shootInfo.mDuration);
             }
@@ -1275,11 +1274,11 @@ public class GameController : MonoBehaviour, IDragHandler, IEndDragHandler, IBeg
         GameObject goFocus = mTeamAiUnderControl.GetFocusPlayer();
         if (goFocus != null)
         {
-            PlayerScript script = goFocus.GetComponent<PlayerScript>();
-            FieldPlayerAI script2 = goFocus.GetComponent<FieldPlayerAI>();
-            if (script.IsHasBall())
+            PlayerScript psFocus = goFocus.GetComponent<PlayerScript>();
+            FieldPlayerAI aiFocus = goFocus.GetComponent<FieldPlayerAI>();
+            if (psFocus.IsHasBall())
             {
-                script2.DashByController();
+                aiFocus.DashByController();
             }
         }
     }
@@ -1350,10 +1349,10 @@ public class GameController : MonoBehaviour, IDragHandler, IEndDragHandler, IBeg
         if (gkScript.IsHasBall() && MatchSceneScript.Instance.mIsBallOutField)
         {
             MatchSceneScript.Instance.ContinueMatchFromBof();
-            MatchNetworkProcessor script4 = MatchSceneScript.Instance.mMatchNetworkProcessor;
-            if (script4 != null)
+            MatchNetworkProcessor mnp = MatchSceneScript.Instance.mMatchNetworkProcessor;
+            if (mnp != null)
             {
-                script4.MatchBofContinue();
+                mnp.MatchBofContinue();
             }
         }
 
@@ -1370,7 +1369,7 @@ public class GameController : MonoBehaviour, IDragHandler, IEndDragHandler, IBeg
             pointPassTo = FindPointPassByDirection(goGk, gauge);
         }
 
-        FieldPlayerAI script = goGk.GetComponent<FieldPlayerAI>();
+        FieldPlayerAI fieldAi = goGk.GetComponent<FieldPlayerAI>();
         TeamFieldRange teamFieldRange = mTeamAiUnderControl.mTeamFieldRange;
         Vector2 pointFrom = gkScript.GetCurrentPosition();
         FieldRange fieldRange = teamFieldRange.GetFieldRangeFromXPos(pointFrom.x);
@@ -1389,7 +1388,7 @@ public class GameController : MonoBehaviour, IDragHandler, IEndDragHandler, IBeg
         }
         PlayerScript playerScript = goPlayer.GetComponent<PlayerScript>();
         FieldPlayerAI fieldAi = goPlayer.GetComponent<FieldPlayerAI>();
-        if (fieldAi.mState == 9 || fieldAi.mState == 12)
+        if (fieldAi.mState == FieldPlayerAI.STATE_KICK_OFF_PASS || fieldAi.mState == FieldPlayerAI.STATE_THROW_IN_PASS)
         {
             return;
         }
@@ -1397,17 +1396,17 @@ public class GameController : MonoBehaviour, IDragHandler, IEndDragHandler, IBeg
         if (playerScript.IsHasBall() && MatchSceneScript.Instance.mIsBallOutField)
         {
             MatchSceneScript.Instance.ContinueMatchFromBof();
-            MatchNetworkProcessor script4 = MatchSceneScript.Instance.mMatchNetworkProcessor;
-            if (script4 != null)
+            MatchNetworkProcessor mnp = MatchSceneScript.Instance.mMatchNetworkProcessor;
+            if (mnp != null)
             {
-                script4.MatchBofContinue();
+                mnp.MatchBofContinue();
             }
         }
         TeamFieldRange teamFieldRange = mTeamAiUnderControl.mTeamFieldRange;
         Vector2 pointFrom = playerScript.GetCurrentPosition();
         FieldRange fieldRange = teamFieldRange.GetFieldRangeFromXPos(pointFrom.x);
         bool toMakeKickPass = false;
-        if (fieldRange.mFieldType == 4)
+        if (fieldRange.mFieldType == FieldRange.FIELD_FORWARD)
         {
             InBoxAttack action = Utils.CalculateInBoxAttackMethod(playerScript);
             if (action == InBoxAttack.PASS_ACROSS_GOAL)
@@ -1503,20 +1502,20 @@ public class GameController : MonoBehaviour, IDragHandler, IEndDragHandler, IBeg
         {
             gauge = 1;
         }
-        BasePlayerScript script = goPlayer.GetComponent<BasePlayerScript>();
+        BasePlayerScript playerScript = goPlayer.GetComponent<BasePlayerScript>();
         // Maximum pass length is half the field length scaled by 0.7, and the minimum is 30% of
         // that. For example, a field length of 100 gives a maximum of 35 and a minimum of 10.5, so
         // a gauge of 0.5 lands at 22.75 along the controller angle.
-        float maxDistPass = MatchSceneScript.Instance.mGameStats.mWayPoint.mFieldLength / 2.0f * TIME_MAKE_DRAG_ACTION;
+        float maxDistPass = MatchSceneScript.Instance.mGameStats.mWayPoint.mFieldLength / 2.0f * 0.7f;
         float minDistPass = maxDistPass * 0.3f;
         // Gauge above 1 was clamped just above, so the distance stays between the minimum and
         // maximum for any gauge from 0 to 1. A negative gauge would fall below the minimum.
         float distPass = minDistPass + gauge * (maxDistPass - minDistPass);
 
-        float angle = script.GetAngleController(false);
+        float angle = playerScript.GetAngleController(false);
         float offsetX = Mathf.Cos(angle) * distPass;
         float offsetY = Mathf.Sin(angle) * distPass;
-        Vector2 posPlayerPassTo = script.GetCurrentPosition() + new Vector2(offsetX, offsetY);
+        Vector2 posPlayerPassTo = playerScript.GetCurrentPosition() + new Vector2(offsetX, offsetY);
         return posPlayerPassTo;
     }
 
@@ -1529,7 +1528,7 @@ public class GameController : MonoBehaviour, IDragHandler, IEndDragHandler, IBeg
         {
             FieldPlayerAI playerPassToAiScript = goPlayerPassTo.GetComponent<FieldPlayerAI>();
             Debug.Log("------------- state player pass to:" + playerPassToAiScript.mState);
-            if (playerPassToAiScript.mState == 83)
+            if (playerPassToAiScript.mState == FieldPlayerAI.STATE_RUN_12)
             {
                 passTo12PlayerAiSkill = true;
             }
@@ -1549,9 +1548,8 @@ public class GameController : MonoBehaviour, IDragHandler, IEndDragHandler, IBeg
                 // angle.
                 float distPass = Random.Range(1f, 1.2f) * 1.3f * 5;
                 float angle = playerScript.GetAngleController(false);
-                float angle2 = angle;
-                float offsetX = Mathf.Cos(angle2) * distPass;
-                float offsetY = Mathf.Sin(angle2) * distPass;
+                float offsetX = Mathf.Cos(angle) * distPass;
+                float offsetY = Mathf.Sin(angle) * distPass;
                 posPlayerPassTo = playerScript.GetCurrentPosition() + new Vector2(offsetX, offsetY);
             }
         }
@@ -1569,9 +1567,8 @@ public class GameController : MonoBehaviour, IDragHandler, IEndDragHandler, IBeg
                 //Robot pass
                 float distPass = Random.Range(1f, 1.2f) * 1.3f * 5;
                 float angle = playerScript.GetAngleController(false);
-                float angle2 = angle;
-                float offsetX = Mathf.Cos(angle2) * distPass;
-                float offsetY = Mathf.Sin(angle2) * distPass;
+                float offsetX = Mathf.Cos(angle) * distPass;
+                float offsetY = Mathf.Sin(angle) * distPass;
                 Vector2 posPassToTmp = playerScript.GetCurrentPosition() + new Vector2(offsetX, offsetY);
                 posPlayerPassTo = Utils.GetPassPointWithGauge(playerScript.GetCurrentPosition(), posPassToTmp, gauge);
             }

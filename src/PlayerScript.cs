@@ -110,7 +110,7 @@ public class PlayerScript : BasePlayerScript {
 	[HideInInspector]
 	public Vector2 						mPointKickTo = Vector2.zero;
 	[HideInInspector]
-	public int							mKickType = 1;
+	public int							mKickType = BallScript.TYPE_PASS_LOW;
 	[HideInInspector]
 	public float 						mBallFlyDuration = -1;
 	[HideInInspector]
@@ -181,14 +181,14 @@ public class PlayerScript : BasePlayerScript {
 		// gives 0.
 		if (mCountCheckMovingAngle > 0.3f)
 		{
-			Vector2 mPosMoving = GetCurrentPosition();
+			Vector2 posMoving = GetCurrentPosition();
 
-			Vector2 diffPos = mPosMoving - mPosMovingLast;
+			Vector2 diffPos = posMoving - mPosMovingLast;
 
 			mMovingAngle = Mathf.Atan2(diffPos.y, diffPos.x);
 
 			mCountCheckMovingAngle = 0f;
-			mPosMovingLast = mPosMoving;
+			mPosMovingLast = posMoving;
 		}
 
 
@@ -293,8 +293,7 @@ public class PlayerScript : BasePlayerScript {
 		
 		// Base speed is a tenth of the field length plus 5%; with a field length of 100 this gives
 		// 10.5, a slide speed of 15.75 and a shoulder-push speed of 7.35.
-		float fieldLength = (wp.mFieldLength / 10f) * 1.05f;
-		mPlayerSpeed = fieldLength;
+		mPlayerSpeed = (wp.mFieldLength / 10f) * 1.05f;
 		mSlideSpeed = mPlayerSpeed * 1.5f;
 		mShouderPushSpeed = mPlayerSpeed * 0.7f;
 		
@@ -566,141 +565,141 @@ public class PlayerScript : BasePlayerScript {
 		mCurrentAnimation = animationId;
 		
 		mLastTimePlayAnimation = Time.time;
-		Animator mAnimator = goMesh.GetComponent<Animator>();
+		Animator animator = goMesh.GetComponent<Animator>();
 		if (animationId == ANIMATION_IDLE)
 		{
-			mAnimator.Play("Ide");
+			animator.Play("Ide");
 		}
 		else if (animationId == ANIMATION_RUN)
 		{
-			mAnimator.Play("Run");
+			animator.Play("Run");
 		}
 		else if (animationId == ANIMATION_WALK)
 		{
-			mAnimator.Play("Walk");
+			animator.Play("Walk");
 		}
 		else if (animationId == ANIMATION_PASS)
 		{
 			GGSoundManager.getInstance().playSFX ("kick");
-			mAnimator.Play("Pass");
+			animator.Play("Pass");
 		}
 		else if (animationId == ANIMATION_SHOOT)
 		{
-			mAnimator.Play("Shoot");
+			animator.Play("Shoot");
 		}
 		else if (animationId == ANIMATION_HEADER)
 		{
-			mAnimator.Play("Header");
+			animator.Play("Header");
 		}
 		else if (animationId == ANIMATION_SLIDE)
 		{
 			GGSoundManager.getInstance().playSFX ("slide");
-			mAnimator.Play("Splitball");
+			animator.Play("Splitball");
 		}
 		else if (animationId == ANIMATION_CHESTER)
 		{
-			mAnimator.Play("Breaster");
+			animator.Play("Breaster");
 		}
 		else if (animationId == ANIMATION_LOW_CATCH)
 		{
-			mAnimator.Play("Low_receive");
+			animator.Play("Low_receive");
 		}
 		else if (animationId == ANIMATION_HIGH_CATCH)
 		{
-			mAnimator.Play("High_receive");
+			animator.Play("High_receive");
 		}
 		else if (animationId == ANIMATION_FALL_DOWN)
 		{
-			mAnimator.Play("Fall_down");
+			animator.Play("Fall_down");
 		}
 		else if (animationId == ANIMATION_FALL_BACK)
 		{
-			mAnimator.Play("Fall_up");
+			animator.Play("Fall_up");
 		}
 		else if (animationId == ANIMATION_DASH)
 		{
-			mAnimator.Play("Dribble");
+			animator.Play("Dribble");
 		}
 		else if (animationId == ANIMATION_SLIDE_SHOT)
 		{
 			GGSoundManager.getInstance().playSFX ("slide");
-			mAnimator.Play("Slide_shot");
+			animator.Play("Slide_shot");
 		}
 		else if (animationId == ANIMATION_RUN_AND_PUSH)
 		{
-			mAnimator.Play("Run_with_takeoff");
+			animator.Play("Run_with_takeoff");
 		}
 		else if (animationId == ANIMATION_THROW)
 		{
-			mAnimator.Play("Throw");
+			animator.Play("Throw");
 		}
 		else if (animationId == ANIMATION_CHEERING)
 		{
-			mAnimator.Play("Winning");
+			animator.Play("Winning");
 		}
 		else if (animationId == ANIMATION_CRAZY_CHEERING)
 		{
-			mAnimator.Play("Winner2");
+			animator.Play("Winner2");
 		}
 		else if (animationId == ANIMATION_CRYING)
 		{
-			mAnimator.Play("Losing");
+			animator.Play("Losing");
 		}
 		else if (animationId == ANIMATION_BLINK_OUT)
 		{
-			mAnimator.Play("Skill_BlinkOut");
+			animator.Play("Skill_BlinkOut");
 		}
 		else if (animationId == ANIMATION_BLINK_IN)
 		{
-			mAnimator.Play("Skill_BlinkIn");
+			animator.Play("Skill_BlinkIn");
 		}
 		else if (animationId == ANIMATION_SKILL_PUSH)
 		{
-			mAnimator.Play("Skill_Punch");
+			animator.Play("Skill_Punch");
 		}
 		else if (animationId == ANIMATION_FIRE_SLIDE)
 		{
-			mAnimator.Play("Skill_Drift");
+			animator.Play("Skill_Drift");
 		}
 		else if (animationId == ANIMATION_BURN_OUT)
 		{
-			mAnimator.Play("Fire");
+			animator.Play("Fire");
 		}
 		else if (animationId == ANIMATION_BURN_OUT_SLEEP)
 		{
-			mAnimator.Play("BurnOut");
+			animator.Play("BurnOut");
 		}
 		else if (animationId == ANIMATION_FALL_STUN)
 		{
-			mAnimator.Play("Fall_stun");
+			animator.Play("Fall_stun");
 		}
 		else if (animationId == ANIMATION_SLEEP)
 		{
-			mAnimator.Play("Sleep");
+			animator.Play("Sleep");
 		}
 		else if (animationId == ANIMATION_JUMP_AVOID)
 		{
-			mAnimator.Play("Jump_avoid");
+			animator.Play("Jump_avoid");
 		}
 		else if (animationId == ANIMATION_STAND_UP_FROM_BACK)
 		{
-			mAnimator.Play("Standup1");
+			animator.Play("Standup1");
 		}
 		else if (animationId == ANIMATION_STAND_UP_FROM_DOWN)
 		{
-			mAnimator.Play("Standup2");
+			animator.Play("Standup2");
 		}
 		else if (animationId == ANIMATION_CREEP)
 		{
-			mAnimator.Play("Creeping");
+			animator.Play("Creeping");
 		}
 		else if (animationId == ANIMATION_BICYCLE_KICK)
 		{
-			mAnimator.Play("Backvolley");
+			animator.Play("Backvolley");
 		}
 		else if (animationId == ANIMATION_INJURY)
 		{
-			mAnimator.Play("Injury");
+			animator.Play("Injury");
 		}
 	}
 	
@@ -950,7 +949,7 @@ public class PlayerScript : BasePlayerScript {
 		}
 		// For pass type 1 a low pass is aimed at a point adjusted so the ball's bounce ends at the
 		// target; the adjusted point is returned so callers know where the ball was actually sent.
-		if (passTypeAndTime.type == 1)
+		if (passTypeAndTime.type == BallScript.TYPE_PASS_LOW)
 		{
 			BallScript ballScript = MatchSceneScript.Instance.mGameStats.GetBallScript();
 			Vector2 finalPointPassTo = BallScript.EstimatePointPassToBounceToExpectedPoint(ballScript.GetBallPosition(), pointTo);
@@ -1007,8 +1006,8 @@ public class PlayerScript : BasePlayerScript {
 		// The keep-ball offset is scaled by the absolute sprite scale and mirrored by team side,
 		// not by facing, unlike GetLocalPointKeepBall which mirrors by facing.
 		Vector2 playerPoint = (Vector2)mPointKeepBall.localPosition;
-		float durationAbs = Mathf.Abs (mTransform.localScale.x);
-		playerPoint *= durationAbs;
+		float scaleAbs = Mathf.Abs (mTransform.localScale.x);
+		playerPoint *= scaleAbs;
 
 		Vector2 pointTo = new Vector2 ((mSide == GameSide.A ? 1 : -1) * playerPoint.x, playerPoint.y);
 		return GetCurrentPosition () + pointTo;
@@ -1016,9 +1015,7 @@ public class PlayerScript : BasePlayerScript {
 	
 	public Vector2 GetWorldSpacePointKeepBall	()
 	{
-		Vector2 handPoint = (Vector2) mPointKeepBall.position;
-		
-		return handPoint;
+		return (Vector2) mPointKeepBall.position;
 	}
 	/// <summary>
 	/// Returns the offset relative to the player, scaled by sprite size, with x mirrored when
@@ -1027,8 +1024,8 @@ public class PlayerScript : BasePlayerScript {
 	public Vector2 GetLocalPointHighStop (GameDirection direction)
 	{
 		Vector2 handPoint = (Vector2) mPointHighStop.localPosition;
-		float durationAbs = Mathf.Abs (mTransform.localScale.x);
-		handPoint *= durationAbs;
+		float scaleAbs = Mathf.Abs (mTransform.localScale.x);
+		handPoint *= scaleAbs;
 		
 		Vector2 point;
 		if (direction == GameDirection.Right)
@@ -1046,8 +1043,8 @@ public class PlayerScript : BasePlayerScript {
 	public Vector2 GetLocalPointChestStop	(GameDirection direction)
 	{
 		Vector2 handPoint = (Vector2) mPointChestStop.localPosition;
-		float durationAbs = Mathf.Abs (mTransform.localScale.x);
-		handPoint *= durationAbs;
+		float scaleAbs = Mathf.Abs (mTransform.localScale.x);
+		handPoint *= scaleAbs;
 
 		Vector2 point;
 		if (direction == GameDirection.Right)
@@ -1065,8 +1062,8 @@ public class PlayerScript : BasePlayerScript {
 	public Vector2 GetLocalPointHeader	(GameDirection direction)
 	{
 		Vector2 handPoint = (Vector2) mPointHeader.localPosition;
-		float durationAbs = Mathf.Abs (mTransform.localScale.x);
-		handPoint *= durationAbs;
+		float scaleAbs = Mathf.Abs (mTransform.localScale.x);
+		handPoint *= scaleAbs;
 		
 		Vector2 point;
 		if (direction == GameDirection.Right)
@@ -1084,8 +1081,8 @@ public class PlayerScript : BasePlayerScript {
 	public Vector2 GetLocalPointBicycle	(GameDirection direction)
 	{
 		Vector2 handPoint = (Vector2) mPointBicyle.localPosition;
-		float durationAbs = Mathf.Abs (mTransform.localScale.x);
-		handPoint *= durationAbs;
+		float scaleAbs = Mathf.Abs (mTransform.localScale.x);
+		handPoint *= scaleAbs;
 		
 		Vector2 point;
 		if (direction == GameDirection.Right)
@@ -1103,8 +1100,8 @@ public class PlayerScript : BasePlayerScript {
 	public Vector2 GetLocalPointSlide	(GameDirection direction)
 	{
 		Vector2 handPoint = (Vector2) mPointSlide.localPosition;
-		float durationAbs = Mathf.Abs (mTransform.localScale.x);
-		handPoint *= durationAbs;
+		float scaleAbs = Mathf.Abs (mTransform.localScale.x);
+		handPoint *= scaleAbs;
 		
 		Vector2 point;
 		if (direction == GameDirection.Right)
@@ -1122,11 +1119,9 @@ public class PlayerScript : BasePlayerScript {
 	public Vector2 GetLocalPointKeepBall ()
 	{
 		Vector2 handPoint = (Vector2) mPointKeepBall.localPosition;
-		float durationAbs = Mathf.Abs (mTransform.localScale.x);
-		handPoint *= durationAbs;
-		Vector2 point = new Vector2 ((mFacing == GameDirection.Right ? 1 : -1) * handPoint.x, handPoint.y);
-		
-		return point;
+		float scaleAbs = Mathf.Abs (mTransform.localScale.x);
+		handPoint *= scaleAbs;
+		return new Vector2 ((mFacing == GameDirection.Right ? 1 : -1) * handPoint.x, handPoint.y);
 	}
 
 	public override void SetLayerOrder (int orderLayer)
@@ -1501,7 +1496,7 @@ public class PlayerScript : BasePlayerScript {
 		if (hasBall)
 		{
 			mPointKickTo = pointShootTo;
-			mKickType = 4;
+			mKickType = BallScript.TYPE_LOW_SHOOT;
 			mBallFlyDuration = ballFlyDuration;
 
 			GGSoundManager.getInstance().playSFX ("pass");
@@ -1520,7 +1515,7 @@ public class PlayerScript : BasePlayerScript {
 		if (hasBall)
 		{
 			mPointKickTo = pointShootTo;
-			mKickType = 3;
+			mKickType = BallScript.TYPE_HIGH_SHOOT;
 			mBallFlyDuration = ballFlyDuration;
 			
 			GGSoundManager.getInstance().playSFX ("pass");
@@ -1539,7 +1534,7 @@ public class PlayerScript : BasePlayerScript {
 		if (hasBall)
 		{
 			mPointKickTo = pointShootTo;
-			mKickType = 99;
+			mKickType = BallScript.TYPE_SPECIAL_SHOOT;
 			mSpecialShootId = specialShootId;
 
 			Vector2 pointPlayer = GetCurrentPosition ();
@@ -1575,7 +1570,7 @@ public class PlayerScript : BasePlayerScript {
 			}
 			
 			mPointKickTo = pointPassTo;
-			mKickType = 1;
+			mKickType = BallScript.TYPE_PASS_LOW;
 			mBallFlyDuration = ballFlyDuration;
 
 			MatchNetworkProcessor matchNetworkProcessor = MatchSceneScript.Instance.mMatchNetworkProcessor;
@@ -1610,14 +1605,14 @@ public class PlayerScript : BasePlayerScript {
 
 				// When the default duration came from a distance that maps to pass type 1, the
 				// high pass takes 1.5 times as long.
-				if (passTypeAndTime.type == 1)
+				if (passTypeAndTime.type == BallScript.TYPE_PASS_LOW)
 				{
 					ballFlyDuration *= 1.5f;
 				}
 			}
 
 			mPointKickTo = pointPassTo;
-			mKickType = 2;
+			mKickType = BallScript.TYPE_PASS_HIGH;
 			mBallFlyDuration = ballFlyDuration;
 			
 			MatchNetworkProcessor matchNetworkProcessor = MatchSceneScript.Instance.mMatchNetworkProcessor;
@@ -1728,19 +1723,19 @@ public class PlayerScript : BasePlayerScript {
 			LostBall ();
 			BallScript ball = MatchSceneScript.Instance.mGameStats.GetBallScript ();
 			
-			if (mKickType == 2)
+			if (mKickType == BallScript.TYPE_PASS_HIGH)
 			{
 				ball.HighPass (this, ball.GetBallPosition (), mPointKickTo, mBallFlyDuration);
 			}
-			else if (mKickType == 3)
+			else if (mKickType == BallScript.TYPE_HIGH_SHOOT)
 			{
 				ball.ShootHigh (this, ball.GetBallPosition (), mPointKickTo, mBallFlyDuration);
 			}
-			else if (mKickType == 4)
+			else if (mKickType == BallScript.TYPE_LOW_SHOOT)
 			{
 				ball.ShootLow (this, ball.GetBallPosition (), mPointKickTo, mBallFlyDuration);
 			}
-			else if (mKickType == 99)
+			else if (mKickType == BallScript.TYPE_SPECIAL_SHOOT)
 			{
 				MakeSpecialShoot (mPointKickTo, mSpecialShootId);
 			}

@@ -85,23 +85,23 @@ public class TeamAI
 	/// </summary>
 	public bool RegisterForProcessAirBall(CatchBallInfo cbi)
 	{
-		Vector2 v2 = cbi.mBallPointTo;
-		if (mLastCbiBallPointTo != v2) {
+		Vector2 ballPointTo = cbi.mBallPointTo;
+		if (mLastCbiBallPointTo != ballPointTo) {
 			mLstCatchBallInfo.Clear();
 		}
-		mLastCbiBallPointTo = v2;
+		mLastCbiBallPointTo = ballPointTo;
 
 		int actionType = cbi.mActionType;
 		switch (actionType) {
 		case CatchBallInfo.ACTION_HEADER:
 			
-			int s1 = 0;
+			int countHeader = 0;
 			foreach (CatchBallInfo c in mLstCatchBallInfo) {
 				if (c.mActionType == CatchBallInfo.ACTION_HEADER) {
-					s1++;
+					countHeader++;
 				}
 			}
-			if (s1 > 0) {
+			if (countHeader > 0) {
 				return false;
 			}
 			mLstCatchBallInfo.Add(cbi);
@@ -109,34 +109,34 @@ public class TeamAI
 			
 		case CatchBallInfo.ACTION_HIGH_STOP:
 
-			bool s = false;
+			bool isNearHighStop = false;
 			foreach (CatchBallInfo c in mLstCatchBallInfo) {
 				if (c.mActionType == CatchBallInfo.ACTION_HIGH_STOP) {
 					float dist = Vector2.Distance(cbi.mBallPointTo, c.mBallPointTo);
 					if (dist < 1.0f) {
-						s = true;
+						isNearHighStop = true;
 						break;
 					}
 				}
 			}
-			if (s) {
+			if (isNearHighStop) {
 				return false;
 			}
 			mLstCatchBallInfo.Add(cbi);
 			return true;
 			
 		case CatchBallInfo.ACTION_TYPE_GOALKEEPER_RECEIVE_AIR_BALL:
-			bool gk = false;
+			bool isNearGkReceive = false;
 			foreach (CatchBallInfo c in mLstCatchBallInfo) {
 				if (c.mActionType == CatchBallInfo.ACTION_TYPE_GOALKEEPER_RECEIVE_AIR_BALL) {
 					float dist = Vector2.Distance(cbi.mBallPointTo, c.mBallPointTo);
 					if (dist < 1.0f) {
-						gk = true;
+						isNearGkReceive = true;
 						break;
 					}
 				}
 			}
-			if (gk) {
+			if (isNearGkReceive) {
 				return false;
 			}
 			mLstCatchBallInfo.Add(cbi);
@@ -270,7 +270,7 @@ public class TeamAI
 		Vector2 pointTo = bs.mPointTo;
 		FieldRange fr = mTeamFieldRange.GetFieldRangeFromXPos(pointTo.x);
 		if (fr.mFieldType == FieldRange.FIELD_DEFENDER ||
-		    fr.mFieldType == 4) {
+		    fr.mFieldType == FieldRange.FIELD_FORWARD) {
 			mAvailableToSwitchOnActionAirBall = true;
 		}
 	}
@@ -291,8 +291,8 @@ public class TeamAI
     /// </summary>
     public void SetNetworkPlay() {
         mNetworkPlay = true;
-        List<PlayerWrapper> lswmp = GetListWrapperPlayerMate();
-        foreach (PlayerWrapper pw in lswmp) {
+        List<PlayerWrapper> lstMate = GetListWrapperPlayerMate();
+        foreach (PlayerWrapper pw in lstMate) {
             pw.mAi.mDisableAiForMultiPlayer = true;
         }
         GkWrapper gkwMate = GetWrapperGkMate();
@@ -381,13 +381,13 @@ public class TeamAI
 				if (ps.IsOnActionAnimation() || fpa.IsOnActionState()) {
 					continue;
 				}
-				float val = Vector2.Distance(vPlayer, vCheck);
-				if (minDist1 > val && isPositionBehindPlayer) {
-					minDist1 = val;
+				float dist = Vector2.Distance(vPlayer, vCheck);
+				if (minDist1 > dist && isPositionBehindPlayer) {
+					minDist1 = dist;
 					goMin1 = pw.mGoPlayer;
 				}
-				if (minDist2 > val && isPositionBehindPlayer == false) {
-					minDist2 = val;
+				if (minDist2 > dist && isPositionBehindPlayer == false) {
+					minDist2 = dist;
 					goMin2 = pw.mGoPlayer;
 				}
 			}
@@ -493,20 +493,20 @@ public class TeamAI
 		else {
 			BasePlayerScript bpsFocus = goFocusPlayer.GetComponent<BasePlayerScript>();
 			List<PlayerWrapper> lstMate = GetListWrapperPlayerMate(playerId);
-			float minValueRad = bpsFocus.GetAngleToCheckPass();
-			float minValueDist = 10.0f;
+			float aimAngleRad = bpsFocus.GetAngleToCheckPass();
+			float minDiffAngleRad = 10.0f;
 			GameObject goNearest = null;
-			if (float.IsNaN(minValueRad) == false) {
+			if (float.IsNaN(aimAngleRad) == false) {
 				foreach (PlayerWrapper pw in lstMate) {
 					PlayerScript ps = pw.mPs;
 					Vector2 vComparePlayer = ps.GetCurrentPosition();
 					Vector2 vFromTo = vComparePlayer - vFromPlayerPosition;
 					float angleRad = Mathf.Atan2 (vFromTo.y, vFromTo.x);	//	-pi ... pi
-					float diffAngleRad = Mathf.Abs(angleRad - minValueRad);
+					float diffAngleRad = Mathf.Abs(angleRad - aimAngleRad);
 
-					if (diffAngleRad < minValueDist) {
+					if (diffAngleRad < minDiffAngleRad) {
 						if (diffAngleRad < Mathf.PI / 3.0f) {
-							minValueDist = diffAngleRad;
+							minDiffAngleRad = diffAngleRad;
 							goNearest = pw.mGoPlayer;
 						}
 					}
@@ -518,11 +518,11 @@ public class TeamAI
 						Vector2 vComparePlayer = ps.GetCurrentPosition();
 						Vector2 vFromTo = vComparePlayer - vFromPlayerPosition;
 						float angleRad = Mathf.Atan2 (vFromTo.y, vFromTo.x);	//	-pi ... pi
-						float diffAngleRad = Mathf.Abs(angleRad - minValueRad);
+						float diffAngleRad = Mathf.Abs(angleRad - aimAngleRad);
 
 						float distFromPosition = Vector2.Distance(vComparePlayer, vFromPlayerPosition);
 						float ofsetDist = 0.2f * Mathf.PI;	//  -> 36 degree
-						if (diffAngleRad < (minValueDist + ofsetDist)  &&  distFromPosition < distMinByPosition) {
+						if (diffAngleRad < (minDiffAngleRad + ofsetDist)  &&  distFromPosition < distMinByPosition) {
 							distMinByPosition = distFromPosition;
 							goNearest = pw.mGoPlayer;
 						}
@@ -625,9 +625,9 @@ public class TeamAI
 		AttackTactic[] arrTactic =new AttackTactic[] {
 			AttackTactic.BottomWingPass, AttackTactic.CenterAttack, AttackTactic.TopWingPass
 		};
-		// A tactic needs at least two players whose field position maps to range type 3. Otherwise
+		// A tactic needs at least two players whose field position maps to FIELD_ATTACK_MF. Otherwise
 		// the old tactic and flag are kept, except the tactic player, which is reset to none.
-		List<GameObject> lstMateAtt = GetListMateByRangePosition(3);
+		List<GameObject> lstMateAtt = GetListMateByRangePosition(FieldRange.FIELD_ATTACK_MF);
 		if (lstMateAtt.Count < 2) {
 			return;
 		}
@@ -639,13 +639,13 @@ public class TeamAI
 		mAttackTactic = arrTactic[iTacticRan];
 		if (mAttackTactic == AttackTactic.TopWingPass) {
 			GameObject goFinal = null;
-			float minX = -9999.0f;
+			float maxY = -9999.0f;
 			foreach (GameObject go in lstMateAtt) {
 				PlayerScript ps = go.GetComponent<PlayerScript>();
 				Vector2 vPos = ps.GetCurrentPosition();
-				if (vPos.y > minX) {
+				if (vPos.y > maxY) {
 					goFinal = go;
-					minX = vPos.y;
+					maxY = vPos.y;
 				}
 			}
 			if (goFinal != null) {
@@ -653,13 +653,13 @@ public class TeamAI
 			}
 		} else if (mAttackTactic == AttackTactic.BottomWingPass) {
 			GameObject goFinal = null;
-			float minX = 9999.0f;
+			float minY = 9999.0f;
 			foreach (GameObject go in lstMateAtt) {
 				PlayerScript ps = go.GetComponent<PlayerScript>();
 				Vector2 vPos = ps.GetCurrentPosition();
-				if (vPos.y < minX) {
+				if (vPos.y < minY) {
 					goFinal = go;
-					minX = vPos.y;
+					minY = vPos.y;
 				}
 			}
 			if (goFinal != null) {
@@ -809,11 +809,11 @@ public class TeamAI
 			// In multiplayer the opponent list is cleared of the ball too, because the opponent
 			// team's own AI may not run.
 			if (StaticData.mMultiPlayer) {
-				List<PlayerWrapper> lswp = GetListWrapperPlayerOpponent();
-				foreach (PlayerWrapper wp in lswp) {
-					PlayerScript s = wp.mPs;
-					if (s.IsHasBall()) {
-						s.LostBall();
+				List<PlayerWrapper> lstOpp = GetListWrapperPlayerOpponent();
+				foreach (PlayerWrapper pw in lstOpp) {
+					PlayerScript ps = pw.mPs;
+					if (ps.IsHasBall()) {
+						ps.LostBall();
 					}
 				}
 			}
@@ -1202,9 +1202,9 @@ public class TeamAI
 					if (isDraw) {
 						fpai.Wait();
 					} else {
-						Vector2 vHigh = ps.GetCurrentPosition();
+						Vector2 vPlayer = ps.GetCurrentPosition();
 						if (isTeamWin) {
-							fpai.Cheer(vHigh, false);
+							fpai.Cheer(vPlayer, false);
 						} else {
 							fpai.Cry();
 						}
@@ -1568,9 +1568,9 @@ public class TeamAI
 		}
 
 		List<PlayerWrapper> lstOpponentAttack = GetListOpponentByFieldPosition(FieldPosition.CF);
-		FieldRange frAmf = mTeamFieldRange.mFieldDefenseMf;
-		float minX = frAmf.GetXLineRangeBackward();
-		float maxX = frAmf.GetXOneThirdFieldRange();
+		FieldRange frDmf = mTeamFieldRange.mFieldDefenseMf;
+		float minX = frDmf.GetXLineRangeBackward();
+		float maxX = frDmf.GetXOneThirdFieldRange();
 		foreach (PlayerWrapper pw in lstOpponentAttack) {
 			PlayerScript ps = pw.mPs;
 			if (ps.IsHasBall()) {
@@ -1697,9 +1697,9 @@ public class TeamAI
 		foreach (PlayerWrapper pw in lst) {
 			PlayerScript ps = pw.mPs;
 			Vector2 vPlayer = ps.GetCurrentPosition();
-			float yDist = Vector2.Distance(vPlayer, vBall);
-			if (minDist > yDist) {
-				minDist = yDist;
+			float dist = Vector2.Distance(vPlayer, vBall);
+			if (minDist > dist) {
+				minDist = dist;
 				gsNear = ps.mSide;
 			}
 		}
@@ -1784,10 +1784,10 @@ public class TeamAI
 			vBall = bs.mPointTo;
 		}
 		GameStats gs = MatchSceneScript.Instance.mGameStats;
-		List<PlayerWrapper> lstDistanceBall = GetListWrapperPlayerMate();
+		List<PlayerWrapper> lstMate = GetListWrapperPlayerMate();
 		float minDist = 9999.0f;
 		GameObject goMateNearestBall = null;
-		foreach (PlayerWrapper pw in lstDistanceBall) {
+		foreach (PlayerWrapper pw in lstMate) {
 			PlayerScript ps = pw.mPs;
 			FieldPlayerAI playerAi = pw.mAi;
 			if (ps.IsOnActionAnimation() || playerAi.IsOnActionState()) {
@@ -1844,10 +1844,10 @@ public class TeamAI
 			lstWrapper = gs.mLstWrapperPlayerB;
 		}
 		List<PlayerWrapper> lstFilter = new List<PlayerWrapper>();
-		foreach (PlayerWrapper ps in lstWrapper) {
-			FieldPlayerAI fpai = ps.mAi;
+		foreach (PlayerWrapper pw in lstWrapper) {
+			FieldPlayerAI fpai = pw.mAi;
 			if (fpai.mState == FieldPlayerAI.STATE_RUN_12) {
-				lstFilter.Add(ps);
+				lstFilter.Add(pw);
 			}
 		}
 		return lstFilter;
@@ -1871,9 +1871,9 @@ public class TeamAI
 			return lstWrapper;
 		}
 		List<PlayerWrapper> lstFilter = new List<PlayerWrapper>();
-		foreach (PlayerWrapper ps in lstWrapper) {
-			if (ps.mPs.mPlayerId != excludePlayerId) {
-				lstFilter.Add(ps);
+		foreach (PlayerWrapper pw in lstWrapper) {
+			if (pw.mPs.mPlayerId != excludePlayerId) {
+				lstFilter.Add(pw);
 			}
 		}
 		return lstFilter;
@@ -1922,12 +1922,12 @@ public class TeamAI
 		if (bs.onAir) {
 			vBall = bs.mPointTo;
 		}
-		FieldRange frAmf = mTeamFieldRange.GetFieldRangeFromXPos(vBall.x);
+		FieldRange frBall = mTeamFieldRange.GetFieldRangeFromXPos(vBall.x);
 		bool isNeedSupportInBox = false;
 		GameObject goController = GetMatePlayerControlBall();
 		// The team needs support in the box only when the ball, or its landing point, is in range
-		// type 4 and the team has it or is nearest to it.
-		if (frAmf.mFieldType == 4) {
+		// FIELD_FORWARD and the team has it or is nearest to it.
+		if (frBall.mFieldType == FieldRange.FIELD_FORWARD) {
 			//	check control ball
 			if (goController != null) {
 				isNeedSupportInBox = true;
@@ -1992,8 +1992,8 @@ public class TeamAI
 		List<PlayerWrapper> lstWp = GetListWrapperPlayerMate();
 		foreach (PlayerWrapper pw in lstWp) {
 			PlayerScript ps = pw.mPs;
-			FieldRange frAmf = mTeamFieldRange.GetFieldRangeFromFieldPostion(ps.mFieldPosition);
-			if (frAmf.mFieldType == fieldRangeType) {
+			FieldRange fr = mTeamFieldRange.GetFieldRangeFromFieldPostion(ps.mFieldPosition);
+			if (fr.mFieldType == fieldRangeType) {
 				lst.Add(pw.mGoPlayer);
 			}
 		}
