@@ -181,8 +181,8 @@ public class BallScript : MonoBehaviour {
 
 		// Bezier position
 		if (onAir) {
-			float currentSpeed = bezierSpeed * dt;
-			bezierT += currentSpeed;
+			float bezierStep = bezierSpeed * dt;
+			bezierT += bezierStep;
 
 			if (bezierT >= 1) {
 				onAir = false;
@@ -195,9 +195,9 @@ public class BallScript : MonoBehaviour {
 					float distanceBounce = distance / BOUNCE_FACTOR;
 
 					Vector2 directionVector2 = mPointTo - mPointFrom;
-					float angleSin = Mathf.Atan2 (directionVector2.y, directionVector2.x);
-					float pX = Mathf.Cos (angleSin) * distanceBounce;
-					float pY = Mathf.Sin (angleSin) * distanceBounce;
+					float angleBounce = Mathf.Atan2 (directionVector2.y, directionVector2.x);
+					float pX = Mathf.Cos (angleBounce) * distanceBounce;
+					float pY = Mathf.Sin (angleBounce) * distanceBounce;
 
 					Bounce (mPointTo, new Vector2 (mPointTo.x + pX, mPointTo.y + pY));
 				} else {
@@ -319,63 +319,63 @@ public class BallScript : MonoBehaviour {
 			
 
 		switch (skillShootId) {
-		case 8:
+		case Skill.SHOOT_ZIG_ZAG:
 			weldarel.GGSoundManager.getInstance ().playSFX ("skill_banana");
 			mSpecialShot = new ZigZagShot (pointShotTo);
 			break;
-		case 10:
+		case Skill.SHOOT_AIR_RIP:
 			weldarel.GGSoundManager.getInstance ().playSFX ("pass");
 			mSpecialShot = new AirRipShot (pointGkFinalTo);
 			break;
-		case 11:
+		case Skill.SHOOT_BANANA:
 			weldarel.GGSoundManager.getInstance ().playSFX ("skill_banana");
 			mSpecialShot = new BananaShot (pointGkFinalTo);
 			break;
-		case 12:
+		case Skill.SHOOT_ILLUSION:
 			weldarel.GGSoundManager.getInstance ().playSFX ("skill_banana");
 			mSpecialShot = new IllusionShot (pointShotTo);
 			break;
-		case 1:
+		case Skill.SHOOT_FIRE:
 			weldarel.GGSoundManager.getInstance ().playSFX ("skill_fire");
 			mSpecialShot = new ElementShot (pointShotTo, ElementShotType.FIRE);
 			break;
-		case 9:
+		case Skill.SHOOT_EARTH_QUAKE:
 			weldarel.GGSoundManager.getInstance ().playSFX ("pass");
 			mSpecialShot = new MoleShot (pointShotTo);
 			break;
-		case 13:
+		case Skill.SHOOT_LIGHT_RAISE:
 			weldarel.GGSoundManager.getInstance ().playSFX ("skill_fire");
 			mSpecialShot = new ElementShot (pointShotTo, ElementShotType.LIGHT);
 			break;
-		case 3:
+		case Skill.SHOOT_LIGHTNING:
 			weldarel.GGSoundManager.getInstance ().playSFX ("skill_lightning");
 			mSpecialShot = new ElementShot (pointShotTo, ElementShotType.LIGHTNING);
 			break;
-		case 2:
+		case Skill.SHOOT_ICE:
 			weldarel.GGSoundManager.getInstance ().playSFX ("skill_ice");
 			mSpecialShot = new ElementShot (pointShotTo, ElementShotType.ICE);
 			break;
-		case 4:
+		case Skill.SHOOT_POISON:
 			weldarel.GGSoundManager.getInstance ().playSFX ("skill_poison");
 			mSpecialShot = new AcceleratorShot (pointShotTo);
 			break;
 
-		case 18:
-		case 19:
-		case 20:
-		case 21:
-		case 22:
-		case 23:
-		case 24:
-		case 25:
-		case 26:
-		case 27:
-		case 28:
-		case 29:
-		case 30:
-		case 31:
-		case 32:
-		case 33:
+		case Skill.SHOOT_EFFECT_DARK_BUBBLE:
+		case Skill.SHOOT_EFFECT_SAW_DISK:
+		case Skill.SHOOT_EFFECT_BLACK_HOLE:
+		case Skill.SHOOT_EFFECT_FLASH_BEAM:
+		case Skill.SHOOT_EFFECT_LIGHTNING_BALL:
+		case Skill.SHOOT_EFFECT_RAINBOW:
+		case Skill.SHOOT_EFFECT_DIRT_DIGGER:
+		case Skill.SHOOT_EFFECT_DOUBLE_FIRE:
+		case Skill.SHOOT_EFFECT_ELECTRICITY_TAIL:
+		case Skill.SHOOT_EFFECT_SLASH:
+		case Skill.SHOOT_EFFECT_RING_SPHERE:
+		case Skill.SHOOT_EFFECT_LIGHT_THORN:
+		case Skill.SHOOT_EFFECT_HYPNOTIZE:
+		case Skill.SHOOT_EFFECT_SPACE_THRUSTER:
+		case Skill.SHOOT_EFFECT_LEAVES_STORM:
+		case Skill.SHOOT_EFFECT_FALLING_STARS:
 			weldarel.GGSoundManager.getInstance ().playSFX ("skill_poison");
 			mSpecialShot = new EffectShot (pointShotTo, skillShootId);
 			break;
@@ -387,15 +387,15 @@ public class BallScript : MonoBehaviour {
 	public void AttachSkillEffect(int skill) {
 		string nameEffect = string.Empty;
 		switch (skill) {
-		case 1:
+		case Skill.SHOOT_FIRE:
 			weldarel.GGSoundManager.getInstance ().playSFX ("skill_fire");
 			nameEffect = "Prefabs/Effect/Fire";
 			break;
-		case 2:
+		case Skill.SHOOT_ICE:
 			weldarel.GGSoundManager.getInstance ().playSFX ("skill_ice");
 			nameEffect = "Prefabs/Effect/Ice";
 			break;
-		case 4:
+		case Skill.SHOOT_POISON:
 			weldarel.GGSoundManager.getInstance ().playSFX ("skill_poison");
 			nameEffect = "Prefabs/Effect/Posion";
 			break;
@@ -405,8 +405,8 @@ public class BallScript : MonoBehaviour {
 			break;
 		}
 
-		Object obj = (Object)Resources.Load(nameEffect, typeof(GameObject));
-		mGoEffect = GameObject.Instantiate(obj, Vector3.zero, Quaternion.identity) as GameObject;
+		Object prefabEffect = Resources.Load(nameEffect, typeof(GameObject));
+		mGoEffect = GameObject.Instantiate(prefabEffect, Vector3.zero, Quaternion.identity) as GameObject;
 		mGoEffect.transform.parent = mTransform;
 		mGoEffect.transform.localPosition = Vector3.zero;
 		mGoEffect.transform.localScale = Vector3.one;
@@ -485,12 +485,12 @@ public class BallScript : MonoBehaviour {
 		Vector2 ballCurrentPoint = GetBallPosition();
 
 		// Invert point
-		float lengthHalf = Mathf.PI / 2;
-		float angleDegreeMaxFactor = lengthHalf / 3;
-		float angleDirectionFactor = UnityEngine.Random.Range(-angleDegreeMaxFactor, angleDegreeMaxFactor);
-		float directionFactor = (direction == GameDirection.Left ? Mathf.PI : 0) + angleDirectionFactor;
-		float pX = Mathf.Cos (directionFactor) * distance;
-		float pY = Mathf.Sin (directionFactor) * distance;
+		float halfPi = Mathf.PI / 2;
+		float angleVaryMax = halfPi / 3;
+		float angleVary = UnityEngine.Random.Range(-angleVaryMax, angleVaryMax);
+		float angleBounce = (direction == GameDirection.Left ? Mathf.PI : 0) + angleVary;
+		float pX = Mathf.Cos (angleBounce) * distance;
+		float pY = Mathf.Sin (angleBounce) * distance;
 
 		Vector2 ballNewPoint = ballCurrentPoint + new Vector2 (pX, pY);
 
@@ -551,26 +551,26 @@ public class BallScript : MonoBehaviour {
 
 		if (needSendNetwork) {
 			Vector2 middlePoint = new Vector2 (from.x + (to.x - from.x) / 2, from.y + (to.y - from.y) / 2);
-			float heightTuneUp1 = 0;
+			float heightTuneUp = 0;
 			switch (type) {
 			case MatchNetworkProcessor.BALLFLY_TYPE_HIGH_SHOOT:
-				heightTuneUp1 = distancePass / UnityEngine.Random.Range(5.5f, 7.5f); 
+				heightTuneUp = distancePass / UnityEngine.Random.Range(5.5f, 7.5f); 
 				break;
 			case MatchNetworkProcessor.BALLFLY_TYPE_LOW_SHOOT:
-				heightTuneUp1 = distancePass / UnityEngine.Random.Range(14f, 16f) ;
+				heightTuneUp = distancePass / UnityEngine.Random.Range(14f, 16f) ;
 				break;
 			case MatchNetworkProcessor.BALLFLY_TYPE_PASS_HIGH:
-				heightTuneUp1 = distancePass / UnityEngine.Random.Range(1.5f, 2.5f) ;
+				heightTuneUp = distancePass / UnityEngine.Random.Range(1.5f, 2.5f) ;
 				break;
 			case MatchNetworkProcessor.BALLFLY_TYPE_PASS_LOW:
-				heightTuneUp1 = distancePass / 17f; 
+				heightTuneUp = distancePass / 17f; 
 				break;
 			default:
-				heightTuneUp1 = distancePass / 6f; 
+				heightTuneUp = distancePass / 6f; 
 				break;
 			}
 
-			mPointControl = new Vector2(middlePoint.x, middlePoint.y + heightTuneUp1);
+			mPointControl = new Vector2(middlePoint.x, middlePoint.y + heightTuneUp);
 		} else {
 			mPointControl = new Vector2 (xControlPoint, yControlPoint);
 		}
@@ -614,14 +614,14 @@ public class BallScript : MonoBehaviour {
 		// Find info of GK for side A/B
 		mGoalShootSideA = null;
 		mGoalShootSideB = null;
-		for (int xx = 1; xx <= 2; xx++) {
+		for (int sideIndex = 1; sideIndex <= 2; sideIndex++) {
 			Vector2 pointGoal1;
 			Vector2 pointGoal2;
 			Vector2 pointGKKeeper1;
 			Vector2 pointGKKeeper2;
 			string sideName = string.Empty;
 			GoalKeeperAI gkAI = null;
-			if (xx == 1) { // Side A
+			if (sideIndex == 1) { // Side A
 				sideName = "A";
 				if (gs.mWrapperGkA != null) {
 					gkAI = gs.mWrapperGkA.mAi;
@@ -650,7 +650,7 @@ public class BallScript : MonoBehaviour {
 
 			float hGoal = gs.mWayPoint.hGoal; // Height of the goal
 
-			if (xx == 1) {
+			if (sideIndex == 1) {
 				mGoalShootSideA = CalculateShootToGoalInfo (bezierEquation, pointGoal1, pointGoal2, pointGKKeeper1, pointGKKeeper2, hGoal, goPointCalc, goPointIndicator);
 			} else {
 				mGoalShootSideB = CalculateShootToGoalInfo (bezierEquation, pointGoal1, pointGoal2, pointGKKeeper1, pointGKKeeper2, hGoal, goPointCalc, goPointIndicator);
@@ -849,7 +849,7 @@ public class BallScript : MonoBehaviour {
 		float hBallMax = 3.9f;
 		Vector2 pointHeader = ps.GetLocalPointHeader(headerDirection);
 
-		return FindActionInfoForAirBall (ps.GetCurrentPosition (), ps.GetSpeedPure (), hBallMin, hBallMax, pointHeader, checkFromBallStartPoint, 1, headerDirection, true);
+		return FindActionInfoForAirBall (ps.GetCurrentPosition (), ps.GetSpeedPure (), hBallMin, hBallMax, pointHeader, checkFromBallStartPoint, CatchBallInfo.ACTION_HEADER, headerDirection, true);
 	}
 
 	public CatchBallInfo CalculateBicycleKickInfo(PlayerScript ps, GameDirection attackDirection, AirBallCheckType checkType = AirBallCheckType.FROM_BEGINNING) {
@@ -866,7 +866,7 @@ public class BallScript : MonoBehaviour {
 		float hBallMax = 3.9f;
 		Vector2 pointHeader = ps.GetLocalPointHeader(attackDirection);
 
-		return FindActionInfoForAirBall (ps.GetCurrentPosition (), ps.GetSpeedPure (), hBallMin, hBallMax, pointHeader, checkFromBallStartPoint, 6, attackDirection, true);
+		return FindActionInfoForAirBall (ps.GetCurrentPosition (), ps.GetSpeedPure (), hBallMin, hBallMax, pointHeader, checkFromBallStartPoint, CatchBallInfo.ACTION_BICYCLE_KICK, attackDirection, true);
 	}
 
 
@@ -887,7 +887,7 @@ public class BallScript : MonoBehaviour {
 		float hBallMax = 0.65f;
 		Vector2 pointHeader = ps.GetLocalPointHeader(slideDirection);
 
-		return FindActionInfoForAirBall (ps.GetCurrentPosition (), ps.GetSpeedPure (), hBallMin, hBallMax, pointHeader, false, 5, slideDirection);
+		return FindActionInfoForAirBall (ps.GetCurrentPosition (), ps.GetSpeedPure (), hBallMin, hBallMax, pointHeader, false, CatchBallInfo.ACTION_SLIDE_BALL, slideDirection);
 	}
 
 	public CatchBallInfo CalculateHighStopBall(PlayerScript ps, GameDirection direction) {
@@ -935,7 +935,7 @@ public class BallScript : MonoBehaviour {
 			if (timeMustSpendForStopBall < timePassedToBallFromStart) {
 				float timeRemainWaitBall = timePassedToBallFromStart - timeMustSpendForStopBall;
 
-				CatchBallInfo catchBallInfo = new CatchBallInfo (2, posFuture, this.mPointTo, timeRemainWaitBall, direction);
+				CatchBallInfo catchBallInfo = new CatchBallInfo (CatchBallInfo.ACTION_HIGH_STOP, posFuture, this.mPointTo, timeRemainWaitBall, direction);
 				return catchBallInfo;
 			}
 
@@ -957,7 +957,7 @@ public class BallScript : MonoBehaviour {
 		float tSearch = 0.99f;
 		float searchFactor = 0.03f;
 
-		Vector2 pointHighStop = ps.GetLocalPointChestStop(direction);
+		Vector2 pointChestStop = ps.GetLocalPointChestStop(direction);
 		float hBallMin = 0.65f;
 		float hBallMax = 2.6f;
 
@@ -978,7 +978,7 @@ public class BallScript : MonoBehaviour {
 				continue;
 			}
 
-			Vector2 posFuture = bezierPoint - pointHighStop;
+			Vector2 posFuture = bezierPoint - pointChestStop;
 			float distance = Vector2.Distance(ps.GetCurrentPosition(), posFuture);
 
 			float timeSpentMove = distance / ps.GetSpeedPure();
@@ -990,7 +990,7 @@ public class BallScript : MonoBehaviour {
 			if (timeMustSpendForStopBall < timePassedToBallFromStart) {
 				float timeRemainWaitBall = timePassedToBallFromStart - timeMustSpendForStopBall;
 
-				CatchBallInfo catchBallInfo = new CatchBallInfo (3, posFuture, this.mPointTo, timeRemainWaitBall, direction);
+				CatchBallInfo catchBallInfo = new CatchBallInfo (CatchBallInfo.ACTION_CHEST_STOP, posFuture, this.mPointTo, timeRemainWaitBall, direction);
 				return catchBallInfo;
 			}
 
@@ -1088,16 +1088,15 @@ public class BallScript : MonoBehaviour {
 	}
 
 	private void Bounce(Vector2 from, Vector2 to) {
-		float passDuration2 = (passDuration / BOUNCE_TIME_FACTOR);
-		BezierFly(null, from, to, passDuration2, MatchNetworkProcessor.BALLFLY_TYPE_PASS_LOW, true);
+		BezierFly(null, from, to, passDuration / BOUNCE_TIME_FACTOR, MatchNetworkProcessor.BALLFLY_TYPE_PASS_LOW, true);
 	}
 
 	public static Vector2 EstimatePointPassToBounceToExpectedPoint(Vector2 pointFrom, Vector2 pointTo) {
 		
 		float totalDistance = Vector2.Distance (pointFrom, pointTo);
 		float totalWeight = 0f;
-		for (int xx = 0; xx < 5; xx++) {
-			totalWeight += 1f / Mathf.Pow (BOUNCE_FACTOR, xx);
+		for (int i = 0; i < 5; i++) {
+			totalWeight += 1f / Mathf.Pow (BOUNCE_FACTOR, i);
 		}
 		float estDist = totalDistance / totalWeight;
 		Vector2 directionVector = pointTo - pointFrom;

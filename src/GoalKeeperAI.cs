@@ -653,9 +653,9 @@ public class GoalKeeperAI : MonoBehaviour {
 		Vector2 ballPos = bs.GetBallPosition();
 		float distanceToBall = Vector2.Distance(this.mGs.GetCurrentPosition(), ballPos);
 		if (!bs.mOnSpecialShot) {
-			// Team states 1 and 2 are the only ones in which the keeper may leave the line to
-			// chase or tackle.
-			if (this.mTeamAi.mTeamState == 2 || this.mTeamAi.mTeamState == 1) {
+			// Attack and defense are the only team states in which the keeper may leave the line
+			// to chase or tackle.
+			if (this.mTeamAi.mTeamState == TeamAI.STATE_ATTACK || this.mTeamAi.mTeamState == TeamAI.STATE_DEFENSE) {
 				bool opponentControl = this.mTeamAi.IsOpponentControlBall();
 				if (opponentControl == false) {
 					float nearestDistanceBall = GetDistanceToBallOfPlayerNearest();
@@ -844,7 +844,7 @@ public class GoalKeeperAI : MonoBehaviour {
 		// Slack between the ball's arrival and the keeper's flight time at mFlySpeed; this can be
 		// negative when the keeper is too slow.
 		float timeFly = timeReachGoal - timeNeedToReachBall;
-		float D = 0.26f;
+		float distanceFlyExtra = 0.26f;
 		Vector2 flyVector;
 		if (refineFlyLine) {
 			float a = this.mLineGoal.a;
@@ -870,22 +870,20 @@ public class GoalKeeperAI : MonoBehaviour {
 		Vector2 flyVectorNormalized = new Vector2(flyVector.x / distanceFly, flyVector.y / distanceFly);
 		// An extra 0.26 beyond the ball, then clamped: a 0.3 reach gives 0.56, which rises to
 		// 0.78; a 3.0 reach drops to 2.6.
-		float distanceFlyTotal = distanceFly + D;
+		float distanceFlyTotal = distanceFly + distanceFlyExtra;
 
-		float distanceFlyFlag = 0;
+		float distanceFlyClamped = 0;
 		if (distanceFlyTotal < this.distanceFlyMin) {
-			distanceFlyFlag = this.distanceFlyMin;
+			distanceFlyClamped = this.distanceFlyMin;
 		} else if (distanceFlyTotal > this.distanceFlyMax) {
-			distanceFlyFlag = this.distanceFlyMax;
+			distanceFlyClamped = this.distanceFlyMax;
 		} else {
-			distanceFlyFlag = distanceFlyTotal;
+			distanceFlyClamped = distanceFlyTotal;
 		}
 
-		Vector2 target = gkPos + new Vector2(flyVectorNormalized.x * distanceFlyFlag, flyVectorNormalized.y * distanceFlyFlag);
+		Vector2 target = gkPos + new Vector2(flyVectorNormalized.x * distanceFlyClamped, flyVectorNormalized.y * distanceFlyClamped);
 
-		GkFlyToBallInfo info = new GkFlyToBallInfo(target, timeReachGoal, timeFly, upTopGoal);
-
-		return info;
+		return new GkFlyToBallInfo(target, timeReachGoal, timeFly, upTopGoal);
 	}
 
 	private float GetDistanceToBallOfPlayerNearest() {

@@ -72,7 +72,7 @@ public class GoalKeeperScript : BasePlayerScript
 
 	private GoalKeeperAI mAi;
 
-	private int mKickType = 1;
+	private int mKickType = BallScript.TYPE_PASS_LOW;
 
 	private float mBallFlyDuration = -1;
 
@@ -396,8 +396,7 @@ public class GoalKeeperScript : BasePlayerScript
 		
 	public Vector2 GetWorldSpacePointKeepBallByFoot() //khi keeper bắt bóng từ phía dưới, bóng sẽ đc giữ ở vị trí này
 	{
-		Vector2 pos = mPointKeepBallByFoot.position;
-		return pos;
+		return mPointKeepBallByFoot.position;
 	}
 
 	/// <summary>
@@ -621,7 +620,7 @@ public class GoalKeeperScript : BasePlayerScript
 			}
 
 			mPointKickTo = pointToKick;
-			mKickType = 1;
+			mKickType = BallScript.TYPE_PASS_LOW;
 			mBallFlyDuration = ballFlyDuration;
 
 			PlayAnimation (ANIMATION_PASS);
@@ -646,7 +645,7 @@ public class GoalKeeperScript : BasePlayerScript
 			}
 
 			mPointKickTo = pointPassTo;
-			mKickType = 2;
+			mKickType = BallScript.TYPE_PASS_HIGH;
 			mBallFlyDuration = ballFlyDuration;
 
 			PlayAnimation (ANIMATION_PASS);
@@ -675,7 +674,7 @@ public class GoalKeeperScript : BasePlayerScript
 			}
 			
 			mPointKickTo = pointToKick;
-			mKickType = 1;
+			mKickType = BallScript.TYPE_PASS_LOW;
 			mBallFlyDuration = ballFlyDuration;
 
 			PlayAnimation (ANIMATION_THROW_LOW); //by hand
@@ -699,7 +698,7 @@ public class GoalKeeperScript : BasePlayerScript
 			}
 			
 			mPointKickTo = pointThrowTo;
-			mKickType = 2;
+			mKickType = BallScript.TYPE_PASS_HIGH;
 			mBallFlyDuration = ballFlyDuration;
 
 			PlayAnimation (ANIMATION_THROW_HIGH);  //by hand
@@ -726,17 +725,17 @@ public class GoalKeeperScript : BasePlayerScript
 		{
 			LostBall();
 			BallScript ball = MatchSceneScript.Instance.mGameStats.GetBallScript();
-			// mKickType 1 or any unknown value gives a low pass; 3 and 4 shoot but are never set
-			// in this class.
-			if(mKickType == 2)
+			// TYPE_PASS_LOW or any unknown value gives a low pass; the two shoot types are never
+			// set in this class.
+			if(mKickType == BallScript.TYPE_PASS_HIGH)
 			{
 				ball.HighPass(this, ball.GetBallPosition(), mPointKickTo, mBallFlyDuration);
 			}
-			else if(mKickType == 3)
+			else if(mKickType == BallScript.TYPE_HIGH_SHOOT)
 			{
 				ball.ShootHigh(this, ball.GetBallPosition(), mPointKickTo, mBallFlyDuration);
 			}
-			else if(mKickType == 4)
+			else if(mKickType == BallScript.TYPE_LOW_SHOOT)
 			{
 				ball.ShootLow(this, ball.GetBallPosition(), mPointKickTo, mBallFlyDuration);
 			}

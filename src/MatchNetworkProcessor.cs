@@ -376,11 +376,11 @@ public class MatchNetworkProcessor
 		case (int)NetworkMessageService.gk_wall_summon:
 			{
 				CommonVector p = CommonProto.parse<CommonVector> (action.data);
-				List<float> lstAniParam = p.lstNumber;
-				if (!HasParams (lstAniParam, 3)) break;
-				int playerId = (int)lstAniParam[0];
+				List<float> lstWallParam = p.lstNumber;
+				if (!HasParams (lstWallParam, 3)) break;
+				int playerId = (int)lstWallParam[0];
 
-				Vector2 position = new Vector2 (lstAniParam[1], lstAniParam[2]);
+				Vector2 position = new Vector2 (lstWallParam[1], lstWallParam[2]);
 
 				GkScriptWrapper gsWrapper = GetGsWrapper (playerId);
 				if (gsWrapper != null) {
@@ -539,7 +539,7 @@ public class MatchNetworkProcessor
 				CommonVector p = CommonProto.parse<CommonVector> (action.data);
 				List<float> lstBallFlyParam = p.lstNumber;
 				if (!HasParams (lstBallFlyParam, 9)) break;
-				int gameObjectId = (int)lstBallFlyParam[0];
+				int playerIdAction = (int)lstBallFlyParam[0];
 				Vector2 startPoint = new Vector2 (lstBallFlyParam [1], lstBallFlyParam [2]);
 				Vector2 endPoint = new Vector2 (lstBallFlyParam [3], lstBallFlyParam [4]);
 				float duration = lstBallFlyParam [5];
@@ -550,19 +550,19 @@ public class MatchNetworkProcessor
 				// The kicker comes from GameStats, not from the wrapper lists, so goalkeepers and
 				// outfield players both resolve here. If the id is not found, ps stays null and
 				// BezierFly receives null.
-				GameObject goPointAction = gameStat.GetPlayer (gameObjectId);
+				GameObject goPlayerAction = gameStat.GetPlayer (playerIdAction);
 				BasePlayerScript ps = null;
-				if (goPointAction != null) {
-					ps = goPointAction.GetComponent<BasePlayerScript> ();
+				if (goPlayerAction != null) {
+					ps = goPlayerAction.GetComponent<BasePlayerScript> ();
 				}
 				// The current holder is made to lose the ball before the flight starts, so no one
 				// is still holding it while it flies. If the id matches no one, only the flight is
 				// applied.
 				BallScript ball = MatchSceneScript.Instance.mGameStats.GetBallScript ();
 				int playerPossesed = ball.playerPossesed;
-				GameObject goPointPossessed = gameStat.GetPlayer (playerPossesed);
-				if (goPointPossessed != null) {
-					BasePlayerScript psPossessed = goPointPossessed.GetComponent<BasePlayerScript> ();
+				GameObject goPlayerPossessed = gameStat.GetPlayer (playerPossesed);
+				if (goPlayerPossessed != null) {
+					BasePlayerScript psPossessed = goPlayerPossessed.GetComponent<BasePlayerScript> ();
 					psPossessed.LostBall ();
 				}
 				ball.BezierFly (ps, startPoint, endPoint, duration, flyType, false, false, pointControl.x, pointControl.y);
@@ -652,8 +652,8 @@ public class MatchNetworkProcessor
 					PlayerScript psPossesed = goPlayerPossesed.GetComponent<PlayerScript>();
 					// The comparator returns the winner's id. The result counts as a win only when
 					// it equals the local holder's id.
-					bool isAuthou = PlayerPointComparator.CheckWinAirBall(goPlayerPossesed, goPlayerAuthority) == psPossesed.mPlayerId;
-					if (!isAuthou) {
+					bool isPossesedWin = PlayerPointComparator.CheckWinAirBall(goPlayerPossesed, goPlayerAuthority) == psPossesed.mPlayerId;
+					if (!isPossesedWin) {
 						psAuthority.PossesBall (false);
 					} else {
 						BallPossesionChange (psPossesed.mPlayerId);
@@ -1067,8 +1067,7 @@ public class MatchNetworkProcessor
 		
 		CommonVector c = new CommonVector ();
 		c.lstNumber.Add (playerId);
-		int dirInt = (int)direction;
-		c.lstNumber.Add (dirInt);
+		c.lstNumber.Add ((int)direction);
 
 		byte[] packet = CommonProto.getAction<CommonVector> ((int)NetworkMessageService.player_facing ,c);
 		Debug.Log ("------------ Send set player: " + playerId + "---- facing:" + direction);

@@ -12,7 +12,7 @@ public class Utils
         /// </summary>
         public static Vector2 VECTOR2_NULL = new Vector2(float.MaxValue, float.MaxValue);
 
-        private static object obj = new object();
+        private static object playerIdLock = new object();
         private static int playerId = 1;
         private static List<int> lstOccupiedPlayerId = new List<int>();
 
@@ -207,9 +207,8 @@ public class Utils
             float goalWidht = mWayPoint.mGoalWidth;
             float goalWidthHalf = goalWidht / 2f;
 
-            // Uses the player's y even though the variable is named as a goal position.
-            float goalY = ps.GetCurrentPosition().y;
-            float diffY = Mathf.Abs(goalY - pointGoalMid.y);
+            float playerY = ps.GetCurrentPosition().y;
+            float diffY = Mathf.Abs(playerY - pointGoalMid.y);
 
             //near middle goal, shoot
             if (diffY < goalWidthHalf * 2.5f)
@@ -337,10 +336,10 @@ public class Utils
             {
                 // The distance is raised to at least 6.5 before stretching, so short passes still
                 // overshoot by a useful amount.
-                float maxCircleDist = 6.5f;
-                if (dist < maxCircleDist)
+                float minStretchDist = 6.5f;
+                if (dist < minStretchDist)
                 {
-                    dist = maxCircleDist;
+                    dist = minStretchDist;
                 }
                 float maxDist = dist * 1.7f;
                 float diff = maxDist - dist;
@@ -432,7 +431,7 @@ public class Utils
             float maxShootDist = minShootDist * 2;
 
             // 810 is the score range; a shot score above it is capped.
-            float angleVaryMax = 180f * 4.5f;
+            float scoreShootMax = 180f * 4.5f;
 
             //gauge
             float shootDist = Utils.GetValueVaryByScore(minShootDist, maxShootDist, 0f, 1f, gauge);
@@ -445,11 +444,11 @@ public class Utils
                 float angleVaryPercentMax = 0.24166098f;
                 float angleVaryMinPercent = 0.2f * angleVaryPercentMax;
 
-                float scoreScap = angleVaryMax / 2f;
+                float scoreScap = scoreShootMax / 2f;
 
                 // A higher score gives a smaller spread; at or below half of 810 the spread is the
                 // full 0.2417 rad, and at 810 it is 20% of that.
-                float angleVaryLimitMin = Utils.GetValueVaryByScore(angleVaryPercentMax, angleVaryMinPercent, scoreScap, angleVaryMax, scoreShoot);
+                float angleVaryLimitMin = Utils.GetValueVaryByScore(angleVaryPercentMax, angleVaryMinPercent, scoreScap, scoreShootMax, scoreShoot);
 
                 float angleGaugeMax = 0.2f;
                 float angleGaugeMin = 0f;
@@ -693,8 +692,7 @@ public class Utils
             int randomEnd = (to + 1) * 100 - 1;
 
             int result = Random.Range(randomStart, randomEnd);
-            int mReturn = (result / 100);
-            return (mReturn);
+            return (result / 100);
     }
 
         /// <summary>
@@ -867,7 +865,7 @@ public class Utils
     /// <returns>The unique player identifier.</returns>
         public static int GetUniquePlayerId(int defaultId = -1)
     {
-        lock (obj)
+        lock (playerIdLock)
         {
             // A positive defaultId is kept if it is free; otherwise the next free counter value is
             // taken.
