@@ -116,9 +116,7 @@ public class AcceleratorShot : BaseSpecialShot
 
 			Debug.Log("---- Time tttt :" + resultT);
 
-			float outTime = resultT;
-
-			GkFlyToBallInfo info = CalculateFlyToBallInfo(gs, outTime, intersectPoint);
+			GkFlyToBallInfo info = CalculateFlyToBallInfo(gs, resultT, intersectPoint);
             Debug.Log("--------- FOUND fly info");
 				
 			return info;			

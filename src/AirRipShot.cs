@@ -18,7 +18,7 @@ public class AirRipShot : BaseSpecialShot
 
 	private float mSpeedUp = 1f;
 	private float mSpeedDown = 1f;
-	private int mBallState = (int)STATE_UP;
+	private int mBallState = STATE_UP;
 	private BallScript mBs;
 	private Transform mShadowTransform;
 	private float mSinUp;
@@ -43,18 +43,18 @@ public class AirRipShot : BaseSpecialShot
 
 		Vector2 vTo = mPointTo - mPointFrom;
 		// A zero distance (target equal to the ball) divides by zero here and gives NaN points.
-		Vector2 vTo1 = vTo / distance;
+		Vector2 vToNormalized = vTo / distance;
 		// Example: from (0,0) to (8,0) the rise peak is (2,2.6).
-		Vector2 pUp = (mPointFrom + vTo1 * distance / 4f);
+		Vector2 pUp = (mPointFrom + vToNormalized * distance / 4f);
 		float height = 2.6f;	// fixed 2.6 dont reduce power
 		mPointUp = pUp + new Vector2(0f, height);
 
-		float distance1 = Vector2.Distance(mPointFrom, mPointUp);
-		float tt = Utils.GetTimeToShoot(distance1);
+		float distanceUp = Vector2.Distance(mPointFrom, mPointUp);
+		float tt = Utils.GetTimeToShoot(distanceUp);
 		// Doubling the shoot time halves the rise speed; the dive uses twice that speed, so it
 		// matches a normal shot.
 		tt = tt * 2f;
-		mSpeedUp = distance1 / tt;
+		mSpeedUp = distanceUp / tt;
 		mSpeedDown = mSpeedUp * 2f;
 		
 		mLastPosBall = mPointFrom;
@@ -159,9 +159,9 @@ public class AirRipShot : BaseSpecialShot
 			float distanceDown = mSpeedDown * deltaTime;
 			float intervalXDown = mCosDown * distanceDown;
 			float intervalYDown = mSinDown * distanceDown;
-			Vector2 nextPosition1 = mLastPosBall + new Vector2(intervalXDown, intervalYDown);
+			Vector2 nextPositionDown = mLastPosBall + new Vector2(intervalXDown, intervalYDown);
 			
-			bool isBettween = Utils.IsPointBettween2PointOfLine(nextPosition1, mPointUp, mPointTo);
+			bool isBettween = Utils.IsPointBettween2PointOfLine(nextPositionDown, mPointUp, mPointTo);
 			// Stepping past the target ends the flight instead of moving beyond it; the last
 			// in-segment position is kept.
 			if (!isBettween)
@@ -171,9 +171,9 @@ public class AirRipShot : BaseSpecialShot
 			}
 			else
 			{
-				mBs.SetBallPosition(nextPosition1);
+				mBs.SetBallPosition(nextPositionDown);
 				
-				mLastPosBall = nextPosition1;
+				mLastPosBall = nextPositionDown;
 			}
 			break;
 		}

@@ -59,8 +59,6 @@ public abstract class BaseSpecialShot {
 
 		Vector2 pointFlyTo = gkCurrentPos + new Vector2(vFlyToBallNormalize.x * distanceFlyReal, vFlyToBallNormalize.y * distanceFlyReal);
 
-		GkFlyToBallInfo info = new GkFlyToBallInfo(pointFlyTo, timeReachGoal, tToWaitBall, isUp);
-		
-		return info;	
+		return new GkFlyToBallInfo(pointFlyTo, timeReachGoal, tToWaitBall, isUp);	
 	}
 }

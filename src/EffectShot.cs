@@ -45,52 +45,52 @@ public class EffectShot : BaseSpecialShot
 		// Ids outside 18..33 leave the name empty, so the pool is asked for an unnamed effect.
 		switch (shootSkillId)
 		{
-		case 18:
+		case Skill.SHOOT_EFFECT_DARK_BUBBLE:
 			file = "ParticleDark";
 			break;
-		case 19:
+		case Skill.SHOOT_EFFECT_SAW_DISK:
 			file = "ParticleRazorDisk";
 			break;
-		case 20:
+		case Skill.SHOOT_EFFECT_BLACK_HOLE:
 			file = "ParticleBlackHole";
 			break;
-		case 21:
+		case Skill.SHOOT_EFFECT_FLASH_BEAM:
 			file = "ParticleBeamTail";
 			break;
-		case 22:
+		case Skill.SHOOT_EFFECT_LIGHTNING_BALL:
 			file = "ParticleLightningBall";
 			break;
-		case 23:
+		case Skill.SHOOT_EFFECT_RAINBOW:
 			file = "ParticleRainbow";
 			break;
-		case 24:
+		case Skill.SHOOT_EFFECT_DIRT_DIGGER:
 			file = "ParticleDirtBlast";
 			break;
-		case 25:
+		case Skill.SHOOT_EFFECT_DOUBLE_FIRE:
 			file = "ParticleDoubleFire";
 			break;
-		case 26:
+		case Skill.SHOOT_EFFECT_ELECTRICITY_TAIL:
 			file = "ParticleElectricityTail";
 			break;
-		case 27:
+		case Skill.SHOOT_EFFECT_SLASH:
 			file = "ParticleSlash";
 			break;
-		case 28:
+		case Skill.SHOOT_EFFECT_RING_SPHERE:
 			file = "ParticleRingSphere";
 			break;
-		case 29:
+		case Skill.SHOOT_EFFECT_LIGHT_THORN:
 			file = "ParticleThorn";
 			break;
-		case 30:
+		case Skill.SHOOT_EFFECT_HYPNOTIZE:
 			file = "ParticleHypnotize";
 			break;
-		case 31:
+		case Skill.SHOOT_EFFECT_SPACE_THRUSTER:
 			file = "ParticleSpaceThruster";
 			break;
-		case 32:
+		case Skill.SHOOT_EFFECT_LEAVES_STORM:
 			file = "ParticleLeavesStorm";
 			break;
-		case 33:
+		case Skill.SHOOT_EFFECT_FALLING_STARS:
 			file = "ParticleStars";
 			break;
 		}

@@ -70,15 +70,15 @@ public class FireShot : BaseSpecialShot
     {
         //find the line that pass the gk parallel to gate bar
         var gkPos = gs.GetCurrentPosition();
-        LineEquation ls1 = new LineEquation(pointGkTop, pointGkBottom);
-        var c1 = gkPos.y - (ls1.a * gkPos.x);
-        LineEquation ls2 = new LineEquation(ls1.a, c1);
+        LineEquation gkLine = new LineEquation(pointGkTop, pointGkBottom);
+        var b = gkPos.y - (gkLine.a * gkPos.x);
+        LineEquation moveLine = new LineEquation(gkLine.a, b);
 
         //find the line of football trajectory
-        LineEquation ls3 = new LineEquation(mPointFrom, mPointTo);
+        LineEquation ballLine = new LineEquation(mPointFrom, mPointTo);
 
         //intersect point
-        var intersectPoint = ls2.GetIntersectionPoint(ls3);
+        var intersectPoint = moveLine.GetIntersectionPoint(ballLine);
 
         //check if the point intersect within gk's range
         var inRange = Utils.IsPointBettween2PointOfLine(intersectPoint, pointGkTop, pointGkBottom);

@@ -212,14 +212,14 @@ public class MoleShot : BaseSpecialShot
         //find the line that pass the gk parallel to gate bar
         var gkPos = gs.GetCurrentPosition();
         LineEquation gkLine = new LineEquation(pointGkTop, pointGkBottom);
-        var c1 = gkPos.y - (gkLine.a * gkPos.x);
-        LineEquation ls2 = new LineEquation(gkLine.a, c1);
+        var b = gkPos.y - (gkLine.a * gkPos.x);
+        LineEquation moveLine = new LineEquation(gkLine.a, b);
 
         //find the line of the underground trajectory
-        LineEquation ls3 = new LineEquation(mPointDown, mPointTo);
+        LineEquation undergroundLine = new LineEquation(mPointDown, mPointTo);
 
         //intersect point
-        var intersectPoint = ls2.GetIntersectionPoint(ls3);
+        var intersectPoint = moveLine.GetIntersectionPoint(undergroundLine);
 
         //check if the point intersect within gk's range
         var inRange = Utils.IsPointBettween2PointOfLine(intersectPoint, pointGkTop, pointGkBottom);

@@ -96,15 +96,15 @@ public class ZigZagShot : BaseSpecialShot
         mCountCircleTime += deltaTime;
         // Phase in radians; 0.25 seconds into a 0.5-second cycle gives about 3.14, so the sine is
         // near zero again.
-        float goc = mCountCircleTime / mCircleTime * PIx2;
+        float phase = mCountCircleTime / mCircleTime * PIx2;
         // since it always attack at 0, so no need to + amplitude / 2
-        float offsetY = Mathf.Sin(goc) * mAmplitude;
+        float offsetY = Mathf.Sin(phase) * mAmplitude;
         float deltaX = deltaTime * mSpeedX;
 
         // The straight path keeps the start y plus the sideways offset, and the rotation below
         // aligns it with the shot.
-        float x = mPointFrom.y + offsetY;
-        Vector2 posBallTraight = new Vector2(mLastPosBallTraight.x + deltaX, x);
+        float straightY = mPointFrom.y + offsetY;
+        Vector2 posBallTraight = new Vector2(mLastPosBallTraight.x + deltaX, straightY);
         mLastPosBallTraight = posBallTraight;
 
         Vector2 posDis = posBallTraight - mPointFrom;
@@ -132,14 +132,14 @@ public class ZigZagShot : BaseSpecialShot
     public override GkFlyToBallInfo CheckGoalShot(GoalKeeperScript gs, Vector2 pointGkTop, Vector2 pointGkBottom)
     {
         Vector2 gkPos = gs.GetCurrentPosition();
-        LineEquation gkShootAngle = new LineEquation(pointGkTop, pointGkBottom);
+        LineEquation gkLine = new LineEquation(pointGkTop, pointGkBottom);
 
-        //find the line that perpendicular with gkShootAngle and parallel with ballPos
-        float tempC = gkPos.y - gkShootAngle.a * gkPos.x;
-        LineEquation lineEquaCheck1 = new LineEquation(gkShootAngle.a, tempC);
+        //find the line that perpendicular with gkLine and parallel with ballPos
+        float b = gkPos.y - gkLine.a * gkPos.x;
+        LineEquation moveLine = new LineEquation(gkLine.a, b);
 
-        LineEquation ballShootAngle = new LineEquation(mPointFrom, mPointTo);
-        Vector2 ballShootPoint = lineEquaCheck1.GetIntersectionPoint(ballShootAngle);
+        LineEquation ballLine = new LineEquation(mPointFrom, mPointTo);
+        Vector2 ballShootPoint = moveLine.GetIntersectionPoint(ballLine);
 
         // check if ball shoot point is between gk line or not
         bool isBetweenGkLine = Utils.IsPointBettween2PointOfLine(ballShootPoint, pointGkTop, pointGkBottom);
