@@ -106,30 +106,30 @@ public class Skill {
 	public static List<int> GetListSkillDribble(List<int> lstAllSkill)
 	{
 		
-		List<int> lstShoot = new List<int> ();
+		List<int> lstDribble = new List<int> ();
 		foreach (int item in lstAllSkill) {
 			if (IsSkillDribble (item)) {
-				lstShoot.Add (item);
+				lstDribble.Add (item);
 			}
 		}
 		
 		
-		return lstShoot;
+		return lstDribble;
 		
 	}
 	
 	public static List<int> GetListSkillSlide(List<int> lstAllSkill)
 	{
 		
-		List<int> lstShoot = new List<int> ();
+		List<int> lstSlide = new List<int> ();
 		foreach (int item in lstAllSkill) {
 			if (IsSkillSlide (item)) {
-				lstShoot.Add (item);
+				lstSlide.Add (item);
 			}
 		}
 		
 		
-		return lstShoot;
+		return lstSlide;
 		
 	}
 	
@@ -137,15 +137,15 @@ public class Skill {
 	public static List<int> GetListSkillGoalKeeper(List<int> lstAllSkill)
 	{
 		
-		List<int> lstShoot = new List<int> ();
+		List<int> lstGoalKeeper = new List<int> ();
 		foreach (int item in lstAllSkill) {
 			if (IsSkillGoalKeeper (item)) {
-				lstShoot.Add (item);
+				lstGoalKeeper.Add (item);
 			}
 		}
 		
 		
-		return lstShoot;
+		return lstGoalKeeper;
 		
 	}
 
@@ -174,16 +174,16 @@ public class Skill {
 	public static int GetRandomSlideSkill()
 	{
 		
-		List<int> lstShoot = new List<int>();
+		List<int> lstSlide = new List<int>();
 		
-		lstShoot.Add(SLIDE_FIRE_SWIPE);
-		lstShoot.Add(SLIDE_MEGA_KICK);
-		lstShoot.Add(SLIDE_WOLF_DASH);
-		lstShoot.Add(SLIDE_BIG_FOOT);
+		lstSlide.Add(SLIDE_FIRE_SWIPE);
+		lstSlide.Add(SLIDE_MEGA_KICK);
+		lstSlide.Add(SLIDE_WOLF_DASH);
+		lstSlide.Add(SLIDE_BIG_FOOT);
 
 		
 		
-		return lstShoot[Utils.GetRandomInt (0, lstShoot.Count-1, false)];
+		return lstSlide[Utils.GetRandomInt (0, lstSlide.Count-1, false)];
 	}
 
 	public static int GetRandomDribbleSkill()

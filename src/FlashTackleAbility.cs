@@ -78,7 +78,7 @@ public class FlashTackleAbility : BaseAbility  {
 			mCountTimeAniBlink += deltaTime;
 			
 			// make disappearance
-			if ( mCountTimeAniBlink > 0.5f ) {
+			if ( mCountTimeAniBlink > TIME_FLASH_OUT ) {
 
 
 				// find nearst player who has ball

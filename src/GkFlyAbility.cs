@@ -44,31 +44,31 @@ public class GkFlyAbility : BaseAbility
 	
     public override void PerformAbility(float deltaTime)
     {
-		BallScript mBall = MatchSceneScript.Instance.mGameStats.GetBallScript();
+		BallScript ball = MatchSceneScript.Instance.mGameStats.GetBallScript();
 		// Each frame runs exactly one step. A step only advances the shared sub-state, so the next
 		// step starts on the following frame.
 		switch(mFlyToBallInfo.mSubState)
 		{
-		case 1:
+		case GkFlyToBallInfo.STATE_WAIT:
 			mFlyToBallInfo.mCountTimeWait += deltaTime;
 			// The outcome is rolled once, the moment the wait expires, using the shot's start and
 			// end points as they stand then.
 			if(mFlyToBallInfo.mCountTimeWait > mFlyToBallInfo.mTimeWait)
 			{
-				mFlyToBallInfo.mSubState = 2;
+				mFlyToBallInfo.mSubState = GkFlyToBallInfo.STATE_FLY_TO;
 				if(!mSimulateOnly)
 				{
-					float distanceBallShoot = Vector2.Distance(mBall.mPointFrom, mBall.mPointTo);
-					float distancePlayerShootToGkStart = Vector2.Distance(mBall.mPointFrom, mGs.GetCurrentPosition());
+					float distanceBallShoot = Vector2.Distance(ball.mPointFrom, ball.mPointTo);
+					float distancePlayerShootToGkStart = Vector2.Distance(ball.mPointFrom, mGs.GetCurrentPosition());
 
 					GameObject goAttackerTheShoot = null;
-					BasePlayerScript psLastFoolTouchBall = MatchSceneScript.Instance.mPlayerLastTouchBall;
-					if(psLastFoolTouchBall != null)
+					BasePlayerScript psLastTouchBall = MatchSceneScript.Instance.mPlayerLastTouchBall;
+					if(psLastTouchBall != null)
 					{
-						goAttackerTheShoot = psLastFoolTouchBall.gameObject;
+						goAttackerTheShoot = psLastTouchBall.gameObject;
 					}
 					bool isShootThroughObstacle = false;
-					if(mBall.mOnEffect)
+					if(ball.mOnEffect)
 						isShootThroughObstacle = true;
 
 					// Reset every roll so a reused info never carries an earlier verdict into this
@@ -81,9 +81,9 @@ public class GkFlyAbility : BaseAbility
 					// 5.2, is always caught if it lands inside the field. Example: a shot ending
 					// 2.0 from the target and inside the field is caught whatever the player
 					// stats.
-					bool catchCondition1 = Vector2.Distance(mBall.mPointTo, mFlyToBallInfo.mPointBallReachGoal) < 2.6f;
-					bool catchCondition2 = mBall.mDistanceFly < 5.2f;
-					bool catchCondition3 = Utils.IsPointInGameField(mBall.mPointTo);
+					bool catchCondition1 = Vector2.Distance(ball.mPointTo, mFlyToBallInfo.mPointBallReachGoal) < 2.6f;
+					bool catchCondition2 = ball.mDistanceFly < 5.2f;
+					bool catchCondition3 = Utils.IsPointInGameField(ball.mPointTo);
 					Debug.Log("-------- GK check always catched condition:" + catchCondition1 + " , "+ catchCondition2 + " , "+ catchCondition3);
 					if((catchCondition1 || catchCondition2) && catchCondition3)
 					{
@@ -94,7 +94,7 @@ public class GkFlyAbility : BaseAbility
 					{
 						// A special shot that misses the always-catch rule knocks the keeper down
 						// instead of letting him block it.
-						if(mBall.mOnSpecialShot)
+						if(ball.mOnSpecialShot)
 						{
 							mBallPushFall = true;
 						}
@@ -116,7 +116,7 @@ public class GkFlyAbility : BaseAbility
 				}//End if(!mSimulateOnly)
 			}
 			break;
-		case 2:
+		case GkFlyToBallInfo.STATE_FLY_TO:
 			bool finishFlyToBallEnd = mGs.FlyToPoint(mFlyToBallInfo.mPointBallReachGoal, mFlyToBallInfo.mFlyUp, deltaTime);
 			Vector2 gkPosition = mGs.GetCurrentPosition();
 			bool ballOutField = MatchSceneScript.Instance.mIsBallOutField;
@@ -124,7 +124,7 @@ public class GkFlyAbility : BaseAbility
 			// runs to its end.
 			if(!mSimulateOnly && ! ballOutField)
 			{
-				Vector2 ballPosition = mBall.GetBallPosition();
+				Vector2 ballPosition = ball.GetBallPosition();
 				float distGkToBall = Vector2.Distance(ballPosition, gkPosition);
 				if(mBallPushFall)
 				{
@@ -154,7 +154,7 @@ public class GkFlyAbility : BaseAbility
 						//Bat bong
 						if(mCanCatched)
 						{
-							mBall.StopFlying();
+							ball.StopFlying();
 							mGs.PossesBall(true);
 
 							MatchNetworkProcessor networkProcess = MatchSceneScript.Instance.mMatchNetworkProcessor;
@@ -182,8 +182,8 @@ public class GkFlyAbility : BaseAbility
 	                                xMove = -xMove;
 
 	                            Vector2 posFall = new Vector2(ballPosition.x + xMove, ballPosition.y);
-								mBall.StopFlying();
-								mBall.HighPass(mGs, ballPosition, posFall, 0.8f);
+								ball.StopFlying();
+								ball.HighPass(mGs, ballPosition, posFall, 0.8f);
 							}
 							else
 							{
@@ -192,9 +192,9 @@ public class GkFlyAbility : BaseAbility
 									xMove = -xMove;
 
 								Vector2 posFall = new Vector2(ballPosition.x + xMove, ballPosition.y);
-								mBall.StopFlying();
-								mBall.mIgnoreGetGoal = true;
-								mBall.HighPass(mGs, ballPosition, posFall, 0.9f);
+								ball.StopFlying();
+								ball.mIgnoreGetGoal = true;
+								ball.HighPass(mGs, ballPosition, posFall, 0.9f);
 							}//EnS if(isPush)
 						}
 					}
@@ -205,7 +205,7 @@ public class GkFlyAbility : BaseAbility
 			// by side), 0.325 up for an upward dive, or 0.217 down otherwise.
 			if(finishFlyToBallEnd)
 			{
-				mFlyToBallInfo.mSubState = 3;
+				mFlyToBallInfo.mSubState = GkFlyToBallInfo.STATE_FALL_DOWN;
 				float fallX = 0f;
 				float fallY = 0f;
 		        if(mGs.mSide == GameSide.B)
@@ -241,16 +241,16 @@ public class GkFlyAbility : BaseAbility
 		        mFlyToBallInfo.mPointFallDown = gkPosition + new Vector2(fallX, fallY);
 			}
 			break;
-		case 3:
+		case GkFlyToBallInfo.STATE_FALL_DOWN:
 			bool finishDown = mGs.FlyToPoint(mFlyToBallInfo.mPointFallDown, mFlyToBallInfo.mFlyUp, deltaTime, true);
 			if(finishDown)
 			{
-				mFlyToBallInfo.mSubState = 4;
+				mFlyToBallInfo.mSubState = GkFlyToBallInfo.STATE_STAND_UP;
 				
 				mGs.AniStandUp(mFlyToBallInfo.mFlyUp);
 			}
 			break;
-		case 4:
+		case GkFlyToBallInfo.STATE_STAND_UP:
 			// Waits for the stand-up animation to report completion rather than for a timer.
 			if(mGs.mStandUpDone)
 			{

@@ -46,15 +46,15 @@ public class JumpAvoidAbility : BaseAbility
 	            mPsPerformer.AniJumpAvoid();
 	            mSubState = STATE_PREPARE;
 
-				BallScript mBall = MatchSceneScript.Instance.mGameStats.GetBallScript();
+				BallScript ball = MatchSceneScript.Instance.mGameStats.GetBallScript();
 				// In simulation the ball is neither dropped nor bounced, but it is still locked to
 				// this player.
 				if(!mSimulateOnly)
 				{
 	            	mPsPerformer.LostBall();
-					mBall.BallBounceByForce(mGoPlayer, 2.5f, mJumpDirection, 4);
+					ball.BallBounceByForce(mGoPlayer, 2.5f, mJumpDirection, 4);
 				}
-				mBall.LockBall(mPsPerformer.mPlayerId);
+				ball.LockBall(mPsPerformer.mPlayerId);
 			}
 				break;
 			case STATE_PREPARE:

@@ -221,14 +221,14 @@ public class NormalSlideAbility : BaseAbility
 				}
 
 				psForCheck.LostBall();
-				BallScript mBall = MatchSceneScript.Instance.mGameStats.GetBallScript();
+				BallScript ball = MatchSceneScript.Instance.mGameStats.GetBallScript();
 				//ci:stop flying
-				mBall.StopFlying();
+				ball.StopFlying();
 
 				// The loose ball travels 1.3 to 2.6 in the slider's facing direction.
 				float distance = 1.3f * Random.Range(1f, 2f);
 				GameDirection direction = mPsPerformer.mFacing;
-				mBall.BallBounceByForce(mGoPlayer, distance, direction, 4);
+				ball.BallBounceByForce(mGoPlayer, distance, direction, 4);
 			}
 			else
 			{

@@ -88,7 +88,7 @@ public class ShoulderPushAbility : BaseAbility
 	            mPsPerformer.AniShoulderPush();
 				// The push only starts when the push animation (id 16) is current. Until then this
 				// state keeps re-requesting the animation every frame.
-				if(mPsPerformer.mCurrentAnimation == 16)
+				if(mPsPerformer.mCurrentAnimation == PlayerScript.ANIMATION_RUN_AND_PUSH)
 				{
 					mSubState = STATE_PUSH;
 					mPsOpp.BeShoulderPushed();
@@ -170,14 +170,14 @@ public class ShoulderPushAbility : BaseAbility
 			if(mPsOpp.IsHasBall())
 			{
 				mPsOpp.LostBall();
-				BallScript mBall = MatchSceneScript.Instance.mGameStats.GetBallScript();
+				BallScript ball = MatchSceneScript.Instance.mGameStats.GetBallScript();
 				//ci:stop fly
-				mBall.StopFlying();
+				ball.StopFlying();
 				
 				// The loose ball travels 1.95 to 3.25 in the pusher's facing direction.
 				float distance = 1.3f * Random.Range(1.5f, 2.5f);
 				GameDirection direction = mPsPerformer.mFacing;
-				mBall.BallBounceByForce(mGoPlayer, distance, direction, 4);
+				ball.BallBounceByForce(mGoPlayer, distance, direction, 4);
 			}
             return true;
 		}

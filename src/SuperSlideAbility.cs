@@ -58,54 +58,54 @@ public class SuperSlideAbility : BaseAbility
 					mCountTime = 0;
 					
 					// Tính góc slide
-					Vector2 pos1 = mGoOpponent.GetComponent<BasePlayerScript>().GetCurrentPosition();
-					Vector2 pos2 = mGoPlayer.GetComponent<BasePlayerScript>().GetCurrentPosition();
-       				Vector2 diff = pos1 - pos2;
+					Vector2 posOpponent = mGoOpponent.GetComponent<BasePlayerScript>().GetCurrentPosition();
+					Vector2 posPerformer = mGoPlayer.GetComponent<BasePlayerScript>().GetCurrentPosition();
+       				Vector2 diff = posOpponent - posPerformer;
 	        		mAngleSlide = Mathf.Atan2(diff.y, diff.x);
 					
-				    if (pos1.x > pos2.x)
+				    if (posOpponent.x > posPerformer.x)
 				        mPsPerformer.FaceRight();
 				    else
 				        mPsPerformer.FaceLeft();
 					
 					//Tao effect
-					string soundName = string.Empty;
+					string effectName = string.Empty;
 					string effectPath = string.Empty;
 					float moveForward = 1f;
 					float moveUp = 0f;
 					switch(mSlideType)
 					{
-						case 14:
+						case Skill.SLIDE_BIG_FOOT:
 							GGSoundManager.getInstance().playSFX("slide_hard");
-							soundName = "Skill_Bigfoot";
+							effectName = "Skill_Bigfoot";
 							effectPath = "Prefabs/Skills/Skill_bigfeet/bigfoot/Skill_Bigfoot";
 							moveForward = 1f;
 							break;
-						case 15:
+						case Skill.SLIDE_MEGA_KICK:
 							GGSoundManager.getInstance().playSFX("slide_mega_kick");
-							soundName = "Skill_Multi_kicks";
+							effectName = "Skill_Multi_kicks";
 							effectPath = "Prefabs/Skills/Skill_bigfeet/Voanhcuoc/Skill_Multi_kicks";
 							moveForward = 1f;
 							break;
-						case 16:
+						case Skill.SLIDE_FIRE_SWIPE:
 							GGSoundManager.getInstance().playSFX("slide_hard");
-							soundName = "Skill_Sweep_Slide";
+							effectName = "Skill_Sweep_Slide";
 							effectPath = "Prefabs/Skills/Skill_bigfeet/Slideup/Skill_Sweep_Slide";
 							moveForward = 1f;
 							moveUp = -0.5f;
 							break;
-						case 17:
+						case Skill.SLIDE_WOLF_DASH:
 							GGSoundManager.getInstance().playSFX("slide_wolf");
-							soundName = "Skill_SlideWolf";
+							effectName = "Skill_SlideWolf";
 							effectPath = "Prefabs/Skills/Dri_wolf/Skill_SlideWolf";
 							moveForward = 1f;
 							moveUp = -0.5f;
 							break;
 					}
 					
-					// The pool is keyed by the skill name held in soundName. The prefab path is
+					// The pool is keyed by the skill name held in effectName. The prefab path is
 					// used only to create a new pool on a miss.
-					GameObject goEffect = GameObjectPool.instance.GetObjectForType(soundName);
+					GameObject goEffect = GameObjectPool.instance.GetObjectForType(effectName);
 					if(goEffect == null)
 					{
 						goEffect = GameObjectPool.instance.CreateAndInitPoolForNotYetCachedObject(effectPath);

@@ -23,12 +23,12 @@ public class WallSummonAbility : BaseAbility
     /// </summary>
     private bool mBlocked = false;
 
-    private int mSubState = (int)STATE_START;
+    private int mSubState = STATE_START;
 
     public WallSummonAbility(GameObject goPlayer, bool simulateOnly = false)
         : base(goPlayer)
     {
-        mSubState = (int)STATE_START;
+        mSubState = STATE_START;
         mSimulateOnly = simulateOnly;
     }
 
@@ -44,7 +44,7 @@ public class WallSummonAbility : BaseAbility
             case STATE_START:
                 gs.AniWallSummon();
 
-                mSubState = (int)STATE_SUMMON;
+                mSubState = STATE_SUMMON;
                 mCountTime = 0f;
                 break;
             case STATE_SUMMON:
