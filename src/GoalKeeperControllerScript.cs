@@ -7,14 +7,14 @@ using UnityEngine;
 /// </summary>
 public class GoalKeeperControllerScript : MonoBehaviour
 {	
-	private const int STATE_X = 1;
+	private const int STATE_REST = 1;
 	private const int STATE_WALK_TO = 2;
 	private const int STATE_RUN_TO = 21;
 	private const int STATE_RUN_BY_CONTROLLER = 22;
 
 	[HideInInspector]
 	public GoalKeeperScript 	mGs;
-	private int mControllerState = STATE_X;
+	private int mControllerState = STATE_REST;
 	private BaseAbility 		mAbility;
 	private Vector2 			mPointRunTo;
 	private Vector2				mPointWalkTo;
@@ -42,7 +42,7 @@ public class GoalKeeperControllerScript : MonoBehaviour
 			mAbility.ForceDone();
 		}
 
-		mControllerState = STATE_X;
+		mControllerState = STATE_REST;
 	}
 
 
@@ -63,11 +63,9 @@ public class GoalKeeperControllerScript : MonoBehaviour
 
 	private void UpdateRunToPoint(float deltaTime)
 	{
-		bool result = false;
-		result = mGs.RunToPoint (mPointRunTo, deltaTime);
-		if(result == true)
+		if(mGs.RunToPoint (mPointRunTo, deltaTime) == true)
 		{
-			mControllerState = STATE_X;
+			mControllerState = STATE_REST;
 			mGs.AniIdle();
 		}
 	}
@@ -85,11 +83,9 @@ public class GoalKeeperControllerScript : MonoBehaviour
 
 	private void UpdateWalkToPoint(float deltaTime)
 	{
-		bool result = false;
-		result = mGs.WalkToPoint (mPointWalkTo, deltaTime);
-		if(result == true)
+		if(mGs.WalkToPoint (mPointWalkTo, deltaTime) == true)
 		{
-			mControllerState = STATE_X;
+			mControllerState = STATE_REST;
 			mGs.AniIdle();
 		}
 	}
@@ -122,7 +118,7 @@ public class GoalKeeperControllerScript : MonoBehaviour
 			mAbility.ForceDone();
 		}
 
-		mControllerState = STATE_X;
+		mControllerState = STATE_REST;
 		mGs.PlayAnimation (aniId);
 	}
 

@@ -16,9 +16,9 @@ using UnityEngine;
 public class PlayerControllerScript : MonoBehaviour {
 
 	/// <summary>
-	/// State 1 is the resting state; other code assigns the literal 1 for it.
+	/// State 1 is the resting state.
 	/// </summary>
-	private const int STATE_X = 1;
+	private const int STATE_REST = 1;
 	private const int STATE_WAIT_RUN = 2;
 	private const int STATE_RUN_TO = 21;
 	private const int STATE_RUN_BY_CONTROLLER = 22;
@@ -30,7 +30,7 @@ public class PlayerControllerScript : MonoBehaviour {
 	[HideInInspector]
 	public PlayerScript mPs;
 	BaseAbility mAbility;		// 特殊動作
-	public int mControllerState = STATE_X;
+	public int mControllerState = STATE_REST;
 
 	[HideInInspector]
 	public float DISTANCE_SMALL = 0.5f;
@@ -81,7 +81,7 @@ public class PlayerControllerScript : MonoBehaviour {
 		mPs.RunToPoint( vec, deltaTime, true );
 			
 		if (mPs.IsHasBall()) {
-			mControllerState = 1;
+			mControllerState = STATE_REST;
 			mPs.AniIdle();
 		}
 	}
@@ -109,13 +109,13 @@ public class PlayerControllerScript : MonoBehaviour {
 			if (pointCurrent != mPointIdle) {
 				mPs.RunToPoint(mPointIdle, deltaTime, false);
 			} else {
-				mControllerState = STATE_X;
+				mControllerState = STATE_REST;
 				mPs.AniIdle();
 			}
 		}
 		else {
 			mPs.SetPlayerPosition(mPointIdle);
-			mControllerState = STATE_X;
+			mControllerState = STATE_REST;
 			mPs.AniIdle();
 		}
 	}
@@ -148,7 +148,7 @@ public class PlayerControllerScript : MonoBehaviour {
 		}
 
 		if (arrived) {
-			mControllerState = STATE_X;
+			mControllerState = STATE_REST;
 			mPs.AniIdle();
 		}
 	}
@@ -166,7 +166,7 @@ public class PlayerControllerScript : MonoBehaviour {
 		bool arrived = false;
 		arrived = mPs.RunToPoint(mPointRunTo, deltaTime, false);
 		if (arrived) {
-			mControllerState = STATE_X;
+			mControllerState = STATE_REST;
 			mPs.AniIdle();
 		}
 	}
@@ -176,7 +176,7 @@ public class PlayerControllerScript : MonoBehaviour {
 
 	public void FallOff(FallStyle fallStyle) {
 		// Falling does not force-finish a running ability, unlike the other commands.
-		mControllerState = 1;
+		mControllerState = STATE_REST;
 		mPs.FallOff(fallStyle, false);
 	}
 
@@ -193,7 +193,7 @@ public class PlayerControllerScript : MonoBehaviour {
 			mAbility.ForceDone();
 		}
 
-		mControllerState = 1;
+		mControllerState = STATE_REST;
 		mPs.SetPlayerPosition(pos);
 		mPs.AniIdle();
 		if (mPs.mSide == GameSide.A) {
@@ -214,8 +214,8 @@ public class PlayerControllerScript : MonoBehaviour {
 
 	// 劃向某球員
 	public void SlideToPlayer( int playerIdBeSlided ) {
-		var goTemp = MatchSceneScript.Instance.mGameStats.GetPlayer(playerIdBeSlided);
-		mAbility = new NormalSlideAbility( mPs.gameObject, goTemp, true);
+		var goBeSlided = MatchSceneScript.Instance.mGameStats.GetPlayer(playerIdBeSlided);
+		mAbility = new NormalSlideAbility( mPs.gameObject, goBeSlided, true);
 	}
 
 	// 劃向某點
@@ -234,9 +234,9 @@ public class PlayerControllerScript : MonoBehaviour {
 		// style is not NONE.
 		FallStyle fallStyle = mPs.FallOff(FallStyle.NONE, false);
 		if (FallStyle.NONE != fallStyle) {
-			MatchNetworkProcessor mnpTemp = MatchSceneScript.Instance.mMatchNetworkProcessor;
-			if (mnpTemp != null) {
-				mnpTemp.PlayerFall( mPs.mPlayerId, fallStyle );
+			MatchNetworkProcessor mnp = MatchSceneScript.Instance.mMatchNetworkProcessor;
+			if (mnp != null) {
+				mnp.PlayerFall( mPs.mPlayerId, fallStyle );
 			}
 		}
 	}
@@ -245,9 +245,9 @@ public class PlayerControllerScript : MonoBehaviour {
 	public void AvoidSlide() {
 		mPs.mAi.DodgeSlideByJump();
 
-		MatchNetworkProcessor mnpTemp = MatchSceneScript.Instance.mMatchNetworkProcessor;
-		if (mnpTemp != null) {
-			mnpTemp.PlayerJumpAvoid( mPs.mPlayerId, mPs.mFacing );
+		MatchNetworkProcessor mnp = MatchSceneScript.Instance.mMatchNetworkProcessor;
+		if (mnp != null) {
+			mnp.PlayerJumpAvoid( mPs.mPlayerId, mPs.mFacing );
 		}
 	}
 	
@@ -362,7 +362,7 @@ public class PlayerControllerScript : MonoBehaviour {
 		}
 
 		if (isDone) {
-			mControllerState = STATE_X;
+			mControllerState = STATE_REST;
 		}
 	}
 	// ------------------
