@@ -314,9 +314,8 @@ public class BasePlayerScript : MonoBehaviour {
 		if (mModel != null) {
 			modelId = mModel.id;
 		}
-		string value = string.Format ("-- PlayerId: {0}, ModelId: {6}, Side:{1}, Pass:{2}, Dribble:{3}, Shoot:{4}, Tackle:{5}"
+		return string.Format ("-- PlayerId: {0}, ModelId: {6}, Side:{1}, Pass:{2}, Dribble:{3}, Shoot:{4}, Tackle:{5}"
 		                              , mPlayerId, mSide, mStatsPointPass, mStatsPointDribble, mStatsPointShoot, mStatsPointTackle, modelId);
-		return value;
 	}
 
 	public void ResetDeadFish(){
@@ -328,8 +327,7 @@ public class BasePlayerScript : MonoBehaviour {
 		float deltaTime = Time.deltaTime;
 
 		if (mOnFocus) {
-			float deltaTimeByScale = deltaTime;
-			mCountDelayUpdateAngleController += deltaTimeByScale;
+			mCountDelayUpdateAngleController += deltaTime;
 			// While focused, copies the live aim into mDelayAngleController at most once a second,
 			// so a recent direction is still there after the stick is released.
 			if (mCountDelayUpdateAngleController > INTERVAL_DELAY_UPDATE_ANGLE_CONTROLLER) {
@@ -341,10 +339,10 @@ public class BasePlayerScript : MonoBehaviour {
 		mCountTimeStayStill += deltaTime;
 		if (mCountTimeStayStill > INTERVAL_CHECK_STAY_STILL) {
 			mCountTimeStayStill = 0;
-			Vector2 mCurrentPoint = GetCurrentPosition ();
+			Vector2 currentPoint = GetCurrentPosition ();
 			// The position is sampled every 0.2 s; any movement clears both flags and restarts the
 			// count.
-			if (mCurrentPoint == mPointStayLast) {
+			if (currentPoint == mPointStayLast) {
 				mCountStayStill ++;
 				// Already true on the first unchanged sample (1 × 0.2 >= 0.2), so mStayStill is
 				// set after about 0.2 s with no movement.
@@ -359,7 +357,7 @@ public class BasePlayerScript : MonoBehaviour {
 			} else {
 				mStayStill = false;
 				mIsDeadFish = false;
-				mPointStayLast = mCurrentPoint;
+				mPointStayLast = currentPoint;
 				mCountStayStill = 0;
 			}
 		}

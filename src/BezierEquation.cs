@@ -35,9 +35,7 @@ public class BezierEquation {
 		
 		LineEquation line = new LineEquation (linePoint1, linePoint2);
 
-		Vector2 i = shadowLineEquation.GetIntersectionPoint (line);	
-
-		return i;
+		return shadowLineEquation.GetIntersectionPoint (line);	
 	}
 
 
@@ -92,11 +90,11 @@ public class BezierEquation {
 			t = 0;
 
 
-		float B1x = (1 - t) * (1 - t) * startX + 2 * (1 - t) * t * controlX + t * t * finishX;
+		float pointX = (1 - t) * (1 - t) * startX + 2 * (1 - t) * t * controlX + t * t * finishX;
 
-		float B2y = (1 - t) * (1 - t) * startY + 2 * (1 - t) * t * controlY + t * t * finishY;
+		float pointY = (1 - t) * (1 - t) * startY + 2 * (1 - t) * t * controlY + t * t * finishY;
 
-		return new Vector2( B1x , B2y);
+		return new Vector2( pointX , pointY);
 	}
 
 	/// <summary>

@@ -126,9 +126,7 @@ public class CameraControler : MonoBehaviour
 
             // The clamp applies to the destination, so the camera eases toward the edge rather
             // than jumping to it.
-            Vector3 point2 = Vector3.SmoothDamp(transform.position, destination, ref velocity, dampTime);
-
-            transform.position = point2;
+            transform.position = Vector3.SmoothDamp(transform.position, destination, ref velocity, dampTime);
         }
     }
 }

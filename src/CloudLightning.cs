@@ -121,14 +121,14 @@ public class CloudLightning : MonoBehaviour
         // For debug
         Debug.Log("------ Strike to point:" + pointStrike);
 
-        GameObjectPool go = GameObjectPool.instance;
+        GameObjectPool pool = GameObjectPool.instance;
 
-        if (go == null)
+        if (pool == null)
         {
             return;
         }
 
-        GameObject goLightningEffect = go.GetObjectForType("Ev_thunder" , false);
+        GameObject goLightningEffect = pool.GetObjectForType("Ev_thunder" , false);
 
         if (goLightningEffect == null)
         {
@@ -159,22 +159,22 @@ public class CloudLightning : MonoBehaviour
         goLightningEffect.transform.localScale = Vector3.one;
         if (!isShowEffect)
         {
-            go.PoolObject(goLightningEffect);
+            pool.PoolObject(goLightningEffect);
         }
 
-        Vector2 pointThroughball = transform.localPosition;
-        Vector2 targetVect = pointStrike - pointThroughball;
-        float tanAngle = UnityEngine.Mathf.Atan2(targetVect.y, targetVect.x);
+        Vector2 pointCloud = transform.localPosition;
+        Vector2 targetVect = pointStrike - pointCloud;
+        float angleRad = UnityEngine.Mathf.Atan2(targetVect.y, targetVect.x);
 
-        float angle = (Mathf.Rad2Deg * tanAngle) + 90f;
+        float angle = (Mathf.Rad2Deg * angleRad) + 90f;
         mGoLightning.transform.eulerAngles = new Vector3(0, 0, angle);
 
         // Find scale values.
-        float distanceOrigi = UnityEngine.Vector2.Distance(pointThroughball, pointStrike);
+        float distanceOrigi = UnityEngine.Vector2.Distance(pointCloud, pointStrike);
         // The bolt is stretched along y to reach the target. Example: a distance of 7.2 gives a
         // scale of 2.
-        float mScaleRate = distanceOrigi / mLengthLightning;
-        mGoLightning.transform.localScale = new Vector2(1f, 1f * mScaleRate);
+        float scaleRate = distanceOrigi / mLengthLightning;
+        mGoLightning.transform.localScale = new Vector2(1f, 1f * scaleRate);
 
         // Check if player in range, stun player
         MatchSceneScript matchInfo = MatchSceneScript.Instance;
@@ -204,8 +204,8 @@ public class CloudLightning : MonoBehaviour
                     float powerBounceRate = 1.3f * UnityEngine.Random.Range(2f, 3f);
                     GameDirection direction = Utils.GetRandomDirection();
 
-                    BallScript mBallScript = MatchSceneScript.Instance.mGameStats.GetBallScript();
-                    mBallScript.BallBounceByForce(wrap.mGoPlayer, powerBounceRate, direction, 1.5f);
+                    BallScript ballScript = MatchSceneScript.Instance.mGameStats.GetBallScript();
+                    ballScript.BallBounceByForce(wrap.mGoPlayer, powerBounceRate, direction, 1.5f);
                 }
             }
         }
@@ -254,14 +254,14 @@ public class CloudLightning : MonoBehaviour
 		}
 
 		List<PlayerWrapper> lstWrapperAllPlayer = matchInfo.mGameStats.mLstWrapperAllPlayer;
-        Vector2 pointThroughball = transform.localPosition;
+        Vector2 pointCloud = transform.localPosition;
 
         List<PlayerWrapper> lstReady = new List<PlayerWrapper>();
 
         foreach (PlayerWrapper wrap in lstWrapperAllPlayer)
         {
             PlayerScript ps = wrap.mPs;
-            float distance = Vector2.Distance(ps.GetCurrentPosition(), pointThroughball);
+            float distance = Vector2.Distance(ps.GetCurrentPosition(), pointCloud);
 
             if (distance < MAX_RANGE)
             {
@@ -335,7 +335,7 @@ public class CloudLightning : MonoBehaviour
 		}
 
 		// Move cloud accordingly
-		Vector2 pos = Utils.CalculateMovingNext((Vector2)mTransform.localPosition, mCloudSpeed, mMoveAngle, Time.deltaTime);
+		Vector2 pos = Utils.CalculateMovingNext(mTransform.localPosition, mCloudSpeed, mMoveAngle, Time.deltaTime);
 
 		mTransform.localPosition = pos;
 	}

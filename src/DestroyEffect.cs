@@ -21,8 +21,8 @@ public class DestroyEffect : MonoBehaviour {
 			if(GameObjectPool.instance == null){
 				Destroy(this.gameObject);
 			} else{
-				bool flagReused = GameObjectPool.instance.PoolObject(this.gameObject);
-				if(!flagReused){
+				bool pooled = GameObjectPool.instance.PoolObject(this.gameObject);
+				if(!pooled){
 					Destroy(this.gameObject);
 				}
 			}

@@ -36,26 +36,26 @@ public class Fog : MonoBehaviour {
         float w = way.mFieldWidth;
         float l = way.mFieldLength;
 
-        float _x = Random.Range(-w / 2, w / 2);
-        float _z = Random.Range(-l / 2, l / 2);
+        float y = Random.Range(-w / 2, w / 2);
+        float x = Random.Range(-l / 2, l / 2);
 
         // Pitch length goes on local x and width on local y.
-        transform.localPosition = new Vector2(_z, _x);
+        transform.localPosition = new Vector2(x, y);
 
         // A width of 60 gives a speed between 0.6 and 0.9.
         mFogSpeed = (w / 60) * Random.Range(0.6f, 0.9f);
 
         // The angle, in radians, depends on the quarter the fog starts in. A point level with the
         // kickoff on either axis falls to the last branch.
-        if (_z < pointKickOff.x && _x < pointKickOff.y) {
+        if (x < pointKickOff.x && y < pointKickOff.y) {
             //  1
             mMoveAngle = Random.Range(0, Mathf.PI / 2);
         }
-        else if (_z < pointKickOff.x && _x > pointKickOff.y) {
+        else if (x < pointKickOff.x && y > pointKickOff.y) {
             //  2
             mMoveAngle = Random.Range(-Mathf.PI / 2, 0);
         }
-        else if (_z > pointKickOff.x && _x > pointKickOff.y) {
+        else if (x > pointKickOff.x && y > pointKickOff.y) {
             //  3
             mMoveAngle = Random.Range(-Mathf.PI, -Mathf.PI / 2);
         }
@@ -78,8 +78,6 @@ public class Fog : MonoBehaviour {
         }
 
 
-        Vector2 tmp = Utils.CalculateMovingNext(mTransform.localPosition, mFogSpeed, mMoveAngle, Time.deltaTime);
-
-        mTransform.localPosition = tmp;
+        mTransform.localPosition = Utils.CalculateMovingNext(mTransform.localPosition, mFogSpeed, mMoveAngle, Time.deltaTime);
     }
 }

@@ -16,14 +16,14 @@ public class GameObjectComparer : IComparer<GameObject>
 	/// </summary>
 	public int Compare(GameObject go1, GameObject go2)
 	{
-		float x1 = go1.transform.localPosition.y;
-		float x2 = go2.transform.localPosition.y;
+		float y1 = go1.transform.localPosition.y;
+		float y2 = go2.transform.localPosition.y;
 		
-		if (x1 < x2)
+		if (y1 < y2)
 		{
 			return 1;
 		}
-		else if (x1 == x2)
+		else if (y1 == y2)
 		{
 			return 0;	
 		}

@@ -41,7 +41,7 @@ public class GameObjectPool : MonoBehaviour {
 		if (onlyPooled || prefab == null) {
 			return null;
 		}
-		GameObject goNew = (GameObject)Instantiate (prefab);
+		GameObject goNew = Instantiate (prefab);
 		goNew.name = objectType;
 		return goNew;
 	}

@@ -58,12 +58,12 @@ public class GameStats {
 		// The last GameStats built replaces the static instance.
 		instance = this;
 
-		float gameHeight = waypoints.mFieldLength;
-		float gameWidth = waypoints.mFieldWidth;
+		float fieldLength = waypoints.mFieldLength;
+		float fieldWidth = waypoints.mFieldWidth;
 		// Speed factors come from the field length; for example a length of 30 gives 10 for
 		// passing and 12 for shooting.
-		mTimeFactorPassing = gameHeight / 3;
-		mTimeFactorShooting = gameHeight / 2.5f;
+		mTimeFactorPassing = fieldLength / Constants.TIME_PASS_ALONG_FIELD;
+		mTimeFactorShooting = fieldLength / Constants.TIME_SHOOT_ALONG_FIELD;
 
 		mLineEquationGoalA = new LineEquation (mWayPoint.pointFieldTopLeft, mWayPoint.pointFieldBottomLeft);
 		mLineEquationGoalB = new LineEquation (mWayPoint.pointFieldTopRight, mWayPoint.pointFieldBottomRight);
@@ -111,12 +111,12 @@ public class GameStats {
 	/// distance of 20 with factor 10 and width 30 takes 2.6.
 	/// </summary>
 	public PassTimeAndType GetTimeToPass(float distance){
-		float height = MatchSceneScript.Instance.mGameStats.mWayPoint.mFieldWidth / 2;
+		float halfFieldWidth = MatchSceneScript.Instance.mGameStats.mWayPoint.mFieldWidth / 2;
 		float factor = 1f;
-		int type = 1;
-		if (distance > height) {
+		int type = BallScript.TYPE_PASS_LOW;
+		if (distance > halfFieldWidth) {
 			factor = 1.3f;
-			type = 2;
+			type = BallScript.TYPE_PASS_HIGH;
 		}
 		float time = distance / mTimeFactorPassing * factor;
 		return new PassTimeAndType (type, time);

@@ -42,7 +42,6 @@ public class GaugeSwipe : MonoBehaviour
 	/// </summary>
 	Vector3 GetScreenPosition(Transform transform, Camera cam)
 	{
-		Vector3 vecPos;				
 		float wInCanvas = mCanvasWidth;
 		float hInCanvas = mCanvasHeight;
 		
@@ -52,9 +51,7 @@ public class GaugeSwipe : MonoBehaviour
 	
 		// Example: on an 800-wide canvas, a point at 25% of screen width gives 800 * 0.25 - 400 =
 		// -200.
-		vecPos = new Vector3 (wInCanvas * percentX - wInCanvas / 2f, hInCanvas * percentY - hInCanvas / 2f);		
-		
-		return vecPos;			
+		return new Vector3 (wInCanvas * percentX - wInCanvas / 2f, hInCanvas * percentY - hInCanvas / 2f);		
 	}
 	
 	public void ResetGauge()
@@ -121,9 +118,9 @@ public class GaugeSwipe : MonoBehaviour
 	{
 		if (this.mOnPower)
 		{
-			float f = this.mGaugeFillSpeed * deltaTime;
+			float fillStep = this.mGaugeFillSpeed * deltaTime;
 			Image imgGauge = this.goGaugeForeground.GetComponent<Image>();
-			float newFill = imgGauge.fillAmount + f;
+			float newFill = imgGauge.fillAmount + fillStep;
 			if (newFill > 1)
 			{
 				newFill = 1;

@@ -42,9 +42,8 @@ public class GirlTutorial : MonoBehaviour
         // was placed.
         if( mGoMaster != null )
         {
-            Vector2 master_v2 = mGoMaster.transform.localPosition;
-            Vector2 v2 = master_v2 + mMasterOffset;
-            transform.localPosition = v2;
+            Vector2 masterPos = mGoMaster.transform.localPosition;
+            transform.localPosition = masterPos + mMasterOffset;
         }
     }
 }

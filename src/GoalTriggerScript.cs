@@ -28,9 +28,9 @@ public class GoalTriggerScript : MonoBehaviour {
 		if (StaticData.mMultiPlayer) {
 			BasePlayerScript lastTouchPlayer = MatchSceneScript.Instance.mPlayerLastTouchBall;
 			if (lastTouchPlayer != null) {
-				GameSide side1 = lastTouchPlayer.mSide;
-				GameSide side2 = MatchSceneScript.Instance.mSideOfPlayer;
-				if (side1 != side2) {
+				GameSide lastTouchSide = lastTouchPlayer.mSide;
+				GameSide localSide = MatchSceneScript.Instance.mSideOfPlayer;
+				if (lastTouchSide != localSide) {
 					ignore = true;
 				}
 			}

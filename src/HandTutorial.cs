@@ -52,9 +52,8 @@ public class HandTutorial : MonoBehaviour
         // every frame.
         if( mGoMaster != null )
         {
-            Vector2 master_v2 = mGoMaster.transform.localPosition;
-            Vector2 v2 = master_v2 + mMasterOffset;
-            transform.localPosition = v2;
+            Vector2 posMaster = mGoMaster.transform.localPosition;
+            transform.localPosition = posMaster + mMasterOffset;
         }
     }
 }

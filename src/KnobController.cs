@@ -31,8 +31,7 @@ public class KnobController : MonoBehaviour
 		Vector2 posKnob = this.GetComponent<RectTransform>().localPosition;
 		if (posKnob != this.mInitPosition)
 		{		
-			float tan = Mathf.Atan2(posKnob.y, posKnob.x);			
-			return tan;
+			return Mathf.Atan2(posKnob.y, posKnob.x);
 		}
 		
 		return float.NaN;

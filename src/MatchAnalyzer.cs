@@ -430,14 +430,14 @@ public class PlayerMatchInfo
 
         // The search covers that half-distance in 15 steps. With the numbers above, each step is
         // 20/15 ≈ 1.33.
-        float fepsilon = Mathf.Abs(xWantToReach - posMate.x) / 15f;
+        float stepX = Mathf.Abs(xWantToReach - posMate.x) / 15f;
 
         // The step is negated so the search moves from the halfway point back toward the player,
         // whichever way the side attacks. The first candidate is one step short of the halfway
         // point.
         if (xWantToReach > posMate.x)
         {
-            fepsilon *= -1;
+            stepX *= -1;
         }
 
         bool checkDone = false;
@@ -448,7 +448,7 @@ public class PlayerMatchInfo
 
         while (checkDone == false)
         {
-            elapseX += fepsilon;
+            elapseX += stepX;
             Vector2 posLoop = new Vector2(elapseX, posMate.y);
 
             float distInAxis = Mathf.Abs(elapseX - posMate.x);
@@ -464,7 +464,7 @@ public class PlayerMatchInfo
             // The player's run time is reduced by 0.5 and each opponent's time is increased by
             // 0.4. An opponent only counts as a threat if it still arrives before the player after
             // this margin.
-            float totalTimeTemp = distInAxis / psMate.GetSpeedPure() - 0.5f;
+            float timeMateReach = distInAxis / psMate.GetSpeedPure() - 0.5f;
 
             bool foundThreat = false;
             // Only opponents ahead at analysis time are tested. Those behind, and those skipped
@@ -473,10 +473,10 @@ public class PlayerMatchInfo
             {
                 PlayerScript psOpponent = go.GetComponent<PlayerScript>();
 
-                float dist2 = Vector2.Distance(posLoop, psOpponent.GetCurrentPosition());
-                float totalTime2 = (dist2 / psOpponent.GetSpeedPure()) + 0.4f;
+                float distOpponent = Vector2.Distance(posLoop, psOpponent.GetCurrentPosition());
+                float timeOpponentReach = (distOpponent / psOpponent.GetSpeedPure()) + 0.4f;
 
-                if (totalTime2 < totalTimeTemp)
+                if (timeOpponentReach < timeMateReach)
                 {
                     foundThreat = true;
                     break;
@@ -507,8 +507,7 @@ public class PlayerMatchInfo
         }
         if (found)
         {
-            ThroughBallInfo ti = new ThroughBallInfo(goPlayer, resultFound);
-            return ti;
+            return new ThroughBallInfo(goPlayer, resultFound);
         }
 
         return null;

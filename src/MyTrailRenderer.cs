@@ -49,7 +49,7 @@ public class MyTrailRenderer : MonoBehaviour
                     var diff = currentPos - mPosLastCheck;
                     angle = Mathf.Atan2(diff.y, diff.x) * Mathf.Rad2Deg;
                 }
-                var goTail = GameObject.Instantiate(mGoTrail, currentPos, Quaternion.Euler(0, 0, angle)) as GameObject;
+                var goTail = GameObject.Instantiate(mGoTrail, currentPos, Quaternion.Euler(0, 0, angle));
                 goTail.transform.SetParent(MatchSceneScript.Instance.mGoFootball.transform, false);
                 mCountAddTrail ++;
             }

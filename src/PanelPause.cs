@@ -123,7 +123,7 @@ public class PanelPause : MonoBehaviour {
             float value = slider.value;
             float step = 4;
             float add = value * step;
-            float vp = 7 + add;
+            float vp = MIN_VIEWPORT_SIZE + add;
             Camera c = go.GetComponent<Camera>();
             c.orthographicSize = vp;
             mCameraVp = vp;

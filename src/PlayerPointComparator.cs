@@ -26,7 +26,7 @@ public class PlayerPointComparator
         float point1 = playerPush.GetStatsPointTackle();
         float point2 = playerBePushed.GetStatsPointDribble();
 
-        bool bSuccess = CanWin(point1, point2, 810, 30, 95);
+        bool bSuccess = CanWin(point1, point2, Constants.MAX_POINT_PLAYER, 30, 95);
         LOG_DASH();
 
         return bSuccess;
@@ -47,7 +47,7 @@ public class PlayerPointComparator
         float point1 = playerSlide.GetStatsPointTackle();
         float point2 = playerBeSlided.GetStatsPointDribble();
 
-        bool bSuccess = CanWin(point1, point2, 810, 40, 95);
+        bool bSuccess = CanWin(point1, point2, Constants.MAX_POINT_PLAYER, 40, 95);
         LOG_DASH();
 
         return bSuccess;
@@ -64,7 +64,7 @@ public class PlayerPointComparator
         LOG_DASH();
         Debug.Log("------------ AIR BALL COMPETE: " + goPlayer1.name + " vs " + goPlayer2.name);
 
-        bool isWin = CanWin(point1, point2, 810, 30, 95);
+        bool isWin = CanWin(point1, point2, Constants.MAX_POINT_PLAYER, 30, 95);
 
         Debug.Log("------------ Is player 1 win: " + isWin);
         LOG_DASH();
@@ -93,7 +93,7 @@ public class PlayerPointComparator
         LOG_DASH();
         Debug.Log("------------ CHANCE TO MAKE HEADER: " + goPlayerHeader.name);
 
-        bool bSuccess = CanSuccess(point, 810, 50, 80);
+        bool bSuccess = CanSuccess(point, Constants.MAX_POINT_PLAYER, 50, 80);
         LOG_DASH();
 
         return bSuccess;
@@ -114,7 +114,7 @@ public class PlayerPointComparator
         LOG_DASH();
         Debug.Log("------------ CHANCE TO MAKE BICYCLE KICK: " + goPlayer.name);
 
-        bool bSuccess = CanSuccess(point, 810, 50, 80);
+        bool bSuccess = CanSuccess(point, Constants.MAX_POINT_PLAYER, 50, 80);
         LOG_DASH();
 
         return bSuccess;
@@ -135,7 +135,7 @@ public class PlayerPointComparator
         LOG_DASH();
         Debug.Log("------------ CHANCE TO MAKE SLIDE SHOT: " + goPlayerHeader.name);
 
-        bool bSuccess = CanSuccess(point, 810, 50, 80);
+        bool bSuccess = CanSuccess(point, Constants.MAX_POINT_PLAYER, 50, 80);
         LOG_DASH();
 
         return bSuccess;
@@ -148,7 +148,7 @@ public class PlayerPointComparator
         LOG_DASH();
         Debug.Log("------------ CHANCE TO MAKE SKILL SHOOT: " + goPlayer.name);
 
-        bool bSuccess = CanSuccess(point, 810, 35, 60);
+        bool bSuccess = CanSuccess(point, Constants.MAX_POINT_PLAYER, 35, 60);
         LOG_DASH();
         return bSuccess;
     }
@@ -160,7 +160,7 @@ public class PlayerPointComparator
         LOG_DASH();
         Debug.Log("------------ CHANCE GK TO MAKE WALL SKILL: " + goPlayer.name);
 
-        bool bSuccess = CanSuccess(point, 810, 20, 40);
+        bool bSuccess = CanSuccess(point, Constants.MAX_POINT_PLAYER, 20, 40);
         LOG_DASH();
         return bSuccess;
     }
@@ -172,7 +172,7 @@ public class PlayerPointComparator
         LOG_DASH();
         Debug.Log("------------ CHANCE PLAYER TO MAKE SLIDE SKILL: " + goPlayer.name);
 
-        bool bSuccess = CanSuccess(point, 810, 10, 30);
+        bool bSuccess = CanSuccess(point, Constants.MAX_POINT_PLAYER, 10, 30);
         LOG_DASH();
 
         return bSuccess;
@@ -230,10 +230,9 @@ public class PlayerPointComparator
             totalChancePreserve = chanceBase + maxChanceDiff;
         }
 
-        // The value is named half width, but it is read as a goal width and every distance
-        // threshold is a multiple of it.
-        float halfWidthGoal = MatchSceneScript.Instance.mGameStats.mWayPoint.mGoalWidth;
-        float needMinDistanceToConsider = halfWidthGoal * 3;
+        // Every distance threshold is a multiple of the goal width.
+        float goalWidth = MatchSceneScript.Instance.mGameStats.mWayPoint.mGoalWidth;
+        float needMinDistanceToConsider = goalWidth * 3;
 
         float chanceDiffByDistance = 0;
 
@@ -241,7 +240,7 @@ public class PlayerPointComparator
         // farther raises it. It saturates at ±1 two widths away from that point. Example: width 4,
         // distance 16 gives (16 - 12) / 8 = 0.5, so 0.5 * 25 = +12.5.
         float needDistance = distanceBallFromToGk - needMinDistanceToConsider;
-        float distanceNeedToMax = halfWidthGoal * 2;
+        float distanceNeedToMax = goalWidth * 2;
         float diffChance = needDistance / distanceNeedToMax;
 
         if (diffChance > 1) {
@@ -307,8 +306,8 @@ public class PlayerPointComparator
             totalChancePreserve = chanceBase + maxChanceDiff;
         }
 
-        float halfWidthGoal = MatchSceneScript.Instance.mGameStats.mWayPoint.mGoalWidth;
-        float needMinDistanceToConsider = halfWidthGoal * 2.5f;
+        float goalWidth = MatchSceneScript.Instance.mGameStats.mWayPoint.mGoalWidth;
+        float needMinDistanceToConsider = goalWidth * 2.5f;
 
         float chanceDiffByDistance = 0;
 
@@ -316,7 +315,7 @@ public class PlayerPointComparator
         // widths, and nothing is subtracted when the ball is closer.
         if (distanceBallFromToGk > needMinDistanceToConsider) {
             float needDistance = distanceBallFromToGk - needMinDistanceToConsider;
-            float distanceNeedToMax = halfWidthGoal * 2;
+            float distanceNeedToMax = goalWidth * 2;
             float diffChance = needDistance / distanceNeedToMax;
 
             if (diffChance > 1) {
@@ -349,7 +348,7 @@ public class PlayerPointComparator
         LOG_DASH();
         Debug.Log("------------ INTERUPT LOW PASS CHECK: " + goInterupt.name + " interfere " + goPass.name);
 
-        bool isSuccessInterupt = CanWin(point1, pointCompare, 810, 30, 80);
+        bool isSuccessInterupt = CanWin(point1, pointCompare, Constants.MAX_POINT_PLAYER, 30, 80);
         LOG_DASH();
 
         return isSuccessInterupt;
@@ -378,12 +377,12 @@ public class PlayerPointComparator
         // The raw difference over the 810 maximum is scaled to ±100, so a gap of 81 points moves
         // the chance by 10. Nothing clamps it, so the total can go below 0 or above 100 before the
         // roll.
-        float percentDiff = diffPoint / 810f;
+        float percentDiff = diffPoint / Constants.MAX_POINT_PLAYER;
         float offsetChanceByDiffPoint = percentDiff * 100;
         float totalChancePreserve = chanceBase + offsetChanceByDiffPoint;
 
-        float halfWidthGoal = MatchSceneScript.Instance.mGameStats.mWayPoint.mGoalWidth;
-        float needMinDistanceToConsider = halfWidthGoal * 2;
+        float goalWidth = MatchSceneScript.Instance.mGameStats.mWayPoint.mGoalWidth;
+        float needMinDistanceToConsider = goalWidth * 2;
         float maxChanceAddbyDistance = 20;
         float chanceDiffByDistance = 0;
 
@@ -391,7 +390,7 @@ public class PlayerPointComparator
         // 1.5 widths. Example: width 4, distance 11 gives (11 - 8) / 6 = 0.5, so +10.
         if (distanceToGk > needMinDistanceToConsider) {
             float needDistance = distanceToGk - needMinDistanceToConsider;
-            float distanceNeedToMax = halfWidthGoal * 1.5f;
+            float distanceNeedToMax = goalWidth * 1.5f;
             float diffChance = needDistance / distanceNeedToMax;
 
             if (diffChance > 1) {

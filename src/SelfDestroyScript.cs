@@ -17,8 +17,7 @@ public class SelfDestroyScript : MonoBehaviour {
      
         // Only the exact string "true" pools the object; anything else, including a null argument,
         // destroys it.
-        bool b = reused == "true";
-        if (b)
+        if (reused == "true")
         {
             if (GameObjectPool.instance == null)
             {
@@ -28,8 +27,8 @@ public class SelfDestroyScript : MonoBehaviour {
             {
                 // Falls back to Destroy when no pool exists or the pool refuses the object, so the
                 // object is always removed from the scene.
-                bool a = GameObjectPool.instance.PoolObject( this.gameObject);
-                if (!a)
+                bool pooled = GameObjectPool.instance.PoolObject( this.gameObject);
+                if (!pooled)
                     Destroy(gameObject);
             }
         }

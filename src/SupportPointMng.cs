@@ -40,8 +40,8 @@ public class SupportPointMng {
 			
 			while (startPointX < wayPoints.pointFieldTopRight.x)
             {
-                var k = new SupportPoint(new Vector2(startPointX,  startPointY));
-                mLstPoint.Add(k);
+                var point = new SupportPoint(new Vector2(startPointX,  startPointY));
+                mLstPoint.Add(point);
 
                 startPointX += oneMeterWidth;
 			}
@@ -102,9 +102,9 @@ public class SupportPointMng {
         {
             // The upper bound passed is Count - 1, so the result must be inclusive of it for the
             // last qualifying point to be reachable.
-            int v1 = Utils.GetRandomInt(0, lstIndex.Count - 1);
-            int v2 = lstIndex[v1];
-            return mLstPoint[v2];
+            int pick = Utils.GetRandomInt(0, lstIndex.Count - 1);
+            int pointIndex = lstIndex[pick];
+            return mLstPoint[pointIndex];
         }
         return null;
 

@@ -89,12 +89,12 @@ public class Tornado : MonoBehaviour
         // would skip them.
         mLstPlayerIdPushFall.Clear();
 
-        float tempSize = Random.Range(0.5f, 2f);
+        float scale = Random.Range(0.5f, 2f);
         // The hit radius scales with the visual size: a scale of 0.5 to 2 gives a radius of 1.3 to
         // 5.2.
-        mSizeImpact = tempSize * SIZE_IMPACT_BASE;
+        mSizeImpact = scale * SIZE_IMPACT_BASE;
 
-        mTransform.localScale = new Vector3(tempSize, tempSize, 1f);
+        mTransform.localScale = new Vector3(scale, scale, 1f);
         
         GenNewCircle();
     }
@@ -133,13 +133,13 @@ public class Tornado : MonoBehaviour
 
         mCountTime += dt;
         float radians = mCountTime / mCircleTime * PIx2;
-        float di = Mathf.Sin(radians) * mAmplitude;
+        float sway = Mathf.Sin(radians) * mAmplitude;
 
         float displacement = dt * mYSpeed;
         float newY = mTransform.localPosition.y + displacement;
 
         // X is always the starting X plus the sway, so the path never drifts sideways.
-        Vector2 tornadoPos = new Vector2(mInitX + di, newY);
+        Vector2 tornadoPos = new Vector2(mInitX + sway, newY);
         mTransform.localPosition = tornadoPos;
 
         if (mCountTime > mCircleTime)

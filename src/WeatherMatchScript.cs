@@ -113,10 +113,10 @@ public class WeatherMatchScript : MonoBehaviour
         float x = wps.mFieldWidth;
         float y = wps.mFieldLength;
         // Places between 1 and 4 puddles, alternating between the two prefabs.
-        int num = Utils.GetRandomInt(1, 4);
+        int puddleCount = Utils.GetRandomInt(1, 4);
         float sx = x / 2;
         float sy = y / 2;
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < puddleCount; i++)
         {
             // Offsets stay within 90% of the half-width and half-length, e.g. a 40-wide field
             // gives x in [-18, 18].
@@ -174,10 +174,10 @@ public class WeatherMatchScript : MonoBehaviour
         Utils.LoadPrefab("Prefabs/MatchScene/ParticleSnow", mGoEviroment.transform, new Vector2(-8, 20));
         float x = wps.mFieldWidth;
         float y = wps.mFieldLength;
-        int num = Utils.GetRandomInt(2, 5);
+        int stackCount = Utils.GetRandomInt(2, 5);
         float sx = x / 2;
         float sy = y / 2;
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < stackCount; i++)
         {
             float rx = Random.Range(-sx * 0.9f, sx * 0.9f);
             float ry = Random.Range(-sy * 0.9f, sy * 0.9f);
