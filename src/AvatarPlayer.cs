@@ -40,8 +40,8 @@ public class AvatarPlayer : MonoBehaviour {
         // Only the first run searches the children; repeated calls keep the parts already found.
         if (hair == null)
         {
-            List<GameObject> ls1 = new List<GameObject>();
-            List<GameObject> ls2 = new List<GameObject>();
+            List<GameObject> shoeList = new List<GameObject>();
+            List<GameObject> coatList = new List<GameObject>();
             // Hair, shoes and coat are searched only among direct children, and with several hair
             // children the last one wins.
             foreach (Transform child in transform)
@@ -52,38 +52,38 @@ public class AvatarPlayer : MonoBehaviour {
                 }
                 else if (child.CompareTag("Shoes"))
                 {
-                    ls1.Add(child.gameObject);
+                    shoeList.Add(child.gameObject);
                 }
                 else if (child.CompareTag("Coat"))
                 {
-                    ls2.Add(child.gameObject);
+                    coatList.Add(child.gameObject);
                 }
             }
-            coat = ls2.ToArray();
-            shoes = ls1.ToArray();
+            coat = coatList.ToArray();
+            shoes = shoeList.ToArray();
             // Body parts are searched at every depth, including inactive objects.
             Image[] imgs = GetComponentsInChildren<Image>(true);
-            List<GameObject> ls3 = new List<GameObject>();
+            List<GameObject> bodyList = new List<GameObject>();
             for (int i = 0; i < imgs.Length; i++)
             {
                 if (imgs[i].gameObject.tag.Equals("Body"))
                 {
-                    ls3.Add(imgs[i].gameObject);
+                    bodyList.Add(imgs[i].gameObject);
                 }
             }
-            body = ls3.ToArray();
+            body = bodyList.ToArray();
         }
     }
     public void changeHair(int id)
     {
         if (hair != null)
         {
-            Sprite temp1 = getHair(id);
-            hair.GetComponent<Image>().sprite = temp1;
+            Sprite hairSprite = getHair(id);
+            hair.GetComponent<Image>().sprite = hairSprite;
             hair.GetComponent<Image>().SetNativeSize();
             // Converts the sprite's pixel pivot into the 0 to 1 range that RectTransform expects,
             // so different hair sprites line up; a pivot of 50 on a 100-wide sprite gives 0.5.
-            Vector2 pivot = new Vector2(temp1.pivot.x / temp1.rect.width, temp1.pivot.y / temp1.rect.height);
+            Vector2 pivot = new Vector2(hairSprite.pivot.x / hairSprite.rect.width, hairSprite.pivot.y / hairSprite.rect.height);
             hair.gameObject.GetComponent<RectTransform>().pivot = pivot;
         }
     }

@@ -23,9 +23,7 @@ public class LoadingMap : ADownload {
 			yield return 0;
 		}
 		
-		Object go = request.asset;
-		
-		GameObject map = (GameObject) Instantiate(go);
+		GameObject map = (GameObject) Instantiate(request.asset);
 		
 		map.transform.SetParent(this.gameObject.transform,false);
 		
@@ -36,9 +34,7 @@ public class LoadingMap : ADownload {
 	{
 		base.loadAssetComplete (assetName, mParam, asset);
         
-		Object go = asset;
-		
-		GameObject map = (GameObject)Instantiate(go);
+		GameObject map = (GameObject)Instantiate(asset);
 		
 		// Passing false keeps the prefab's local layout, so UI anchors stay as authored instead of
 		// keeping world position.

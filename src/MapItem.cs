@@ -19,17 +19,17 @@ public class MapItem : ADownload {
 	/// </summary>
 	public void initMap(int id){
 		idMap = id;
-		int boss = StaticData.mapRenIdplayer[id-1].iDPlayer;
+		int bossId = StaticData.mapRenIdplayer[id-1].iDPlayer;
 		Debug.Log ("----------------> id map"+id);
-		avatarBoss.initSkinPlayer(boss,1,1);
+		avatarBoss.initSkinPlayer(bossId,1,1);
 		
 		GameObject item = transform.FindChild("Panel_Item").gameObject;
-        weldarel.MapModel map = weldarel.DataBaseModel.getInstanse().getMapModel(id);
+        weldarel.MapModel mapModel = weldarel.DataBaseModel.getInstanse().getMapModel(id);
         // Stages run 1 to 7, matching children Item1..Item7 and listMission[0..6].
         for (int i = 1; i < 8; i++)
         {
 			Transform transItem = item.transform.FindChild("Item"+i);
-			transItem.GetComponentInChildren<Text>().text = map.listMission[i-1].missionName;
+			transItem.GetComponentInChildren<Text>().text = mapModel.listMission[i-1].missionName;
 			// Every stage of a chapter past currentMap is locked; isLock is set once and never
 			// cleared.
 			if(weldarel.UserModel.GetInstance().currentMap < id){
@@ -55,8 +55,8 @@ public class MapItem : ADownload {
 			}
 			// Only the player's current stage in the current chapter gets the arrow marker.
 			if(weldarel.UserModel.GetInstance().currentMap == id && i ==weldarel.UserModel.GetInstance().currentMision ){
-				Object prefabs = Resources.Load("Prefabs/MapScene/Panel_Arrow",typeof(Object));
-				GameObject go = (GameObject) Instantiate(prefabs);
+				Object prefab = Resources.Load("Prefabs/MapScene/Panel_Arrow",typeof(Object));
+				GameObject go = (GameObject) Instantiate(prefab);
 				go.transform.SetParent(transItem,false);
 			}
         }
@@ -92,8 +92,8 @@ public class MapItem : ADownload {
 				map.showPopupConfirmAddStamina();
 			}else{
 				GameObject parent = GameObject.Find("Canvas");
-				Object prefabs = Resources.Load("Prefabs/Scene/PopupStamina",typeof(Object));
-				GameObject go = (GameObject) Instantiate(prefabs);
+				Object prefab = Resources.Load("Prefabs/Scene/PopupStamina",typeof(Object));
+				GameObject go = (GameObject) Instantiate(prefab);
 				go.transform.SetParent(parent.transform,false);
 			}
 		}

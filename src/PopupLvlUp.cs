@@ -48,10 +48,10 @@ public class PopupLvlUp : ADownload {
 				if(player.unlock_skill5== UserModel.GetInstance().teamLevel 
 				   || player.unlock_skill10== UserModel.GetInstance().teamLevel)
 				{
-					var bullet = Resources.Load("Prefabs/ResultScene/CellPlayerLvlUp", typeof(Object));
+					var prefab = Resources.Load("Prefabs/ResultScene/CellPlayerLvlUp", typeof(Object));
 					// The cast yields null, and the next line throws, if the prefab is missing or
 					// is not a GameObject.
-					GameObject cell = Instantiate(bullet) as GameObject;
+					GameObject cell = Instantiate(prefab) as GameObject;
 					cell.transform.SetParent(gridView, false);
 					CellItemLvlUp cell_item = cell.GetComponent<CellItemLvlUp>();
 					cell_item.mPlayer=player;

@@ -45,8 +45,8 @@ public class PopupUnlockPlayer : ADownload {
 			// currentMapUnlock minus 1, so the level 2 unlock lists the players whose map_unlock
 			// is 1.
 			if (player.map_unlock== UserModel.GetInstance().currentMapUnlock-1) {
-					var bullet = Resources.Load("Prefabs/ResultScene/CellPlayerUnlock", typeof(Object));
-					GameObject cell = Instantiate(bullet) as GameObject;
+					var prefab = Resources.Load("Prefabs/ResultScene/CellPlayerUnlock", typeof(Object));
+					GameObject cell = Instantiate(prefab) as GameObject;
 					cell.transform.SetParent(gridView, false);
 					// idItem is the index in UserModel.listPlayer.
 					CellItem cell_item = cell.GetComponent<CellItem>();

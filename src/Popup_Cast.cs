@@ -43,11 +43,11 @@ public class Popup_Cast : ADownload {
 		// indexing throws.
 		for (int i = 0; i < 6; i++) {
 
-			var bullet = Resources.Load("Prefabs/CastMoneyScene/ItemDiamondCastMoney", typeof(Object));
-			GameObject cell = Instantiate(bullet) as GameObject;
+			var prefab = Resources.Load("Prefabs/CastMoneyScene/ItemDiamondCastMoney", typeof(Object));
+			GameObject cell = Instantiate(prefab) as GameObject;
 			cell.transform.SetParent(gridView, false);
 			CellDiamondCastMoney cell_item=cell.gameObject.GetComponent<CellDiamondCastMoney>();
-			cell_item.Money.text=Util.FormatCurrency((long)StaticData.diamondRendMoney[i].money)+ "$";
+			cell_item.Money.text=Util.FormatCurrency(StaticData.diamondRendMoney[i].money)+ "$";
 			cell_item.Diamond.text=StaticData.diamondRendMoney[i].diamond+ "";
 			// idItem and the icon suffix are 1-based; the array index is 0-based.
 			cell_item.idItem=i+1;

@@ -71,11 +71,11 @@ public class ProfileScene1 : ADownload
             PlayerModel ply = UserModel.GetInstance().listPlayer[i];
             // Loads a fresh prefab instance per player; idItem records the list index so
             // Next/Previous and the grid stay aligned.
-            Object obj = Resources.Load("Prefabs/ProfileScene/PlayerProfile", typeof(Object));
-            GameObject m_obj = Instantiate(obj) as GameObject;
-            m_obj.transform.SetParent(gridView, false);
+            Object prefab = Resources.Load("Prefabs/ProfileScene/PlayerProfile", typeof(Object));
+            GameObject goProfile = Instantiate(prefab) as GameObject;
+            goProfile.transform.SetParent(gridView, false);
             sizeW++;
-            PlayerProfileItem profile = m_obj.GetComponent<PlayerProfileItem>();
+            PlayerProfileItem profile = goProfile.GetComponent<PlayerProfileItem>();
             profile.mPlayer = ply;
             profile.idItem = i;
             profile.labelName.text = ply.playerName;
@@ -84,7 +84,7 @@ public class ProfileScene1 : ADownload
             {
                 profile.playerClick();
             }
-            m_obj.GetComponentInChildren<AvatarPlayer>().initSkinPlayer(ply.id, 1, 1);
+            goProfile.GetComponentInChildren<AvatarPlayer>().initSkinPlayer(ply.id, 1, 1);
             listProfile.Add(profile);
         }
 
@@ -112,11 +112,11 @@ public class ProfileScene1 : ADownload
         level.text = "Level: " + mPlayer.level;
         // Stats are drawn against a ceiling of 9, so a stat of 9 fills the bar and 3 fills a
         // third.
-        float tmp = 9;
-        ballControll.fillAmount = mPlayer.drible / tmp;
-        shot.fillAmount = mPlayer.shoot / tmp;
-        pass.fillAmount = mPlayer.pass / tmp;
-        tackle.fillAmount = mPlayer.tackle_slide / tmp;
+        float maxStat = 9;
+        ballControll.fillAmount = mPlayer.drible / maxStat;
+        shot.fillAmount = mPlayer.shoot / maxStat;
+        pass.fillAmount = mPlayer.pass / maxStat;
+        tackle.fillAmount = mPlayer.tackle_slide / maxStat;
 
         labelBallControll.text = "" + mPlayer.getBaseDrible();
         labelShot.text = "" + mPlayer.getBaseShoot();

@@ -11,9 +11,9 @@ public class SplashScene : ADownload {
 	// Use this for initialization
 	void Start () {
 
-        weldarel.GGSoundManager mGGSoundManager;
+        weldarel.GGSoundManager soundManager;
         // Creates or fetches the sound manager early, before any scene change.
-        mGGSoundManager = weldarel.GGSoundManager.getInstance();
+        soundManager = weldarel.GGSoundManager.getInstance();
 
         StartCoroutine(loadScene());
         GameObject txt_version = GameObject.Find("TextVersion");

@@ -109,7 +109,7 @@ public class TeamDetail
     /// </summary>
     public void initTeam(PlayerModel[] listPlayer, int formationId)
     {
-        int num = 0;
+        int forwardCount = 0;
         for (int i = 0; i < listPlayer.Length; i++)
         {
             if (listPlayer[i].getPlayerType(formationId) == PlayerModel.PLAYER_GK)
@@ -130,12 +130,12 @@ public class TeamDetail
             }
             else if (listPlayer[i].getPlayerType(formationId) == PlayerModel.PLAYER_ST)
             {
-                num++;
+                forwardCount++;
                 mlstForward.Add(listPlayer[i]);
             }
         }
 
-        Debug.Log("----- Num forward:" + num);
+        Debug.Log("----- Num forward:" + forwardCount);
     }
 
     public PlayerModel GetRandomModel()

@@ -12,8 +12,7 @@ public class TeamFormation : MonoBehaviour {
     private Formation formation;
     private int view_type;
     /// <summary>
-    /// Left at its default of 0, so the name view is mode 0 and changeViewType compares against the
-    /// literal 0.
+    /// Left at its default of 0, so the name view is mode 0.
     /// </summary>
     private int VIEW_TYPE_NAME;
     private int VIEW_TYPE_STATS = 1;
@@ -53,14 +52,14 @@ public class TeamFormation : MonoBehaviour {
     public void changeViewType() {
         view_type++;
         if (view_type > VIEW_TYPE_STATUS) {
-            view_type = 0;
+            view_type = VIEW_TYPE_NAME;
         }
         ItemPlayer itemPlayer;
 
         // Slots are named Slot1 to Slot11, one per player on the pitch; a missing slot or
         // ItemPlayer throws here.
         for (int i = 1; i < 12; i++) {
-            if (view_type == 0) {
+            if (view_type == VIEW_TYPE_NAME) {
                 itemPlayer = formation.transform.FindChild("Slot" + i).GetComponentInChildren<ItemPlayer>();
                 itemPlayer.viewName();
             } else if (view_type == VIEW_TYPE_STATS) {
@@ -116,13 +115,13 @@ public class TeamFormation : MonoBehaviour {
     /// cycling. With 5 entries: 4 -&gt; 1.
     /// </summary>
     public void nextFormation() {
-        int tmp = currentFormationId;
+        int nextId = currentFormationId;
         if (currentFormationId < arrTeam.Length - 1) {
-            tmp = currentFormationId + 1;
+            nextId = currentFormationId + 1;
         } else {
-            tmp = 1;
+            nextId = 1;
         }       
-        changeFormation(tmp);
+        changeFormation(nextId);
     }
 
     /// <summary>
@@ -130,13 +129,13 @@ public class TeamFormation : MonoBehaviour {
     /// entries.
     /// </summary>
     public void previousFormation() {
-        int tmp = currentFormationId;
+        int previousId = currentFormationId;
         if (currentFormationId > 1) {
-            tmp = currentFormationId - 1;
+            previousId = currentFormationId - 1;
         } else {
-            tmp = arrTeam.Length - 1;
+            previousId = arrTeam.Length - 1;
         }
-        changeFormation(tmp);
+        changeFormation(previousId);
     }
 
     // Update is called once per frame

@@ -87,8 +87,8 @@ public class TeamScene : ADownload {
     /// </summary>
     public void initInformation() {
         if (panelInfor == null) {
-            UnityEngine.Object market = Resources.Load("Prefabs/TeamScene/Panel_Infor");
-            panelInfor = Instantiate(market) as GameObject;
+            UnityEngine.Object prefab = Resources.Load("Prefabs/TeamScene/Panel_Infor");
+            panelInfor = Instantiate(prefab) as GameObject;
             panelInfor.transform.SetParent(panelRight.transform, false);
         }
         showPanel(PANEL_INFOR);
@@ -96,8 +96,8 @@ public class TeamScene : ADownload {
 
     public void initSubstitution() {
         if (panelSubstitution == null) {
-            UnityEngine.Object market = Resources.Load("Prefabs/TeamScene/Panel_Substitution");
-            panelSubstitution = Instantiate(market) as GameObject;
+            UnityEngine.Object prefab = Resources.Load("Prefabs/TeamScene/Panel_Substitution");
+            panelSubstitution = Instantiate(prefab) as GameObject;
             panelSubstitution.transform.SetParent(panelRight.transform, false);
         }
         showPanel(PANEL_SUBSTITUTION);
@@ -105,8 +105,8 @@ public class TeamScene : ADownload {
 
     public void initFormation() {
         if (panelFormation == null) {
-            UnityEngine.Object market = Resources.Load("Prefabs/TeamScene/Panel_Formation");
-            panelFormation = Instantiate(market) as GameObject;
+            UnityEngine.Object prefab = Resources.Load("Prefabs/TeamScene/Panel_Formation");
+            panelFormation = Instantiate(prefab) as GameObject;
             panelFormation.transform.SetParent(panelRight.transform, false);
         }
         showPanel(PANEL_FORMATION);

@@ -48,7 +48,7 @@ public class WheelScene : ADownload {
     /// <summary>
     /// Counts speed-up frames. The prize is drawn on frame 50.
     /// </summary>
-    int i;
+    int mCountFrameSpeedUp;
     #endregion
     /// <summary>
     /// Static, so it outlives the scene. spinClick clears it, and back and spin clicks are ignored
@@ -79,14 +79,14 @@ public class WheelScene : ADownload {
         float delta = 0;
         // Ten pieces, 36 degrees apart, fill the full 360. Piece i uses sprite "i+1".
         for (int i = 0; i < 10; ++i) {
-            Object objPiece = Resources.Load("Prefabs/WheelScene/WheelPiece");
-            GameObject obj = Instantiate(objPiece) as GameObject;
-            obj.transform.SetParent(groupWheelPiece, false);
-            obj.transform.Rotate(new Vector3(0, 0, delta));
+            Object pfPiece = Resources.Load("Prefabs/WheelScene/WheelPiece");
+            GameObject goPiece = Instantiate(pfPiece) as GameObject;
+            goPiece.transform.SetParent(groupWheelPiece, false);
+            goPiece.transform.Rotate(new Vector3(0, 0, delta));
             delta += 36;
-            Sprite sprite_avatar = Util.createSprite("Images/WheelScene/" + (i + 1));
-            obj.transform.Find("Image").GetComponent<Image>().sprite = sprite_avatar;
-            lstWheelPiece.Add(obj);
+            Sprite spritePiece = Util.createSprite("Images/WheelScene/" + (i + 1));
+            goPiece.transform.Find("Image").GetComponent<Image>().sprite = spritePiece;
+            lstWheelPiece.Add(goPiece);
         }
     }
 
@@ -113,10 +113,10 @@ public class WheelScene : ADownload {
     int RandomNumber() {
         int resutl = 0;
         List<int> tracDiceNumber = new List<int>();
-        List<int> tracdicenumber = new List<int>() { 22, 5, 6, 10, 2, 6, 3, 22, 21, 3 };
+        List<int> lstWeight = new List<int>() { 22, 5, 6, 10, 2, 6, 3, 22, 21, 3 };
 
         for (int i = 0; i < 10; ++i) {
-            int value = tracdicenumber[i];
+            int value = lstWeight[i];
             for (int j = 0; j < value; ++j) {
                 tracDiceNumber.Add(i);
             }
@@ -147,8 +147,8 @@ public class WheelScene : ADownload {
             float deltaAngle = spinSpeed * Time.deltaTime;
             groupWheelPiece.transform.Rotate(new Vector3(0, 0, deltaAngle));
             mAngle += deltaAngle;
-            i++;
-            if (i == 50) {
+            mCountFrameSpeedUp++;
+            if (mCountFrameSpeedUp == 50) {
                 mIndexPieceResult = RandomNumber();
             }
             if (spinSpeed > spinSpeedTop) {
@@ -162,8 +162,7 @@ public class WheelScene : ADownload {
                     float angToMoveWhole = 360f - currentAngle;
                     float angOfIndexResult = mIndexPieceResult * 36;
                     float angToMove = angToMoveWhole + 1440 - angOfIndexResult + Random.Range(0, 10);
-                    float d = -(Mathf.Pow(spinSpeed, 2) / (2 * angToMove));
-                    accelerationDown = d;
+                    accelerationDown = -(Mathf.Pow(spinSpeed, 2) / (2 * angToMove));
                     Debug.Log("----------- Will stop at item:" + (mIndexPieceResult + 1));
                 } else {
                     spinSpeed = spinSpeedTop;
@@ -300,7 +299,7 @@ public class WheelScene : ADownload {
             if (!enableButtonSpin)
                 return;
             enableButtonSpin = !enableButtonSpin;
-            i = 0;
+            mCountFrameSpeedUp = 0;
             if (mNumSpinFree > 0)
                 mNumSpinFree--;
             sunWheel();

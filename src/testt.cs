@@ -18,9 +18,7 @@ public class testt : MonoBehaviour {
 
 
     public UnityEngine.Mesh CreateMesh() {
-        Mesh m = new Mesh();
-
-        return m;
+        return new Mesh();
     }
 
     /// <summary>
@@ -133,8 +131,7 @@ public class testt : MonoBehaviour {
     /// </summary>
     public static int calculatingTimePass(DateTime iDate) {
         long elapsedTicks = DateTime.Now.Ticks - iDate.Ticks;
-        int totalDay = (int)TimeSpan.FromTicks(elapsedTicks).TotalSeconds;
-        return totalDay;
+        return (int)TimeSpan.FromTicks(elapsedTicks).TotalSeconds;
     }
 
     // Update is called once per frame
