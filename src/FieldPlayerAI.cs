@@ -661,7 +661,12 @@ public class FieldPlayerAI : MonoBehaviour
                     mAbility.Done();
                     if (mFallAfterAbility)
                     {
-                        mPs.FallOff(FallStyle.FALL_BACK);
+                        mPs.FallOff(FallStyle.FALL_BACK, true);
+                    }
+                    else
+                    {
+                        // Forced, so that a clip the ability began in the last frames gives way.
+                        mPs.PlayAnimation(PlayerScript.ANIMATION_IDLE);
                     }
                 }
             }

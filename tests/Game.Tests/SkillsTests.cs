@@ -140,6 +140,19 @@ namespace Game.Tests
 			Player(gs, GameSide.B, 4, x + 4f, att.GetCurrentPosition().y).mAi.mAiStyle = AiStyle.STAY_STILL_ALWAYS;
 			Run(1.5f);
 			Assert.True(att.GetCurrentPosition().x > x + 4f, "from " + x + " to " + att.GetCurrentPosition().x);
+
+			// a dash that meets a defender getting up from a slide is cancelled: the dasher falls, and both play on
+			Look(gs, 10, -5);
+			def = Player(gs, GameSide.B, 3, 11.2f, -3);
+			def.mAi.PerformNormalSlideAbility(-Mathf.PI / 2);
+			Run(1.2f);
+			att = Player(gs, GameSide.A, 3, def.GetCurrentPosition().x - 1f, def.GetCurrentPosition().y, true);
+			Engine.Frame(mRunner.Dt);
+			att.mAi.PerformDashDribbleAbility(def.gameObject);
+			Run(0.2f);
+			Assert.Equal(PlayerScript.ANIMATION_FALL_BACK, att.mCurrentAnimation);
+			Run(1.5f);
+			Assert.False(att.IsOnActionAnimation() || def.IsOnActionAnimation(), att.mCurrentAnimation + " " + def.mCurrentAnimation);
 		}
 
 		[Fact]
